@@ -1,0 +1,10 @@
+namespace AppToolsV3
+{
+    public static class Constants
+    {
+        /// <summary>
+        /// A single space character, shared as a constant.
+        /// </summary>
+        public const char Whitespace = ' ';
+    }
+}

@@ -1,0 +1,18 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace AppToolsV3.Resources.Xaml
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class Resources : ResourceDictionary
+    {
+        /// <summary>
+        /// Code-behind for the compiled XAML dictionary of shared colours, fonts and styles.
+        /// </summary>
+        public Resources()
+        {
+            // Must run first; it loads every keyed resource from the XAML.
+            InitializeComponent();
+        }
+    }
+}

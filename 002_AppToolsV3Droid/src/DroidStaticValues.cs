@@ -1,0 +1,36 @@
+using Android.App;
+using Android.Content.Res;
+using Android.OS;
+using Android.Runtime;
+using Android.Views;
+using Android.Widget;
+using Xamarin.Forms.Platform.Android;
+
+namespace AppToolsV3.Droid
+{
+    public static class DroidStaticValues
+    {
+        public static FormsAppCompatActivity MainActivity { get; set; }
+
+        /// <summary>
+        /// Builds resources from a default configuration, dropping user changes such as font scale.
+        /// On API 25 and above a new context is returned; below that the passed resources are
+        /// changed in place.
+        /// </summary>
+        public static Resources GetCustomResources(FormsAppCompatActivity activity, Resources baseResource)
+        {
+            var configuration = new Configuration();
+            configuration.SetToDefaults();
+            if ((int)Build.VERSION.SdkInt >= 25)
+            {
+                var context = activity.CreateConfigurationContext(configuration);
+                return context.Resources;
+            }
+
+            // UpdateConfiguration is deprecated on newer APIs, so it serves only older devices
+            // here.
+            baseResource.UpdateConfiguration(configuration, baseResource.DisplayMetrics);
+            return baseResource;
+        }
+    }
+}

@@ -1,0 +1,17 @@
+namespace WetterApp.Charts
+{
+    /// <summary>
+    /// The numeric values are explicit, so keep them if they are stored.
+    /// </summary>
+    public enum WindDirection
+    {
+        O = 0,
+        NO = 1,
+        N = 2,
+        NW = 3,
+        W = 4,
+        SW = 5,
+        S = 6,
+        SO = 7
+    }
+}
