@@ -96,7 +96,7 @@ namespace AppToolsV3.Views.Controls
                 // every iteration.
                 SelectableButton view = new SelectableButton()
                 {
-                    Title = title,
+                    Text = title,
                     Command = new Command(() => OnItemClicked(title)),
                     WidthRequest = ItemWidth,
                     UseBlackTextColor = UseBlackColorForSelected
@@ -148,7 +148,7 @@ namespace AppToolsV3.Views.Controls
             
             // Every child is a SelectableButton, because ReloadItems is the only place that adds
             // children.
-            View item = StackLayoutItems.Children.FirstOrDefault(x => ((SelectableButton) x).Title == SelectedItem);
+            View item = StackLayoutItems.Children.FirstOrDefault(x => ((SelectableButton) x).Text == SelectedItem);
             if (item is null)
                 return;
             // The first item scrolls to offset 0 instead of using MakeVisible, so the leading
@@ -206,7 +206,7 @@ namespace AppToolsV3.Views.Controls
                     if (label != null)
                         label.IsSelected = false;
                     label = (SelectableButton) StackLayoutItems.Children.FirstOrDefault(x =>
-                        string.Equals(((SelectableButton) x).Title, SelectedItem,
+                        string.Equals(((SelectableButton) x).Text, SelectedItem,
                             StringComparison.CurrentCultureIgnoreCase));
                     if (label != null)
                         label.IsSelected = true;
