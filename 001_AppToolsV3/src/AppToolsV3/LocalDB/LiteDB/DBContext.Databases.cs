@@ -34,7 +34,7 @@ namespace AppToolsV3.LocalDB.LiteDB
         public Settings AppSettings => new Settings(GetNamedCollection<Setting>(_appDB, "AppSettings"));
 
         public string DatabaseFolderPath { get; }
-        public LiteStorage FileStorage => _userFileDB.FileStorage;
+        public ILiteStorage<string> FileStorage => _userFileDB.FileStorage;
 
         public LiteDatabase AppDataDB => _appDB;
         public LiteDatabase UserDataDB => _userDB;
@@ -72,10 +72,10 @@ namespace AppToolsV3.LocalDB.LiteDB
         /// The collection name defaults to the calling member's name, so renaming a caller property
         /// moves its data to another collection.
         /// </summary>
-        public LiteCollection<T> GetNamedCollection<T>([CallerMemberName] string name = null) where T : new()
+        public ILiteCollection<T> GetNamedCollection<T>([CallerMemberName] string name = null) where T : new()
             => _userDB.GetCollection<T>(name);
 
-        LiteCollection<T> GetNamedCollection<T>(LiteDatabase database, [CallerMemberName] string name = null) where T : new()
+        ILiteCollection<T> GetNamedCollection<T>(LiteDatabase database, [CallerMemberName] string name = null) where T : new()
             => database.GetCollection<T>(name);
 
         public NoIdCollection<T> GetNamedNoIdCollection<T>([CallerMemberName] string name = null)
@@ -87,7 +87,7 @@ namespace AppToolsV3.LocalDB.LiteDB
         public void DropCollection(string name) 
             => _userDB.DropCollection(name);
 
-        LiteCollection<UserDBInfo> UserDBInfos
+        ILiteCollection<UserDBInfo> UserDBInfos
         {
             get
             {
@@ -107,7 +107,7 @@ namespace AppToolsV3.LocalDB.LiteDB
         void InitAppDB()
         {
             string path = Path.Combine(DatabaseFolderPath, "AppData.litedb");
-            _appDB = new LiteDatabase(GetConnectionString(path));
+            _appDB = new LiteDatabase(GetConnectionString(path)) { UtcDate = true };
             // Email serves as the document id, so each email maps to one record of database file
             // names.
             _appDB.Mapper.Entity<UserDBInfo>()
@@ -120,10 +120,10 @@ namespace AppToolsV3.LocalDB.LiteDB
         void InitUserDBs()
         {
             string dataPath = Path.Combine(DatabaseFolderPath, "UserData.lite");
-            _userDB = new LiteDatabase(GetConnectionString(dataPath));
+            _userDB = new LiteDatabase(GetConnectionString(dataPath)) { UtcDate = true };
 
             string filesPath = Path.Combine(DatabaseFolderPath, "UserFiles.lite");
-            _userFileDB = new LiteDatabase(GetConnectionString(filesPath));
+            _userFileDB = new LiteDatabase(GetConnectionString(filesPath)) { UtcDate = true };
         }
 
         /// <summary>
@@ -137,17 +137,16 @@ namespace AppToolsV3.LocalDB.LiteDB
 
             // The UserData and UserFiles subfolders are not created by this method.
             string userDBPath = Path.Combine(DatabaseFolderPath, _userDataDBFolder, userDbInfo.UserDataDBName);
-            _userDB = new LiteDatabase(GetConnectionString(userDBPath));
+            _userDB = new LiteDatabase(GetConnectionString(userDBPath)) { UtcDate = true };
             string userFilesDBPath = Path.Combine(DatabaseFolderPath, _userFilesDBFolder, userDbInfo.UserFilesDBName);
-            _userFileDB = new LiteDatabase(GetConnectionString(userFilesDBPath));
+            _userFileDB = new LiteDatabase(GetConnectionString(userFilesDBPath)) { UtcDate = true };
         }
 
         static ConnectionString GetConnectionString(string databasePath)
         {
             return new ConnectionString()
             {
-                Filename = databasePath,
-                UtcDate = true
+                Filename = databasePath
             };
         }
 
