@@ -17,8 +17,9 @@ namespace Xamarin.Essentials
 
         public static Task OpenAsync(string uri, BrowserLaunchMode launchMode)
         {
-            var url = new Uri(uri).AbsoluteUri;
-            StandinDevice.Print("browser " + url + (launchMode == BrowserLaunchMode.External ? " (external)" : ""));
+            // A missing or malformed address cannot be opened (throws).
+            new Uri(uri);
+            StandinDevice.Print("browser " + uri + (launchMode == BrowserLaunchMode.External ? " (external)" : ""));
             return Task.CompletedTask;
         }
     }
