@@ -21,10 +21,10 @@ namespace AppToolsV3
 		/// type throws at the moment of access.
 		/// </summary>
 		public static Color Gray => (Color)Resources["Gray"];
-		public static Color MRGreen => (Color)Resources["CALVINEX Green"];
-        public static Color MRBlack => (Color)Resources["CALVINEX Black"];
-        public static Color MRRed => (Color)Resources["CALVINEX Red"];
-        public static Color MRBlackLight => (Color)Resources["CALVINEX Black Light"];
+		public static Color MRGreen => (Color)Resources["MR Green"];
+        public static Color MRBlack => (Color)Resources["MR Black"];
+        public static Color MRRed => (Color)Resources["MR Red"];
+        public static Color MRBlackLight => (Color)Resources["MR Black Light"];
 
         public static string LatoBlack => (string)Resources["LatoBlack"];
         public static string LatoRegular => (string)Resources["LatoRegular"];

@@ -127,11 +127,11 @@ namespace DATEN
             // three items.
             if (res is System.Collections.ICollection seq)
             {
-                _logger.Debug($"{method}: [{msTotal.TotalMilliseconds:000000}] ({seq?.Count.ToString() ?? "null"}) {type} ({path})", categoryNumber: 148);
+                _logger.Debug($"{method}: [{msTotal.TotalMilliseconds:000000}] ({seq?.Count.ToString() ?? "null"}) {type} ({path})", lineNumber: 148);
             }
             else
             {
-                _logger.Debug($"{method}: [{msTotal.TotalMilliseconds:000000}] ({ToString(res)}) {type} ({path})", categoryNumber: 150);
+                _logger.Debug($"{method}: [{msTotal.TotalMilliseconds:000000}] ({ToString(res)}) {type} ({path})", lineNumber: 150);
             }
         }
 

@@ -1,11 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ServiceStack.Web;
-using SYTERIO.Data.DieselV2;
-using SYTERIO;
-using SYTERIO.Admin;
-using SYTERIO.Compatibility;
-using P42.Serialization.JSON;
 
 
 namespace DATEN {

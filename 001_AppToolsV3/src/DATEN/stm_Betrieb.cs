@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Text;
-using System.ComponentModel.DataAnnotations;
 
 using System.Runtime.Serialization;
 using Newtonsoft.Json;

@@ -8,7 +8,6 @@ using AppToolsV3.Services;
 using AppToolsV3.Logging;
 using AppToolsV3.LocalDB.LiteDB;
 using AppToolsV3.Data.LocalDB.LiteDB;
-using AppToolsV3.Controller;
 
 namespace AppToolsV3.Api
 {

@@ -4,7 +4,6 @@ using DATEN;
 using AppToolsV3.Services;
 using ServiceStack;
 using System.Threading.Tasks;
-using AppToolsV3.Controller;
 using AppToolsV3.Data.LocalDB.LiteDB;
 using AppToolsV3.LocalDB.LiteDB;
 

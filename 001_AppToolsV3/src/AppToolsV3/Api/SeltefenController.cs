@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using ServiceStack;
 using System.Linq;
 using AppToolsV3.Services;
-using AppToolsV3.Controller;
 using AppToolsV3.Data.LocalDB.LiteDB;
 using AppToolsV3.LocalDB.LiteDB;
 

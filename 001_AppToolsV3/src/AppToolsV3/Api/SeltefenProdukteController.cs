@@ -62,7 +62,7 @@ namespace AppToolsV3.Api
                 };
 
                 HttpResponseMessage httpResponseMessage = (await GetDataWithResultAsync(
-                            request: request)
+                            getRequest: request)
                         .ConfigureAwait(false))
                     .Message;
 

@@ -7,7 +7,7 @@ using AppToolsV3.Logging;
 using static AppToolsV3.Helpers.SecureStorageHelper;
 using System.Net.Http;
 using AppToolsV3.Models;
-using AppToolsV3.Models.MessagingEvents;
+using static AppToolsV3.Models.MessagingEvents;
 using AppToolsV3.Services;
 using AppToolsV3.Helpers;
 using static AppToolsV3.LocalDB.LiteDB.DBContext;

@@ -8,7 +8,6 @@ using System.Net;
 using System.Threading.Tasks;
 using AppToolsV3.Api;
 using AppToolsV3.Data.LocalDB.LiteDB;
-using DATEN.Component;
 
 namespace AppToolsV3.Api
 {
@@ -45,7 +44,7 @@ namespace AppToolsV3.Api
         /// Offline gives the cached user data with Unknown. A 403 or an empty "{}" body gives
         /// Invalid. An exception gives Unknown, and the progress markers are logged with it.
         /// </summary>
-        public async Task<(UserCompleteData CacheData, TokenValidity result)> LoadUserDataCheckTokenAsync()
+        public async Task<(UserCompleteData userData, TokenValidity tokenValidity)> LoadUserDataCheckTokenAsync()
         {
 #pragma warning disable CS0168
 #pragma warning disable CS0219

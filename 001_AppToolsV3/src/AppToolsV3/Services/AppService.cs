@@ -5,7 +5,7 @@ using DATEN;
 using Json = Newtonsoft.Json;
 
 using Device = Xamarin.Forms.Device;
-using static AppToolsV3.Extensions.ObjectExtensions;
+using static AppToolsV3.Helpers.Extensions.ObjectExtensions;
 
 
 namespace AppToolsV3.Services

@@ -1,4 +1,3 @@
-using AppToolsV3.Enums;
 
 namespace AppToolsV3.Services
 {

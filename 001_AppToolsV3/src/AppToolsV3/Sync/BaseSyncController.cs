@@ -1,8 +1,6 @@
 using AppToolsV3.Api;
-using AppToolsV3.Extensions;
 using AppToolsV3.Helpers.Extensions;
 using AppToolsV3.Logging;
-using AppToolsV3.Pull;
 using AppToolsV3.Sync.DTOs;
 
 using DATEN;
@@ -10,8 +8,6 @@ using DATEN;
 using LiteDB;
 
 using ServiceStack;
-using ServiceStack.Model;
-using ServiceStack.Host;
 using System.Linq;
 using ServiceStack.Text;
 using Xamarin.Essentials;
@@ -200,7 +196,7 @@ namespace AppToolsV3.Sync
                 // Setting Version to 1 takes it out of the create queue so it is not sent again.
                 if (requestResult.Message?.StatusCode == System.Net.HttpStatusCode.Conflict)
                 {
-                    _logger.Warn("Element bereits erzeugt", "Typ", typeof(T).Name, "Id", item.GetId());
+                    _logger.Warn("Element bereits erzeugt", null, "Typ", typeof(T).Name, "Id", item.GetId());
                     item.Version = 1L;
 
                     Config.Collection.Update(item);
@@ -684,7 +680,7 @@ namespace AppToolsV3.Sync
                 }
                 else
                 {
-                    _logger.Error("Der Wert von Geaendert am ist ungültig", "Typ", typeof(T).Name, "Id", item.GetId(), "Wert", value);
+                    _logger.Error("Der Wert von Geaendert am ist ungültig", null, "Typ", typeof(T).Name, "Id", item.GetId(), "Wert", value);
                 }
             }
             value = item.GetPropValue("ErstelltAm");
@@ -697,7 +693,7 @@ namespace AppToolsV3.Sync
                 }
                 else
                 {
-                    _logger.Error("Der Wert von ErstelltAm am ist ungültig", "Typ", typeof(T).Name, "Id", item.GetId(), "Wert", value);
+                    _logger.Error("Der Wert von ErstelltAm am ist ungültig", null, "Typ", typeof(T).Name, "Id", item.GetId(), "Wert", value);
                 }
             }
 

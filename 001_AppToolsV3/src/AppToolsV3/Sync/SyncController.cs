@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 using AppToolsV3.Api;
 using AppToolsV3.Data.LocalDB.LiteDB;
 using AppToolsV3.Logging;
-using AppToolsV3.Models.MessagingEvents;
+using static AppToolsV3.Models.MessagingEvents;
 using AppToolsV3.Services;
 using AppToolsV3.Sync.Controller.DB;
 

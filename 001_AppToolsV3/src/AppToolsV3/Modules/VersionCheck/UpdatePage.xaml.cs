@@ -10,6 +10,8 @@ namespace AppToolsV3.Modules.VersionCheck
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class UpdatePage : ContentPage, IAnimationPage, INavigatablePage
     {
+        static readonly Logger _logger = new Logger();
+        private static readonly EventTrackerHelper EventTrackerHelper = new EventTrackerHelper(_logger);
         public IPageAnimation PageAnimation
         {
             get
