@@ -49,7 +49,7 @@ namespace AppToolsV3.Api
 		/// Replaces the whole local collection with the server list. A null response or offline
 		/// state leaves the cached data untouched.
 		/// </summary>
-		protected Task<bool> LoadListAsync<T>(LiteCollection<T> collection, IReturn<List<T>> getRequest)
+		protected Task<bool> LoadListAsync<T>(ILiteCollection<T> collection, IReturn<List<T>> getRequest)
 		{
 			return GetDataAsync(getRequest, result =>
 			{
@@ -71,7 +71,7 @@ namespace AppToolsV3.Api
 		/// <summary>
 		/// Same as the overload above, but only items for which validate returns true are cached.
 		/// </summary>
-		protected Task<bool> LoadListAsync<T>(LiteCollection<T> collection, IReturn<List<T>> getRequest, Func<T, bool> validate)
+		protected Task<bool> LoadListAsync<T>(ILiteCollection<T> collection, IReturn<List<T>> getRequest, Func<T, bool> validate)
 		{
 			return GetDataAsync(getRequest, result =>
 			{

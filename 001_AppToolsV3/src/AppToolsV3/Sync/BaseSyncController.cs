@@ -40,7 +40,7 @@ namespace AppToolsV3.Sync
         /// </summary>
         public class SyncConfig
         {
-            public LiteCollection<T>            Collection              { get; set; }
+            public ILiteCollection<T>            Collection              { get; set; }
             public SyncType                     Type                    { get; set; }
             public Func<T, IReturn<T>>          GetCreateRequest        { get; set; }
             public Func<T, IReturn<T>>          GetUpdateRequest        { get; set; }

@@ -14,7 +14,7 @@ namespace AppToolsV3.Sync
         /// synchronized (version 0) are deleted outright; all others are kept and marked deleted so
         /// the deletion can be pushed.
         /// </summary>
-        public static void CUD<T, TId>(this LiteCollection<T> collection, IEnumerable<T> original, IEnumerable<T> compare, Func<T, TId> getId) where T : IVersion
+        public static void CUD<T, TId>(this ILiteCollection<T> collection, IEnumerable<T> original, IEnumerable<T> compare, Func<T, TId> getId) where T : IVersion
         {
             (IEnumerable<T> Create, IEnumerable<T> Update, IEnumerable<T> Delete) = original.GetCUD(compare, getId);
             collection.Insert(Create);

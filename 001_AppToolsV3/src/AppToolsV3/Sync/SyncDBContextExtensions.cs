@@ -25,19 +25,19 @@ namespace AppToolsV3.Sync
 
 
         
-        internal static LiteCollection<SyncTypeVersionModel> SyncTypeVersionModels(this DBContext context)
+        internal static ILiteCollection<SyncTypeVersionModel> SyncTypeVersionModels(this DBContext context)
             => context.GetNamedCollection<SyncTypeVersionModel>(nameof(SyncTypeVersionModels));
 
-        public static LiteCollection<VersionEntry> VersionEntries(this DBContext context)
+        public static ILiteCollection<VersionEntry> VersionEntries(this DBContext context)
             => context.GetNamedCollection<VersionEntry>(nameof(VersionEntries));
 
-        public static LiteCollection<TypeRequestErrorEntry> TypeRequestErrorEntries(this DBContext context)
+        public static ILiteCollection<TypeRequestErrorEntry> TypeRequestErrorEntries(this DBContext context)
             => context.GetNamedCollection<TypeRequestErrorEntry>(nameof(TypeRequestErrorEntries));
 
         /// <summary>
         /// EnsureIndex runs on every access; it has no effect once the index exists.
         /// </summary>
-        internal static LiteCollection<SyncEntry> SyncEntries(this DBContext context)
+        internal static ILiteCollection<SyncEntry> SyncEntries(this DBContext context)
         {
             var col = context.GetNamedCollection<SyncEntry>(nameof(SyncEntries));
 

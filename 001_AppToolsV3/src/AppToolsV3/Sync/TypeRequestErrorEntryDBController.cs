@@ -59,7 +59,7 @@ namespace AppToolsV3.Sync
             if (typeEntry.RequestErrors.Count == 0)
             {
                 // all errors deleted, so we can delete the typeentry too
-                DBContext.Instance.TypeRequestErrorEntries().Delete(x => x.Type == type);
+                DBContext.Instance.TypeRequestErrorEntries().DeleteMany(x => x.Type == type);
                 return RemoveErrorResult.TypeDeleted;
             }
 

@@ -12,7 +12,7 @@ namespace AppToolsV3.Sync.Controller.DB
         /// </summary>
         public static void Replace(IEnumerable<SyncTypeVersionModel> elements)
         {
-            DBContext.Instance.SyncTypeVersionModels().Drop();
+            DBContext.Instance.SyncTypeVersionModels().DeleteAll();
             DBContext.Instance.SyncTypeVersionModels().Insert(elements);
         }
 
