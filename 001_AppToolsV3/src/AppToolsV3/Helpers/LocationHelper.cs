@@ -39,7 +39,7 @@ namespace AppToolsV3.Helpers
 								OnAskForOpenSettings).ConfigureAwait(true);
 			if (checkLocationPermissionStatus != PermissionStatus.Granted)
 			{
-				_logger.Warn("GetLocationAsync fehlgeschlagen", data:new [] {"Grund", "Erlaubnis nicht erteilt"});
+				_logger.Warn("GetLocationAsync fehlgeschlagen", null, "Grund", "Erlaubnis nicht erteilt");
 				return new LocationResult
 				{
 					ErrorType = LocationResult.Type.PermissionDenied
@@ -66,7 +66,7 @@ namespace AppToolsV3.Helpers
 			{
 				if (isUseTimeout)
 				{
-					_logger.Warn("GetLocationAsync fehlgeschlagen", data:new [] {"Grund", "Timeout"});
+					_logger.Warn("GetLocationAsync fehlgeschlagen", null, "Grund", "Timeout");
 					return new LocationResult
 					{
 						ErrorType = LocationResult.Type.Timeout
@@ -83,7 +83,7 @@ namespace AppToolsV3.Helpers
 			// The location may be null even on success, and a null location passes this check.
 			if (isForbidMockData && location.Location != null && location.Location.IsFromMockProvider)
 			{
-				_logger.Warn("GetLocationAsync fehlgeschlagen", data:new [] {"Grund", "Verwendet Mockdaten (verboten)"});
+				_logger.Warn("GetLocationAsync fehlgeschlagen", null, "Grund", "Verwendet Mockdaten (verboten)");
 				return new LocationResult
 				{
 					ErrorType = LocationResult.Type.MockData
@@ -119,7 +119,7 @@ namespace AppToolsV3.Helpers
 			}
 			catch (FeatureNotEnabledException)
 			{
-				_logger.Warn("GetLocationAsync fehlgeschlagen", data:new [] {"Grund", "GPS nicht eingeschaltet"});
+				_logger.Warn("GetLocationAsync fehlgeschlagen", null, "Grund", "GPS nicht eingeschaltet");
 				return new LocationResult
 				{
 					ErrorType = Type.FeatureNotEnabled

@@ -1,5 +1,5 @@
 using AppToolsV3.Logging;
-using AppToolsV3.Models.MessagingEvents;
+using static AppToolsV3.Models.MessagingEvents;
 using P42.Utils;
 using System;
 using System.Collections.Generic;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading.Tasks;
+using AppToolsV3.Helpers;
 using AppToolsV3.Helpers.Extensions;
 using AppToolsV3.Services;
 
@@ -22,7 +23,7 @@ namespace AppToolsV3.Logging
 
 
 		public BaseLogger ErrorLog { get; set; } = new DebugConsoleLogger();
-		public IPAddress NetworkIpAddress { get; set; } = IPAddress.Broadcast;
+		public IPAddress NetworkIpAddress { get; set; } = Environment.GetEnvironmentVariable("NETWORKLOGGER_ADDRESS") is string address ? IPAddress.Parse(address) : IPAddress.Broadcast;
 
 
 		protected override void DebugInternal(string message, Exception ex = null, IDictionary<string, string> properties = null)
@@ -62,7 +63,7 @@ namespace AppToolsV3.Logging
 				return;
 			// Nothing is sent while the connection service reports no connection; the entry is
 			// dropped, not queued.
-			if (ConnectionService.Instance.Connection == ConnectionStatus.Disconnected)
+			if (ConnectionService.Instance.Connection != ConnectionState.Online)
 				return;
 			// The send runs in the background, so the caller never waits and never sees a send
 			// error; failures go to ErrorLog only.

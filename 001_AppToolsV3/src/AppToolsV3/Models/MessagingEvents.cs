@@ -3,7 +3,6 @@ using AppToolsV3.Api;
 using AppToolsV3.Commanding;
 using AppToolsV3.Models.Parameters;
 using AppToolsV3.Sync;
-using AppToolsV3.Validation.Text;
 using AppToolsV3.Views.Navigation.PageTransitions;
 using Forms9Patch;
 using P42.Utils;

@@ -274,7 +274,7 @@ namespace AppToolsV3.Views.Controls
             switch (this.Direction)
             {
                 case Directions.Fade:
-                    this.NoSafeArea();
+                    NoSafeArea();
                     return;
 
                 case Directions.Bottom:
@@ -293,15 +293,15 @@ namespace AppToolsV3.Views.Controls
             switch (this.SafeAreaMode)
             {
                 case SafeAreaModes.None:
-                    this.NoSafeArea();
+                    NoSafeArea();
                     break;
 
                 case SafeAreaModes.Top:
-                    this.TopSafeArea();
+                    TopSafeArea();
                     break;
 
                 case SafeAreaModes.Both:
-                    this.BothSafeArea();
+                    BothSafeArea();
                     break;
 
                 default:

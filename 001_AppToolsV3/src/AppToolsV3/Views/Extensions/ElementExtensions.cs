@@ -44,12 +44,14 @@ namespace AppToolsV3.Views.Extensions
             while (top.Parent != null)
                 top = top.Parent;
 
-            void OnParentChanged(object sender, EventArgs e)
+            void OnParentChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
             {
-                top.ParentChanged -= OnParentChanged;
+                if (e.PropertyName != nameof(Element.Parent))
+                    return;
+                top.PropertyChanged -= OnParentChanged;
                 element.ExecuteOnParentElementOfTypeWhenAvailable(action);
             }
-            top.ParentChanged += OnParentChanged;
+            top.PropertyChanged += OnParentChanged;
         }
 
         /// <summary>
@@ -184,9 +186,9 @@ namespace AppToolsV3.Views.Extensions
                 {
                     registered = new List<IDisposable>();
                     _registeredForDispose.Add(viewElement, registered);
-                    viewElement.ParentChanged += (sender, e) =>
+                    viewElement.PropertyChanged += (sender, e) =>
                     {
-                        if (viewElement.Parent != null)
+                        if (e.PropertyName != nameof(Element.Parent) || viewElement.Parent != null)
                             return;
                         foreach (var disposable in registered.ToArray())
                             disposable.Dispose();

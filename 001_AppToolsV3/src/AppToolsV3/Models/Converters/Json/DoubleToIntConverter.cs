@@ -1,7 +1,6 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
-using AppToolsV3.Extensions;
 
 namespace AppToolsV3.Models.Converters.Json
 {

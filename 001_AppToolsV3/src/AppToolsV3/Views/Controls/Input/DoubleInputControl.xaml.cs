@@ -113,17 +113,17 @@ namespace AppToolsV3.Views.Controls.Input
                 return MinValue < 0;
             if (!double.TryParse(text, NumberStyles.Float, StaticValues.NumberFormatInfo, out double number))
             {
-	            GetParentPage().DisplayAlert("Ungültige Zahl", "Bitte gib eine gültige Zahl ein", "Ok");
+	            this.GetParentPage().DisplayAlert("Ungültige Zahl", "Bitte gib eine gültige Zahl ein", "Ok");
 	            return false;
             }
             if(MinValue != null && number < MinValue)
             {
-                GetParentPage().DisplayAlert("Zahl zu klein", $"Die Zahl darf nicht kleiner als {MinValue} sein.", "Ok");
+                this.GetParentPage().DisplayAlert("Zahl zu klein", $"Die Zahl darf nicht kleiner als {MinValue} sein.", "Ok");
                 return false;
             }
             if(MaxValue != null && number > MaxValue)
             {
-                GetParentPage().DisplayAlert("Ungültige Zahl", $"Die Zahl darf nicht größer als {MaxValue} sein.", "Ok");
+                this.GetParentPage().DisplayAlert("Ungültige Zahl", $"Die Zahl darf nicht größer als {MaxValue} sein.", "Ok");
                 return false;
             }
             if (DecimalPlaces == 0)

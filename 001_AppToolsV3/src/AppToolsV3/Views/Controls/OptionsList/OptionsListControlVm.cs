@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using AppToolsV3.Collections;
 using AppToolsV3.Commanding;
 using AppToolsV3.Helpers.Extensions;
-using AppToolsV3.Populators;
 using AppToolsV3.ViewModels;
 using Forms9Patch;
 using P42.Utils;
