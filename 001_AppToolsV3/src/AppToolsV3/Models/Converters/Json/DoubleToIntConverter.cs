@@ -1,6 +1,7 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
+using System.Globalization;
 
 namespace AppToolsV3.Models.Converters.Json
 {
@@ -33,11 +34,11 @@ namespace AppToolsV3.Models.Converters.Json
             {
                 var stringValue = jValue.Value<string>();
                 // Integer parsing is tried first so that text like "42" avoids the double path;
-                // both parse with the current culture.
+                // decimal text is read as JSON writes it, with a point, whatever the device culture.
                 if (Int32.TryParse(stringValue, out int intValue))
                     return intValue;
                 // Covers decimal text such as "7.6", which rounds to 8.
-                if (Double.TryParse(stringValue, out Double doubleValue))
+                if (Double.TryParse(stringValue, NumberStyles.Float, CultureInfo.InvariantCulture, out Double doubleValue))
                     return (int)Math.Round(doubleValue);
             }
 
