@@ -85,7 +85,7 @@ namespace BrameLor.Views.Controls.Weather {
 				c.Canvas.Effects.Add(touchEffect);
 			});
 
-			((WetterApp.Charts.HeadChart)Head.ChartLogic).HideWeatherIcons = DatenStatus == BrameLor.Sync.Models.Enums.DatenStatus.Fallback;
+			((WetterApp.Charts.HeadChart)Head.ChartLogic).HideWeatherIcons = DatenStatus == BrameLor.Sync.Models.Enums.DatenStatus.KeineDatenVorhanden;
 			Head.Invalidate();
 
 			IsInitialized = true;
@@ -206,15 +206,15 @@ namespace BrameLor.Views.Controls.Weather {
 
 		void UpdateChartModes() {
 			if (CurrentMode == Mode.Day) {
-				Charts.ForEach(m => m.ChangeDataMode(WetterApp.Charts.ChartDataMode.Day, Width));
+				Charts.ForEach(m => m.ChangeDataMode(WetterApp.Charts.ChartDataMode.Hour, Width));
 			} else {
-				Charts.ForEach(m => m.ChangeDataMode(WetterApp.Charts.ChartDataMode.Week, Width));
+				Charts.ForEach(m => m.ChangeDataMode(WetterApp.Charts.ChartDataMode.Day, Width));
 			}
 
 			if (SpaltenMode == BrameLor.Models.Enums.SpaltenMode.AlleSpalten) {
-				Charts.ForEach(c => c.ChangeMode(WetterApp.Charts.ChartMode.Rows, Width));
+				Charts.ForEach(c => c.ChangeMode(WetterApp.Charts.ChartMode.Full, Width));
 			} else {
-				Charts.ForEach(c => c.ChangeMode(WetterApp.Charts.ChartMode.Columns, Width));
+				Charts.ForEach(c => c.ChangeMode(WetterApp.Charts.ChartMode.Scroll, Width));
 			}
 
 			if (CurrentMode == Mode.Day)
@@ -222,11 +222,11 @@ namespace BrameLor.Views.Controls.Weather {
 			else
 				Overview_Background.BackgroundColor = Xamarin.Forms.Color.FromHex("#365069");
 
-			// In single-column day view the head scrolls to the preset column; in single-column
+			// In five-column (scrolling) day view the head scrolls to the preset column; in scrolling
 			// week view it returns to the start.
-			if (CurrentMode == Mode.Day && SpaltenMode == BrameLor.Models.Enums.SpaltenMode.EineSpalte) {
+			if (CurrentMode == Mode.Day && SpaltenMode == BrameLor.Models.Enums.SpaltenMode.FuenfSpalten) {
 				InitScrollTo6();
-			} else if (SpaltenMode == BrameLor.Models.Enums.SpaltenMode.EineSpalte) {
+			} else if (SpaltenMode == BrameLor.Models.Enums.SpaltenMode.FuenfSpalten) {
 				InitScrollTo(0);
 			}
 		}
@@ -293,7 +293,7 @@ namespace BrameLor.Views.Controls.Weather {
 		}
 
 		async System.Threading.Tasks.Task ScrollTo6() {
-			if(Head.ChartLogic.ChartMode == WetterApp.Charts.ChartMode.Columns && Head.ChartLogic.DataMode == WetterApp.Charts.ChartDataMode.Day) {
+			if(Head.ChartLogic.ChartMode == WetterApp.Charts.ChartMode.Scroll && Head.ChartLogic.DataMode == WetterApp.Charts.ChartDataMode.Hour) {
 				// Column width times 2, plus one more column when a previous day is shown before
 				// it. Example: width 800 with 10 columns gives 80, so the scroll target is 160 or
 				// 240.
@@ -310,7 +310,7 @@ namespace BrameLor.Views.Controls.Weather {
 		}
 
 		async System.Threading.Tasks.Task InitScrollTo6() {
-			if (Head.ChartLogic.ChartMode == WetterApp.Charts.ChartMode.Columns && Head.ChartLogic.DataMode == WetterApp.Charts.ChartDataMode.Day) {
+			if (Head.ChartLogic.ChartMode == WetterApp.Charts.ChartMode.Scroll && Head.ChartLogic.DataMode == WetterApp.Charts.ChartDataMode.Hour) {
 				double colSize = cHead.WidthRequest / Head.ChartLogic.CS.ColCount;
 				double scindex = colSize * 2;
 				if (Head.ChartLogic.CS.HasPrevious)
@@ -501,7 +501,7 @@ namespace BrameLor.Views.Controls.Weather {
 						// The head scrolls back to the preset column only after the transition
 						// frame has been drawn and resized.
 						c.AfterNextFrame = delegate {
-							if (CurrentMode == Mode.Day && SpaltenMode == BrameLor.Models.Enums.SpaltenMode.EineSpalte) {
+							if (CurrentMode == Mode.Day && SpaltenMode == BrameLor.Models.Enums.SpaltenMode.FuenfSpalten) {
 								ScrollTo6();
 							}
 						};

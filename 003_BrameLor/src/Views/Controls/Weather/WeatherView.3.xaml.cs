@@ -1,17 +1,12 @@
 using System;
 using AppToolsV3.Logging;
-using AppToolsV3.Models.BindableModels;
-using AppToolsV3.Timing;
 using AppToolsV3.Views.Interfaces;
 using BrameLor.Models;
-using BrameLor.Services;
 using BrameLor.Views.Controls.Loading;
 using BrameLor.Views.Controls.Offline;
 using BrameLor.Views.Controls.Weather.Banner;
-using BrameLor.Views.Controls.Weather.Part;
 using BrameLor.Views.Controls.Werbung;
 using SkiaSharp.Views.Forms;
-using WetterApp.Draw.Part;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -19,9 +14,65 @@ using SharedSourceImage = AppToolsV3.Views.Controls.SharedSourceImage;
 
 namespace BrameLor.Views.Controls.Weather
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class WeatherView : ContentView, IDisposableView
     {
+        // The elements that InitializeComponent builds.
+        private Grid GridMain;
+        private SharedSourceImage HeaderImage;
+        private OrteControl OrteControlBottom;
+        private OrteControl OrteControlTop;
+        private SpruecheView SpruecheView;
+        private ContentView WerbungView1;
+        private ContentView WerbungView2;
+        private ScrollView ParallaxScroll;
+        private StackLayout StackLayoutContent;
+        private Grid GridFoo;
+        private BoxView BoxViewHeaderSpace;
+        private Grid GridScrollHeaderNavigation;
+        private Label LblTag;
+        private Label LblOrt;
+        private Grid GridBtnLeft2;
+        private Grid GridBtnRight2;
+        private ScrollView Head_Scroll2;
+        private SKCanvasView cHead2;
+        private StackLayout GridDiagrams;
+        private Grid Overview_Background;
+        private ScrollView Overview_Scroll;
+        private SKCanvasView cOverview;
+        private Grid GridDayInfo;
+        private Label LblSonnenaufgang;
+        private Label LblSonnenuntergang;
+        private SharedSourceImage IconMondphase;
+        private Label LblMondphase;
+        private StackLayout StackLayoutNiederschlag;
+        private ScrollView Niederschlag_Scroll;
+        private SKCanvasView cNiederschlag;
+        private StackLayout StackLayoutTemperatur;
+        private ScrollView Temp_Scroll;
+        private SKCanvasView cTemp;
+        private SKCanvasView cTempOver;
+        private StackLayout StackLayoutWind;
+        private ScrollView Wind_Scroll;
+        private SKCanvasView cWind;
+        private SKCanvasView cWindOver;
+        private StackLayout StackLayoutLuftfeuchte;
+        private ScrollView Feucht_Scroll;
+        private SKCanvasView cFeucht;
+        private StackLayout StackLayoutLuftdruck;
+        private ScrollView Druck_Scroll;
+        private SKCanvasView cDruck;
+        private NoInternetBanner NoInternetBanner;
+        private LoadingFailedBanner LoadingFailedBanner;
+        private Frame xHead;
+        private Label LblTag2;
+        private Label LblOrt2;
+        private Grid GridBtnLeft;
+        private Grid GridBtnRight;
+        private ScrollView Head_Scroll;
+        private SKCanvasView cHead;
+        private NoInternetCircle NoInternetCircle;
+        private LoadingCircle LoadingCircle;
+
         /// <summary>
         /// Builds the whole view in code. GridMain children later in the list draw above earlier
         /// ones, so the fixed header xHead and the two circles sit over ParallaxScroll. The
@@ -420,15 +471,15 @@ namespace BrameLor.Views.Controls.Weather
             return scroll;
         }
 
-        private static HeaderView CreateHeader(string title, double marginTop, string iconSource, double iconWidth, double iconHeight)
+        private static ParameterTitleView CreateHeader(string title, double marginTop, string iconSource, double iconWidth, double iconHeight)
         {
-            var header = new HeaderView
+            var header = new ParameterTitleView
             {
                 Margin = new Thickness(0, marginTop, 0, 0),
                 HorizontalOptions = LayoutOptions.Center
             };
-            header.SetValue(HeaderView.TitleProperty, title);
-            header.SetValue(HeaderView.IconProperty, CreateImage(iconSource, iconWidth, iconHeight));
+            header.SetValue(ParameterTitleView.TitleProperty, title);
+            header.SetValue(ParameterTitleView.IconProperty, CreateImage(iconSource, iconWidth, iconHeight));
             return header;
         }
 

@@ -139,7 +139,7 @@ namespace BrameLor.Views.Controls.Weather
                     // than Success, including Abort.
                     if (CurrentDisplayStatus == DisplayStatus.CurrentDayWhileLoading)
                     {
-                        if (result == SyncController.SyncResult.Success)
+                        if (result == SyncController.SyncResult.Successful)
                         {
                             CurrentDisplayStatus = DisplayStatus.CurrentDay;
                         }
@@ -154,7 +154,7 @@ namespace BrameLor.Views.Controls.Weather
                         // the sync succeeded; other results leave the header unchanged.
                         if (CurrentDisplayStatus != DisplayStatus.Placeholder) return;
 
-                        if (result == SyncController.SyncResult.Success)
+                        if (result == SyncController.SyncResult.Successful)
                         {
                             CurrentDisplayStatus = DisplayStatus.CurrentDay;
                         }
@@ -174,7 +174,7 @@ namespace BrameLor.Views.Controls.Weather
                 {
                     // New means there is no data yet: show the loading state only while a sync is
                     // running and no earlier attempt has failed.
-                    case DatenStatus.New:
+                    case DatenStatus.KeineDatenVorhanden:
                         if (!HasUnsuccessfulTriedLoading && SyncController.Instance.IsSyncActive)
                         {
                             CurrentDisplayStatus = DisplayStatus.CurrentDayWhileLoading;
@@ -227,20 +227,20 @@ namespace BrameLor.Views.Controls.Weather
                 {
                     if (!IsVisible) return;
 
-                    if (result == SyncController.SyncResult.Success)
+                    if (result == SyncController.SyncResult.Successful)
                     {
                         // HasUnsuccessfulTriedLoading is shared state that ImageHelper also reads,
                         // so it is updated before the visibility is recomputed below.
                         HasUnsuccessfulTriedLoading = false;
                     }
-                    else if (result != SyncController.SyncResult.Abort)
+                    else if (result != SyncController.SyncResult.AlreadySyncing)
                     {
                         HasUnsuccessfulTriedLoading = true;
                     }
 
                     Device.BeginInvokeOnMainThread(() =>
                     {
-                        _ = SetIsVisibleAsync(result != SyncController.SyncResult.Success);
+                        _ = SetIsVisibleAsync(result != SyncController.SyncResult.Successful);
                     });
                 });
             }
@@ -255,7 +255,7 @@ namespace BrameLor.Views.Controls.Weather
             {
                 Device.BeginInvokeOnMainThread(() =>
                 {
-                    _ = SetIsVisibleAsync(datenStatus == DatenStatus.New);
+                    _ = SetIsVisibleAsync(datenStatus == DatenStatus.KeineDatenVorhanden);
                 });
             }
 
@@ -270,7 +270,7 @@ namespace BrameLor.Views.Controls.Weather
                     var isLoading = !HasUnsuccessfulTriedLoading && SyncController.Instance.IsSyncActive;
                     // After a failed attempt the failed banner wins even while offline, so the
                     // offline banner does not replace it.
-                    var hasInternet = HasUnsuccessfulTriedLoading || ConnectionService.Instance.Connection == ConnectionState.Connected;
+                    var hasInternet = HasUnsuccessfulTriedLoading || ConnectionService.Instance.Connection == ConnectionState.Online;
 
                     // All three banners animate together over 500 ms, and the returned task ends
                     // when the slowest one finishes.

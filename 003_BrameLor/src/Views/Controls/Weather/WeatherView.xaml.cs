@@ -124,7 +124,7 @@ namespace BrameLor.Views.Controls.Weather
                 // For an unknown place the received DTO is refilled with placeholder days and
                 // hours so the charts still have a time axis to draw. The offline circle then gets
                 // null instead of that placeholder data.
-                if (DatenStatus == DatenStatus.NotFound)
+                if (DatenStatus == DatenStatus.KeineDatenVorhanden)
                 {
                     CreateDummyData();
                     NoInternetCircle.WeatherData = null;
@@ -174,7 +174,7 @@ namespace BrameLor.Views.Controls.Weather
                     var iter2 = iter1;
                     for (int i = 0; i < _hoursPerDay; i++)
                     {
-                        WeatherData.Days.Add(new DayDto { Timestamp = iter1, Moon = new MoonDto { Phase = MoonPhase.NewMoon } });
+                        WeatherData.Days.Add(new DayDto { Timestamp = iter1, Moon = new MoonDto { Phase = MoonPhase.New } });
                         iter1 = iter1.AddDays(1);
                     }
 
@@ -318,13 +318,13 @@ namespace BrameLor.Views.Controls.Weather
                 // so all visual updates are marshalled to the main thread.
                 Device.BeginInvokeOnMainThread(() =>
                 {
-                    GridDiagrams.AnimateIsVisible(DatenStatus != DatenStatus.NotFound, _visibleAnimationDuration);
+                    GridDiagrams.AnimateIsVisible(DatenStatus != DatenStatus.KeineDatenVorhanden, _visibleAnimationDuration);
                     _bannerHelper.OnDatenStatusChanged(DatenStatus);
                     _imageHelper.OnDatenStatusChanged(DatenStatus);
 
                     if (Head != null)
                     {
-                        ((HeadChart)Head.ChartLogic).HideWeatherIcons = DatenStatus == DatenStatus.NotFound;
+                        ((HeadChart)Head.ChartLogic).HideWeatherIcons = DatenStatus == DatenStatus.KeineDatenVorhanden;
                         Head.Invalidate();
                     }
                 });
