@@ -40,7 +40,7 @@ namespace BrameLor.Views.Controls.Info
                 // flyout has opened.
                 await new FlyoutControl("Fehlerbericht senden", MainPage.Instance)
                 {
-                    Direction = FlyoutControl.Directions.FromRight,
+                    Direction = FlyoutControl.Directions.Bottom,
                     InnerContent = new FehlerdatenSendenView()
                 }.OpenAsync().ConfigureAwait(true);
                 await this.GetParentOfType<FlyoutControl>().CloseAsync().ConfigureAwait(false);

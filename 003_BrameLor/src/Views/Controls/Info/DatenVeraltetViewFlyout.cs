@@ -5,15 +5,15 @@ using Xamarin.Forms;
 namespace BrameLor.Views.Controls.Info
 {
     /// <summary>
-    /// Side flyout that holds a DatenVeraltetView, telling the user the shown weather data is out
+    /// Flyout that holds a DatenVeraltetView, telling the user the shown weather data is out
     /// of date.
     /// </summary>
     public class DatenVeraltetViewFlyout : FlyoutControl
     {
         public DatenVeraltetViewFlyout(IFlyoutPage flyoutPage) : base("Daten veraltet Info", flyoutPage)
         {
-            // Set before InnerContent so the panel slides in from the left.
-            Direction = Directions.Left;
+            // Set before InnerContent so the panel slides in from the bottom.
+            Direction = Directions.Bottom;
             InnerContent = new DatenVeraltetView();
         }
     }

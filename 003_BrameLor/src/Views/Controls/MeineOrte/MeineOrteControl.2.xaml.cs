@@ -165,7 +165,7 @@ namespace BrameLor.Views.Controls.MeineOrte
 
             await new FlyoutControl("Ort suchen", _flyoutPage)
             {
-                SafeAreaMode = FlyoutControl.SafeAreaModes.Left,
+                SafeAreaMode = FlyoutControl.SafeAreaModes.Both,
                 InnerContent = ortSearchView
 
             }.OpenAndAwaitClose().ConfigureAwait(false);
@@ -185,7 +185,7 @@ namespace BrameLor.Views.Controls.MeineOrte
 
         public MeineOrteFlyout(IFlyoutPage flyoutPage) : base("Meine Orte", flyoutPage)
         {
-            SafeAreaMode = SafeAreaModes.Left;
+            SafeAreaMode = SafeAreaModes.Both;
             _content = new MeineOrteControl(flyoutPage);
             InnerContent = _content;
         }

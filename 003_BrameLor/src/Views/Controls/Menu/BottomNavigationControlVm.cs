@@ -50,7 +50,7 @@ namespace BrameLor.Views.Controls.Menu
             var flyout = new FlyoutControl("Zahnrad Menü", _control.GetParentPage())
             {
                 InnerContent = view,
-                SafeAreaMode = FlyoutControl.SafeAreaModes.IgnoreTop
+                SafeAreaMode = FlyoutControl.SafeAreaModes.None
             };
             // The menu view closes the flyout through this callback; OpenAndAwaitClose below
             // completes once it is closed.

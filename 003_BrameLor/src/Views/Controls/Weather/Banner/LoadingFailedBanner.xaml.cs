@@ -33,7 +33,7 @@ namespace BrameLor.Views.Controls.Weather.Banner
         {
             var fc = new FlyoutControl("Fehlerbericht senden", BrameLor.Views.Pages.MainPage.Instance)
             {
-                Direction = FlyoutControl.Directions.FromBottom,
+                Direction = FlyoutControl.Directions.Bottom,
                 InnerContent = new FehlerdatenSendenView()
             };
 
