@@ -86,7 +86,7 @@ namespace BrameLor.Sync.Api
 
                     if (fileInfo == null)
                     {
-                        _logger.Error("Stream konnte nicht gespeichert werden", args: new[] { "Picture Store", pictureStore.StoreId, "Picture Id", pictureId });
+                        _logger.Error("Stream konnte nicht gespeichert werden", null, new[] { "Picture Store", pictureStore.StoreId, "Picture Id", pictureId });
                         continue;
                     }
 
@@ -101,7 +101,7 @@ namespace BrameLor.Sync.Api
                     // HttpRequestException.
                     if (ex.Message?.StartsWith("Response status code does not indicate success: 404") == true)
                     {
-                        _logger.Warn("Datei nicht vorhanden", args: new[] { "path", downloadPath });
+                        _logger.Warn("Datei nicht vorhanden", null, new[] { "path", downloadPath });
                         return false;
                     }
                     else if (ex.Message?.StartsWith("Response status code does not indicate success: 403") == true)

@@ -138,7 +138,7 @@ namespace BrameLor.Sync.Api
                 {
                     // Only cities whose data is not current are refreshed; each gets its own
                     // controller and task, all running at once.
-                    if (daten.GetDatenAktualitaet() != DatenAktualitaet.Bekannt)
+                    if (daten.GetDatenAktualitaet() != DatenAktualitaet.Aktuell)
                     {
                         tasks.Add(Task.Run(async () =>
                         {

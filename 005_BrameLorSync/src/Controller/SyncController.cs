@@ -4,7 +4,7 @@ using AppToolsV3.Models;
 using AppToolsV3.Services;
 using BrameLor.Sync.Api;
 using BrameLor.Sync.Api.Controller;
-using BrameLor.Sync.Models.SyncMessageEvents;
+using static BrameLor.Sync.Models.SyncMessageEvents;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -99,7 +99,7 @@ namespace BrameLor.Sync.Controller
                 })
             };
 
-            if (ConnectionService.Instance.Connection == ConnectionState.Internet)
+            if (ConnectionService.Instance.Connection == ConnectionState.Online)
             {
                 tasks.Add(new SpruchDefinitionController().LoadSpruchDefinitionenAsync());
                 tasks.Add(new SpruchFarbschemaController().LoadSpruchFarbschemasAsync());

@@ -5,7 +5,7 @@ using static AppToolsV3.StaticValues;
 using BrameLor.Sync.Api;
 using BrameLor.Sync.Models.Dto;
 using BrameLor.Sync.Models.Extensions;
-using BrameLor.Sync.Models.SyncMessageEvents;
+using static BrameLor.Sync.Models.SyncMessageEvents;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -2,7 +2,7 @@ using BrameLor.Sync.Api;
 using BrameLor.Sync.Models.Dto;
 using BrameLor.Sync.Models.Enums;
 using BrameLor.Sync.Models.Extensions;
-using BrameLor.Sync.Models.SyncMessageEvents;
+using static BrameLor.Sync.Models.SyncMessageEvents;
 using System;
 using AppToolsV3.LocalDB.LiteDB;
 

@@ -49,7 +49,7 @@ namespace BrameLor.Sync.Controller
         internal static bool DeleteFor(wetter_Werbeanzeigen werbeanzeige)
         {
             // Removes every info row tied to the ad; true only when at least one row was deleted.
-            return DBContext.Instance.WerbungInfoDtos().Delete(x=>x.IdWerbeanzeige == werbeanzeige.ID) > 0;
+            return DBContext.Instance.WerbungInfoDtos().DeleteMany(x=>x.IdWerbeanzeige == werbeanzeige.ID) > 0;
         }
 
         /// <summary>

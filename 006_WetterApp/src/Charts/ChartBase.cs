@@ -146,7 +146,7 @@ namespace WetterApp.Charts
 
 				}
 			}
-			if (ChartMode == ChartMode.Days)
+			if (ChartMode == ChartMode.Scroll)
 			{
 				if (DataMode == ChartDataMode.Hour)
 				{
@@ -379,7 +379,7 @@ namespace WetterApp.Charts
 
 		internal virtual SKRect DayAnimUpdate(SKCanvas canvas, SKSurface surface, SKImageInfo info)
 		{
-			var r = info.Rect;
+			SKRect r = info.Rect;
 			if (IsDayAnim)
 			{
 				// The snapshot moves by Width * Days, and the returned rect sits right beside it
@@ -393,7 +393,7 @@ namespace WetterApp.Charts
 
 					canvas.DrawImage(lastSnapshot, rd.Left, rd.Top);
 
-					r = CS.OffsetToRight<SKRect>(r, rd);
+					r = CS.OffsetToRight(r, rd);
 				}
 				else
 				{
@@ -424,7 +424,7 @@ namespace WetterApp.Charts
 			if (DrawAlternatingColumns)
 				if (CS.ColumnWidth > 0 && !IsOverlay)
 				{
-					var r = info.Rect;
+					SKRect r = info.Rect;
 					if (IsDayAnim)
 						r = lastDayAnimRect;
 					CS.ForEachColumn(r, (i, di, col) =>
@@ -497,7 +497,7 @@ namespace WetterApp.Charts
 								path.LineTo(r.MidX, y);
 							}
 							else
-							if (di == 0 && g == GraphCloseType.normal)
+							if (di == 0 && g == GraphCloseType.none)
 							{
 								path.MoveTo(r.Left, y);
 								path.LineTo(r.MidX, y);
@@ -525,7 +525,7 @@ namespace WetterApp.Charts
 								path.LineTo(r.Right, ly);
 								path.LineTo(r.Right, r.Bottom + 1);
 							}
-							else if (g == GraphCloseType.normal)
+							else if (g == GraphCloseType.none)
 							{
 								path.LineTo(r.Right, y);
 							}
@@ -535,7 +535,7 @@ namespace WetterApp.Charts
 
 				// Only the normal variant stays an open line. The other variants are closed down
 				// to the bottom.
-				if (g != GraphCloseType.normal)
+				if (g != GraphCloseType.none)
 					path.Close();
 
 				canvas.DrawPath(path, paint);
@@ -589,7 +589,7 @@ namespace WetterApp.Charts
 			paint.TextSize = min;
 			var tsize = MeasureText(c, paint, CS);
 
-			var ta = CS.OffsetToLeft<SKRect>(tsize, r);
+			var ta = CS.OffsetToLeft(tsize, r);
 
 			canvas.DrawText(v, ta.Left, ta.Bottom, paint);
 		}
@@ -612,35 +612,35 @@ namespace WetterApp.Charts
 				{
 					// Half the width of a "%" is placed between value and unit as a spacer and is
 					// never drawn. In below mode it is half the height instead.
-					psize = CS.ChangeWidth<SKRect>(psize, 0.5f);
-					psize = CS.OffsetToRight<SKRect>(psize, tsize);
-					ssize = CS.OffsetToRight<SKRect>(ssize, psize);
+					psize = CS.ChangeWidth(psize, 0.5f);
+					psize = CS.OffsetToRight(psize, tsize);
+					ssize = CS.OffsetToRight(ssize, psize);
 					csize.Union(tsize);
 					csize.Union(psize);
 					csize.Union(ssize);
-					csize = CS.CenterRect<SKRect>(csize, r);
-					tsize = CS.OffsetToLeft<SKRect>(tsize, csize);
-					tsize = CS.CenterRectVertical<SKRect>(tsize, csize);
-					psize = CS.OffsetToRight<SKRect>(psize, tsize);
-					psize = CS.AllignBottom<SKRect>(psize, tsize);
-					ssize = CS.OffsetToRight<SKRect>(ssize, psize);
-					ssize = CS.AllignBottom<SKRect>(ssize, psize);
+					csize = CS.CenterRect(csize, r);
+					tsize = CS.OffsetToLeft(tsize, csize);
+					tsize = CS.CenterRectVertical(tsize, csize);
+					psize = CS.OffsetToRight(psize, tsize);
+					psize = CS.AllignBottom(psize, tsize);
+					ssize = CS.OffsetToRight(ssize, psize);
+					ssize = CS.AllignBottom(ssize, psize);
 				}
 				else
 				{
-					psize = CS.ChangeHeight<SKRect>(psize, 0.5f);
-					psize = CS.OffsetToBottom<SKRect>(psize, tsize);
-					ssize = CS.OffsetToBottom<SKRect>(ssize, psize);
+					psize = CS.ChangeHeight(psize, 0.5f);
+					psize = CS.OffsetToBottom(psize, tsize);
+					ssize = CS.OffsetToBottom(ssize, psize);
 					csize.Union(tsize);
 					csize.Union(psize);
 					csize.Union(ssize);
-					csize = CS.CenterRect<SKRect>(csize, r);
-					tsize = CS.OffsetToTop<SKRect>(tsize, csize);
-					tsize = CS.CenterRectHorizontal<SKRect>(tsize, csize);
-					psize = CS.OffsetToBottom<SKRect>(psize, tsize);
-					psize = CS.CenterRectHorizontal<SKRect>(psize, tsize);
-					ssize = CS.OffsetToBottom<SKRect>(ssize, psize);
-					ssize = CS.CenterRectHorizontal<SKRect>(ssize, psize);
+					csize = CS.CenterRect(csize, r);
+					tsize = CS.OffsetToTop(tsize, csize);
+					tsize = CS.CenterRectHorizontal(tsize, csize);
+					psize = CS.OffsetToBottom(psize, tsize);
+					psize = CS.CenterRectHorizontal(psize, tsize);
+					ssize = CS.OffsetToBottom(ssize, psize);
+					ssize = CS.CenterRectHorizontal(ssize, psize);
 				}
 
 				DebugDrawRectInfo(canvas, csize, r, DebugPaint4);
@@ -650,7 +650,7 @@ namespace WetterApp.Charts
 			}
 			else
 			{
-				csize = tsize = CS.CenterRect<SKRect>(tsize, r);
+				csize = tsize = CS.CenterRect(tsize, r);
 				DebugDrawRectInfo(canvas, csize, r, DebugPaint);
 			}
 			canvas.DrawText(v, tsize.Left, tsize.Bottom, paint);
@@ -793,9 +793,9 @@ namespace WetterApp.Charts
 					item.Transform(SKMatrix.CreateRotationDegrees(0));
 				item.Transform(SKMatrix.CreateScale(scalew, scalew));
 
-				var rb2 = CS.ChangeHeight<SKRect>(rb, scalew);
-				rb2 = CS.ChangeWidth<SKRect>(rb2, scalew);
-				rb2 = CS.CenterRect<SKRect>(rb2, r);
+				var rb2 = CS.ChangeHeight(rb, scalew);
+				rb2 = CS.ChangeWidth(rb2, scalew);
+				rb2 = CS.CenterRect(rb2, r);
 
 				canvas.Translate(rb2.Left, rb2.Top);
 				canvas.DrawPath(item, paint);

@@ -202,9 +202,9 @@ namespace WetterApp.Charts
             return new SKRect(rec.Left + rec.Width * x, rec.Top + rec.Height * y, rec.Right - rec.Width * x, rec.Bottom - rec.Height * y);
         }
 
-        public SKRect PaddRect(SKRect rec, float l, float t, float r, float b)
+        public SKRect PaddRect(SKRect rec, float left = 0, float top = 0, float right = 0, float bottom = 0)
         {
-            return new SKRect(rec.Left + rec.Width * l, rec.Top + rec.Height * t, rec.Right - rec.Width * r, rec.Bottom - rec.Height * b);
+            return new SKRect(rec.Left + rec.Width * left, rec.Top + rec.Height * top, rec.Right - rec.Width * right, rec.Bottom - rec.Height * bottom);
         }
 
         public SKRect CenterRect(SKRect rec, SKRect targ)

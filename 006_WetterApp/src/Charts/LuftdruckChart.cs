@@ -35,10 +35,10 @@ namespace WetterApp.Charts
         {
             base.UpdateData();
 
-            if (DataMode == ChartDataMode.Normal)
-                LuftData.Update(Skip, Take, () => Data.Hours.Select(mu => mu.AirPressure));
+            if (DataMode == ChartDataMode.Hour)
+                LuftData.Update(Skip, Take, () => Data.Hours.Select(mu => (float)mu.AirPressure));
             else
-                LuftData.UpdateDay(() => Data.Days.Select(mu => mu.AverageAirPressure));
+                LuftData.UpdateDay(() => Data.Days.Select(mu => (float)mu.AverageAirPressure));
 
             // Widens the range by 15% on each side so the line keeps clear of the row edges.
             // Example: 1000 to 1020 becomes 997 to 1023.

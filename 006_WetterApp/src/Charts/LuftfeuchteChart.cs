@@ -38,10 +38,10 @@ namespace WetterApp.Charts
         {
             base.UpdateData();
 
-            if (DataMode == ChartDataMode.Normal)
-                LuftData.Update(Skip, Take, () => Data.Hours.Select(mu => mu.RelativeHumidity));
+            if (DataMode == ChartDataMode.Hour)
+                LuftData.Update(Skip, Take, () => Data.Hours.Select(mu => (float)mu.RelativeHumidity));
             else
-                LuftData.UpdateDay(() => Data.Days.Select(mu => mu.AverageRelativeHumidity));
+                LuftData.UpdateDay(() => Data.Days.Select(mu => (float)mu.AverageRelativeHumidity));
 
             // Fixed 0 to 100 scale, so the line height is the percentage itself and does not
             // depend on the data range.

@@ -94,7 +94,7 @@ namespace WetterApp.Charts
         public override void UpdateData()
         {
             base.UpdateData();
-            if (DataMode == ChartDataMode.Hourly)
+            if (DataMode == ChartDataMode.Hour)
             {
                 PercentData.Update(Skip, Take, () => Data.Hours.Select(mu => (float)mu.PrecipitationRisk));
                 BarData.Update(Skip, Take, () => Data.Hours.Select(mu => (float)mu.Precipitation));
@@ -208,14 +208,14 @@ namespace WetterApp.Charts
                             if (BarData.CurrentVals[di.Value] > 0)
                             {
                                 // Snow is chosen from WetterType in hourly mode and WeatherType in
-                                // day mode. Only SnowLight and Snow count; every other type gets
+                                // day mode. Only snow showers and snowfall count; every other type gets
                                 // the drop.
                                 if ((DataMode == ChartDataMode.Day &&
-                                    (CurrentDayData[di.Value].WeatherType == WetterType.SnowLight ||
-                                    CurrentDayData[di.Value].WeatherType == WetterType.Snow)) ||
-                                    (DataMode == ChartDataMode.Hourly &&
-                                    (CurrentData[di.Value].WetterType == WetterType.SnowLight ||
-                                    CurrentData[di.Value].WetterType == WetterType.Snow)))
+                                    (CurrentDayData[di.Value].WeatherType == WetterType.BewoelktMitSchneeschauern ||
+                                    CurrentDayData[di.Value].WeatherType == WetterType.DichtBewoelktMitSchneefall)) ||
+                                    (DataMode == ChartDataMode.Hour &&
+                                    (CurrentData[di.Value].WetterType == WetterType.BewoelktMitSchneeschauern ||
+                                    CurrentData[di.Value].WetterType == WetterType.DichtBewoelktMitSchneefall)))
                                 {
                                     DrawSvgPaths(canvas, new List<string> { "m5.263 11.5v-11", "m6.88 1.471-1.618 1.294-1.618-1.294", "m3.645 10.529 1.618-1.294 1.618 1.294", "m0.5 8.75 9.526-5.5", "m9.992 5.136-1.93-0.754 0.159-1.028 0.156-1.024", "m0.532 6.864 1.93 0.754-0.312 2.048", "m10.026 8.75-9.526-5.5", "m2.15 2.334 0.156 1.02 0.156 1.024-0.963 0.376-0.965 0.377", "m8.377 9.666-0.312-2.048 1.93-0.754" }, new SKRect(col.Left, col.Top, col.Right, col.Bottom), SnowflakePaint);
                                 }
@@ -246,16 +246,16 @@ namespace WetterApp.Charts
                                 // amount label and icon agree.
                                 col = CS.PaddRect(col, 0.3f, 0.4f, 0.3f, 0f);
                                 string u = "";
-                                if (DataMode == ChartDataMode.Hourly)
-                                    u = CurrentData[di.Value].WetterType == WetterType.SnowLight ||
-                                        CurrentData[di.Value].WetterType == WetterType.Snow
-                                    ? PrecipitationType.IconPrecip.GetUnit()
-                                    : PrecipitationType.Precipitation.GetUnit();
+                                if (DataMode == ChartDataMode.Hour)
+                                    u = CurrentData[di.Value].WetterType == WetterType.BewoelktMitSchneeschauern ||
+                                        CurrentData[di.Value].WetterType == WetterType.DichtBewoelktMitSchneefall
+                                    ? PrecipitationType.Schnee.GetUnit()
+                                    : PrecipitationType.Regen.GetUnit();
                                 else
-                                    u = CurrentDayData[di.Value].WeatherType == WetterType.SnowLight ||
-                                        CurrentDayData[di.Value].WeatherType == WetterType.Snow
-                                    ? PrecipitationType.IconPrecip.GetUnit()
-                                    : PrecipitationType.Precipitation.GetUnit();
+                                    u = CurrentDayData[di.Value].WeatherType == WetterType.BewoelktMitSchneeschauern ||
+                                        CurrentDayData[di.Value].WeatherType == WetterType.DichtBewoelktMitSchneefall
+                                    ? PrecipitationType.Schnee.GetUnit()
+                                    : PrecipitationType.Regen.GetUnit();
                                 // Labels use TargetVals rather than CurrentVals, so the text shows
                                 // final numbers while the bars animate.
                                 DrawText(canvas, col, BarData.TargetVals[di.Value].ToString(), BarPaint, ref TextMin, u, BarPaintSmall);

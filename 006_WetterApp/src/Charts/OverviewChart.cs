@@ -180,7 +180,7 @@ namespace WetterApp.Charts
         internal override void Update(SKCanvas canvas, SKSurface surface, SKImageInfo info)
         {
             // The background colour tells hourly and weekly views apart.
-            if (DataMode == ChartDataMode.Hourly)
+            if (DataMode == ChartDataMode.Hour)
                 canvas.Clear(BackgroundColor);
             else
                 canvas.Clear(BackgroundColorWoche);
@@ -217,21 +217,21 @@ namespace WetterApp.Charts
                             CS.ForEachRow(new List<float> { 0.1f, 0.39f, 0.02f, 0.39f, 0.1f }, row, (ri, rowX) =>
                             {
                                 string u = "";
-                                // Snow types switch the amount unit to the IconPrecip unit;
-                                // anything else uses the Precipitation unit.
-                                if (DataMode == ChartDataMode.Hourly)
-                                    u = CurrentData[di.Value].WetterType == WetterType.SnowLight ||
-                                        CurrentData[di.Value].WetterType == WetterType.Snow
-                                    ? PrecipitationType.IconPrecip.GetUnit()
-                                    : PrecipitationType.Precipitation.GetUnit();
+                                // Snow types switch the amount unit to the snow unit;
+                                // anything else uses the rain unit.
+                                if (DataMode == ChartDataMode.Hour)
+                                    u = CurrentData[di.Value].WetterType == WetterType.BewoelktMitSchneeschauern ||
+                                        CurrentData[di.Value].WetterType == WetterType.DichtBewoelktMitSchneefall
+                                    ? PrecipitationType.Schnee.GetUnit()
+                                    : PrecipitationType.Regen.GetUnit();
                                 else
-                                    u = CurrentDayData[di.Value].WeatherType == WetterType.SnowLight ||
-                                        CurrentDayData[di.Value].WeatherType == WetterType.Snow
-                                    ? PrecipitationType.IconPrecip.GetUnit()
-                                    : PrecipitationType.Precipitation.GetUnit();
+                                    u = CurrentDayData[di.Value].WeatherType == WetterType.BewoelktMitSchneeschauern ||
+                                        CurrentDayData[di.Value].WeatherType == WetterType.DichtBewoelktMitSchneefall
+                                    ? PrecipitationType.Schnee.GetUnit()
+                                    : PrecipitationType.Regen.GetUnit();
 
 
-                                if (DataMode == ChartDataMode.Hourly)
+                                if (DataMode == ChartDataMode.Hour)
                                 {
                                     if (ri == 1)
                                     {
@@ -261,7 +261,7 @@ namespace WetterApp.Charts
                         {
                             // Hourly shows a single temperature. Day mode stacks max above min
                             // using the same two-line split as precipitation.
-                            if (DataMode == ChartDataMode.Hourly)
+                            if (DataMode == ChartDataMode.Hour)
                             {
                                 DrawText(canvas, row, CurrentData[di.Value].AirTemperature.ToString() + "°", BarPaint, ref TextMin);
                             }
@@ -284,7 +284,7 @@ namespace WetterApp.Charts
                         }
                         else if (rowType == "wind")
                         {
-                            if (DataMode == ChartDataMode.Hourly)
+                            if (DataMode == ChartDataMode.Hour)
                             {
                                 DrawText(canvas, row, CurrentData[di.Value].Windspeed.ToString(), BarPaint, ref TextMin, "km/h", BarPaintSmall, true);
                             }
@@ -295,7 +295,7 @@ namespace WetterApp.Charts
                         }
                         else if (rowType == "feucht")
                         {
-                            if (DataMode == ChartDataMode.Hourly)
+                            if (DataMode == ChartDataMode.Hour)
                             {
                                 DrawText(canvas, row, CurrentData[di.Value].RelativeHumidity.ToString(), BarPaint, ref TextMin, "%", BarPaintSmall, false, 1.2f);
                             }
@@ -306,7 +306,7 @@ namespace WetterApp.Charts
                         }
                         else if (rowType == "druck")
                         {
-                            if (DataMode == ChartDataMode.Hourly)
+                            if (DataMode == ChartDataMode.Hour)
                             {
                                 DrawText(canvas, row, CurrentData[di.Value].AirPressure.ToString(), BarPaint, ref TextMin, "hPa", BarPaintSmall, true);
                             }

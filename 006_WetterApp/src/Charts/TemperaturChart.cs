@@ -48,11 +48,11 @@ namespace WetterApp.Charts
             base.UpdateData();
             // In day mode both series share one range, max taken from the max series and min from
             // the min series, so the two curves use the same vertical scale.
-            TempMinData.UpdateDay(() => Data.Days.Select(mu => mu.TemperatureMin));
+            TempMinData.UpdateDay(() => Data.Days.Select(mu => (float)mu.TemperatureMin));
 
             if (DataMode != ChartDataMode.Hour)
             {
-                TempData.UpdateDay(() => Data.Days.Select(mu => mu.TemperatureMax));
+                TempData.UpdateDay(() => Data.Days.Select(mu => (float)mu.TemperatureMax));
                 TempData.TargetMin = TempMinData.TargetMin;
                 TempMinData.TargetMax = TempData.TargetMax;
             }

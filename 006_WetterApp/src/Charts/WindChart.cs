@@ -69,12 +69,12 @@ namespace WetterApp.Charts
             }
             else
             {
-                WindData.UpdateDay(() => Data.Days.Select(mu => mu.AverageWindspeed));
+                WindData.UpdateDay(() => Data.Days.Select(mu => (float)mu.AverageWindspeed));
                 // Daily gusts are built from the hourly data, grouped by calendar date and taking
                 // the highest gust of each day, rounded to whole km/h. The order of days follows
                 // the first appearance of each date in the hourly list.
                 BoenData.UpdateDay(() => Data.Hours.GroupBy(mu => mu.Timestamp.Date).Select(mu => (float)System.Math.Round(mu.Max(mx => mx.Windpeak))));
-                WDData.UpdateDay(() => Data.Days.Select(mu => mu.AverageWinddirection));
+                WDData.UpdateDay(() => Data.Days.Select(mu => (float)mu.AverageWinddirection));
             }
 
             // The wind curve takes the gust maximum so both curves share one vertical scale; gusts
@@ -131,7 +131,7 @@ namespace WetterApp.Charts
                 // sub-row indices 1..3 keep the same meaning in both modes.
                 space2 = new List<float> { .0001f, .45f, .45f, .10f };
             }
-            rcell.ForEachRow(height, (ri, row) =>
+            CS.ForEachRow(height, rcell, (ri, row) =>
             {
                 if (ri == 1 && !IsOverlay)
                 {
@@ -145,13 +145,13 @@ namespace WetterApp.Charts
                 }
                 else if (ri == 2)
                 {
-                    row.ForEachColumn((c, di, col) =>
+                    CS.ForEachColumn(row, (c, di, col) =>
                     {
-                        col.ForEachRow(space2, (ri2, row) =>
+                        CS.ForEachRow(space2, col, (ri2, row) =>
                         {
                             if (di.HasValue && !IsOverlay)
                             {
-                                var r = row.PaddRect(0, .2f);
+                                var r = CS.PaddRect(row, 0, .2f);
 
                                 if (ri2 == 0 && DataMode != ChartDataMode.Day)
                                 {
@@ -183,12 +183,12 @@ namespace WetterApp.Charts
 
 
                                         var f2 = TextMin * .5f;
-                                        var r2 = row.PaddRect(0, .8f, 0, 0);
+                                        var r2 = CS.PaddRect(row, 0, .8f, 0, 0);
                                         DrawText(canvas, r2, GetWindDirection(WDData.TargetVals[di.Value]).ToString(), DefaultTextPaint, ref f2, null, null, false);
                                     }
                                     else
                                     {
-                                        var r2 = row.PaddRect(.4f, 0f);
+                                        var r2 = CS.PaddRect(row, .4f, 0f);
                                         canvas.DrawLine(r2.Left, r2.MidY, r2.Right, r2.MidY, ArrowPaint);
                                     }
 
@@ -208,13 +208,13 @@ namespace WetterApp.Charts
                             }
                             else if (IsOverlay)
                             {
-                                var r = row.PaddRect(0, .2f);
+                                var r = CS.PaddRect(row, 0, .2f);
 
                                 if (ri2 == 1)
                                 {
                                     if (first)
                                     {
-                                        var r3 = r.PaddRect(0, 0, .6f, 0);
+                                        var r3 = CS.PaddRect(r, 0, 0, .6f, 0);
                                         var f3 = TextMin * .5f;
                                         canvas.Save();
                                         canvas.RotateDegrees(-90, r3.MidX, r3.MidY);
@@ -226,7 +226,7 @@ namespace WetterApp.Charts
                                 {
                                     if (first)
                                     {
-                                        var r3 = r.PaddRect(0, 0, .6f, 0);
+                                        var r3 = CS.PaddRect(r, 0, 0, .6f, 0);
                                         var f3 = TextMin * .5f;
                                         canvas.Save();
                                         canvas.RotateDegrees(-90, r3.MidX, r3.MidY);
@@ -240,7 +240,7 @@ namespace WetterApp.Charts
                                     {
                                         first = false;
                                         var f3 = TextMin * .5f;
-                                        var r3 = r.PaddRect(3f, .4f, 0, 0);
+                                        var r3 = CS.PaddRect(r, 3f, .4f, 0, 0);
                                         // This rectangle replaces the padded one above, so only
                                         // the right half of the cell starting at its centre is
                                         // used for the limit text.
@@ -259,7 +259,7 @@ namespace WetterApp.Charts
             // curves and column backgrounds.
             if (!IsOverlay)
             {
-                rcell.ForEachRow(height, (ri, row) =>
+                CS.ForEachRow(height, rcell, (ri, row) =>
                 {
                     if (ri == 1)
                     {

@@ -1,7 +1,6 @@
 using AppToolsV3.Api;
 using AppToolsV3.LocalDB.LiteDB;
 using DATEN;
-using DATEN.DataTransferObjects.Shared;
 using BrameLor.Sync.Api.Requests;
 using BrameLor.Sync.Controller;
 using System;

@@ -3,7 +3,6 @@ using AppToolsV3.Helpers.Extensions;
 using AppToolsV3.LocalDB.LiteDB;
 using AppToolsV3.Logging;
 using DATEN;
-using DATEN.DataTransferObjects.Shared;
 using BrameLor.Sync.Api.Requests;
 using BrameLor.Sync.Controller;
 using BrameLor.Sync.Models;
@@ -39,7 +38,7 @@ public class WerbeanzeigenBilderController : BaseController
     {
         // Without a connection nothing is loaded, and local pictures are neither downloaded nor
         // deleted.
-        if(AppToolsV3.Services.ConnectionService.Instance.Connection != AppToolsV3.Services.ConnectionState.Connected)
+        if(AppToolsV3.Services.ConnectionService.Instance.Connection != AppToolsV3.Services.ConnectionState.Online)
         {
             return;
         }

@@ -1,5 +1,4 @@
 using AppToolsV3.Api;
-using DATEN.DataTransferObjects.Shared;
 using ServiceStack;
 using System;
 

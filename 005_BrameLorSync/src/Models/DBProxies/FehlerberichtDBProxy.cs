@@ -1,5 +1,4 @@
 using AppToolsV3;
-using AppToolsV3.Extensions;
 using AppToolsV3.LocalDB.LiteDB;
 using LiteDB;
 using BrameLor.Sync.Api;

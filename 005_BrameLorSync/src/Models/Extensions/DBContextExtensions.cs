@@ -1,4 +1,5 @@
 using AppToolsV3.LocalDB.LiteDB;
+using System.Collections.Generic;
 using LiteDB;
 using BrameLor.Sync.Api;
 using BrameLor.Sync.Models.Dto;
@@ -17,7 +18,7 @@ namespace BrameLor.Sync.Models.Extensions
                 .Id(x => x.ID, true);
         }
 
-        public static LiteCollection<WeatherDataDto> WeatherData(this DBContext context)
+        public static ILiteCollection<WeatherDataDto> WeatherData(this DBContext context)
         {
             // EnsureIndex runs on every call, so each caller gets a collection indexed by name and
             // postal code without a separate setup step.
@@ -27,17 +28,17 @@ namespace BrameLor.Sync.Models.Extensions
             return col;
         }
 
-        public static LiteCollection<WeatherSyncErrorDto> WeatherSyncErrorDtos(this DBContext context)
+        public static ILiteCollection<WeatherSyncErrorDto> WeatherSyncErrorDtos(this DBContext context)
         {
             return context.GetNamedCollection<WeatherSyncErrorDto>("WeatherSyncErrorDtos");
         }
 
-        public static LiteCollection<SpruchFarbschemaDto> SpruchFarbschemaDtos(this DBContext context)
+        public static ILiteCollection<SpruchFarbschemaDto> SpruchFarbschemaDtos(this DBContext context)
         {
             return context.GetNamedCollection<SpruchFarbschemaDto>("SpruchFarbschemaDtos");
         }
 
-        public static LiteCollection<SpruchDefinitionDto> SpruchDefinitionDtos(this DBContext context)
+        public static ILiteCollection<SpruchDefinitionDto> SpruchDefinitionDtos(this DBContext context)
         {
             var col = context.GetNamedCollection<SpruchDefinitionDto>("SpruchDefinitionDtos");
             // Indexed because sayings are looked up by date.
@@ -45,12 +46,12 @@ namespace BrameLor.Sync.Models.Extensions
             return col;
         }
 
-        public static LiteCollection<wetter_Werbeanzeigen> WetterWerbeanzeigen(this DBContext context)
+        public static ILiteCollection<wetter_Werbeanzeigen> WetterWerbeanzeigen(this DBContext context)
         {
             return context.GetNamedCollection<wetter_Werbeanzeigen>("WetterWerbeanzeigen");
         }
 
-        public static LiteCollection<wetter_Zeitplanung> WetterZeitplanung(this DBContext context)
+        public static ILiteCollection<wetter_Zeitplanung> WetterZeitplanung(this DBContext context)
         {
             var col = context.GetNamedCollection<wetter_Zeitplanung>("WetterZeitplanung");
             // Schedule entries are looked up by the ad they belong to.
@@ -58,14 +59,14 @@ namespace BrameLor.Sync.Models.Extensions
             return col;
         }
 
-        public static LiteCollection<WerbungInfoDto> WerbungInfoDtos(this DBContext context)
+        public static ILiteCollection<WerbungInfoDto> WerbungInfoDtos(this DBContext context)
         {
             var col = context.GetNamedCollection<WerbungInfoDto>("WerbungInfoDtos");
             col.EnsureIndex(x => x.IdWerbeanzeige);
             return col;
         }
 
-        internal static LiteCollection<wetter_Fehlerbericht> Fehlerberichte(this DBContext context)
+        internal static ILiteCollection<wetter_Fehlerbericht> Fehlerberichte(this DBContext context)
         {
             return context.GetNamedCollection<wetter_Fehlerbericht>("Fehlerberichte");
         }
@@ -82,9 +83,18 @@ namespace BrameLor.Sync.Models.Extensions
         /// Removes the stored forecast whose id equals the city id, so forecast ids must match city
         /// ids.
         /// </summary>
-        public static void Delete(this LiteCollection<WeatherDataDto> collection, CityDto city)
+        public static void Delete(this ILiteCollection<WeatherDataDto> collection, CityDto city)
         {
             collection.Delete(city.Id);
+        }
+
+        /// <summary>
+        /// Deletes every document, then inserts the given set.
+        /// </summary>
+        public static void Replace<T>(this ILiteCollection<T> collection, IEnumerable<T> items)
+        {
+            collection.DeleteAll();
+            collection.Insert(items);
         }
     }
 }

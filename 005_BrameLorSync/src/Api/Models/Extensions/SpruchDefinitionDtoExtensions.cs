@@ -1,4 +1,3 @@
-using DATEN.DataTransferObjects.Shared;
 using BrameLor.Sync.Controller;
 
 namespace BrameLor.Sync.Api.Models.Extensions;
