@@ -5,7 +5,7 @@ using System.Threading;
 using AppToolsV3;
 using AppToolsV3.Helpers.Extensions;
 using AppToolsV3.Logging;
-using AppToolsV3.Models.MessagingEvents;
+using static AppToolsV3.Models.MessagingEvents;
 using BrameLor.Models.Helpers;
 using BrameLor.Views.Pages;
 using Xamarin.Essentials;

@@ -14,7 +14,7 @@ namespace BrameLor
 {
     public static class WetInitialize
     {
-        readonly static Logger _logger = Logger.Create();
+        readonly static Logger _logger = new Logger();
 
         public static void Init()
         {

@@ -5,7 +5,6 @@ using AppToolsV3.Services;
 using AppToolsV3.Views.Controls.Dialogs;
 using AppToolsV3.Views.Pages.Interfaces;
 using BrameLor.Sync.Api;
-using BrameLor.Sync.Configuration;
 using BrameLor.Views.Controls.Dialogs;
 using System;
 using System.Collections.Generic;
@@ -30,7 +29,7 @@ namespace BrameLor.Controller
 
 		public async Task<List<OSMFeature>> SearchFor(string searchString)
 		{
-			if (ConnectionService.Instance.Connection != ConnectionState.Connected)
+			if (ConnectionService.Instance.Connection != ConnectionState.Online)
 			{
 				return null;
 			}
@@ -107,7 +106,7 @@ namespace BrameLor.Controller
 
 		public async Task<ResultDto> SearchFor(OSMFeature wetterOrt)
 		{
-			if (ConnectionService.Instance.Connection != ConnectionState.Connected)
+			if (ConnectionService.Instance.Connection != ConnectionState.Online)
 			{
 				return null;
 			}
@@ -124,7 +123,7 @@ namespace BrameLor.Controller
 
 		public async Task<(LocationHelper.LocationResult, ResultDto)> SearchCurrentLocation()
 		{
-			if (ConnectionService.Instance.Connection != ConnectionState.Connected)
+			if (ConnectionService.Instance.Connection != ConnectionState.Online)
 			{
 				return (null, null);
 			}
@@ -155,7 +154,7 @@ namespace BrameLor.Controller
 			{
 				// The settings prompt is only wired up when the active page is a flyout page,
 				// because the dialog needs one to open on.
-				locationHelper.OnAskForOpenSettings = async () => await new KeinZugriffAufStandortDialog(flyoutPage).OpenAndAwaitChooseAsync().ConfigureAwait(false) == DialogFlyoutExtensions.ChooseResult.Yes;
+				locationHelper.OnAskForOpenSettings = async () => await new KeinZugriffAufStandortDialog(flyoutPage).OpenAndAwaitChooseAsync().ConfigureAwait(false) == DialogFlyoutExtensions.ChooseResult.Second;
 			}
 
 			LocationHelper.LocationResult? result = await locationHelper.GetLocationAsync(cts.Token).ConfigureAwait(false);

@@ -16,13 +16,13 @@ namespace BrameLor.Models.Extensions
             {
                 switch (moon.Phase.Value)
                 {
-                    case MoonPhase.NewMoon:
+                    case MoonPhase.New:
                         iconPath = "BrameLor.Resources.Svg.Mondphasen.1-Neumond.svg";
                         break;
-                    case MoonPhase.FullMoon:
+                    case MoonPhase.Full:
                         iconPath = "BrameLor.Resources.Svg.Mondphasen.5-Vollmond.svg";
                         break;
-                    case MoonPhase.FirstQuarter:
+                    case MoonPhase.Half:
                         // First quarter uses Age to choose between the waxing icon (up to 14) and
                         // the waning icon.
                         if (moon.Age <= 14)

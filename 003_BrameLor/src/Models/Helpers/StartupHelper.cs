@@ -3,7 +3,6 @@ using AppToolsV3.Api;
 using AppToolsV3.Helpers;
 using AppToolsV3.Logging;
 using AppToolsV3.Modules.VersionCheck;
-using AppToolsV3.Notification;
 using AppToolsV3.Views.Navigation;
 using BrameLor.Sync.Controller;
 using BrameLor.Views.Pages.Intro;

@@ -36,7 +36,7 @@ namespace BrameLor.ViewModels.Weather
         {
             get
             {
-                if (Data.PrecipitationType == PrecipitationType.Snow)
+                if (Data.PrecipitationType == PrecipitationType.Schnee)
                     return SchneeIconHelper.GetIcon(Data.Precipitation);
                 else
                     return RegenIconHelper.GetIcon(Data.Precipitation);
@@ -54,37 +54,37 @@ namespace BrameLor.ViewModels.Weather
         /// Each table lists thresholds in ascending order with the icon for values from that
         /// threshold upward; e.g. a peak of 30 falls at or above 25 and below 39.
         /// </summary>
-        private static readonly IconHelper WindstaerkeIconHelper = new IconHelper("ParameterIcons", new IconHelper.IconDefinition("icon_Niederschlag_0", 0),
+        private static readonly IconHelper WindstaerkeIconHelper = new IconHelper("ParameterIcons", new[] { new IconHelper.IconDefinition("icon_Niederschlag_0", 0),
                                                                                                     new IconHelper.IconDefinition("icon_Windboeen_1", 1),
                                                                                                     new IconHelper.IconDefinition("icon_Windboeen_2", 25),
-                                                                                                    new IconHelper.IconDefinition("icon_Windboeen_3", 39));
+                                                                                                    new IconHelper.IconDefinition("icon_Windboeen_3", 39) });
 
-        private static readonly IconHelper WindIconHelper = new IconHelper("ParameterIcons", new IconHelper.IconDefinition("icon_Niederschlag_0", 0),
+        private static readonly IconHelper WindIconHelper = new IconHelper("ParameterIcons", new[] { new IconHelper.IconDefinition("icon_Niederschlag_0", 0),
                                                                                                     new IconHelper.IconDefinition("icon_Wind_1", 1),
                                                                                                     new IconHelper.IconDefinition("icon_Wind_2", 20),
-                                                                                                    new IconHelper.IconDefinition("icon_Wind_3", 31));
+                                                                                                    new IconHelper.IconDefinition("icon_Wind_3", 31) });
 
         /// <summary>
         /// The temperature table starts at 0, so where values below zero end up depends on how
         /// IconHelper treats them.
         /// </summary>
-        private static readonly IconHelper IconHelper = new IconHelper("ParameterIcons", new IconHelper.IconDefinition("icon_Temperatur_1", 0),
+        private static readonly IconHelper IconHelper = new IconHelper("ParameterIcons", new[] { new IconHelper.IconDefinition("icon_Temperatur_1", 0),
                                                                                          new IconHelper.IconDefinition("icon_Temperatur_2", 11),
-                                                                                         new IconHelper.IconDefinition("icon_Temperatur_3_1", 26));
+                                                                                         new IconHelper.IconDefinition("icon_Temperatur_3_1", 26) });
 
-        private static readonly IconHelper RegenIconHelper = new IconHelper("ParameterIcons", new IconHelper.IconDefinition("icon_Niederschlag_0", 0.0),
+        private static readonly IconHelper RegenIconHelper = new IconHelper("ParameterIcons", new[] { new IconHelper.IconDefinition("icon_Niederschlag_0", 0.0),
                                                                                                new IconHelper.IconDefinition("icon_Niederschlag_1", 1),
                                                                                                new IconHelper.IconDefinition("icon_Niederschlag_2", 3),
-                                                                                               new IconHelper.IconDefinition("icon_Niederschlag_3", 6));
+                                                                                               new IconHelper.IconDefinition("icon_Niederschlag_3", 6) });
 
-        private static readonly IconHelper SchneeIconHelper = new IconHelper("ParameterIcons", new IconHelper.IconDefinition("icon_Niederschlag_0", 0.0),
+        private static readonly IconHelper SchneeIconHelper = new IconHelper("ParameterIcons", new[] { new IconHelper.IconDefinition("icon_Niederschlag_0", 0.0),
                                                                                                new IconHelper.IconDefinition("icon_Schnee_1", 1),
                                                                                                new IconHelper.IconDefinition("icon_Schnee_2", 3),
-                                                                                               new IconHelper.IconDefinition("icon_Schnee_3", 6));
+                                                                                               new IconHelper.IconDefinition("icon_Schnee_3", 6) });
 
-        private static readonly IconHelper LuftfeuchteHelper = new IconHelper("ParameterIcons", new IconHelper.IconDefinition("icon_Luftfeuchtigkeit_1", 0.0),
+        private static readonly IconHelper LuftfeuchteHelper = new IconHelper("ParameterIcons", new[] { new IconHelper.IconDefinition("icon_Luftfeuchtigkeit_1", 0.0),
                                                                                                new IconHelper.IconDefinition("icon_Luftfeuchtigkeit_2", 50),
-                                                                                               new IconHelper.IconDefinition("icon_Luftfeuchtigkeit_3", 76));
+                                                                                               new IconHelper.IconDefinition("icon_Luftfeuchtigkeit_3", 76) });
 
 
         #region Methods
@@ -146,22 +146,22 @@ namespace BrameLor.ViewModels.Weather
         public static List<WetterItem> WetterItems { get; } = new List<WetterItem>()
         {
             null,
-            new WetterItem(WetterType.KeineBewoelkung,"wolkenlos"),
-            new WetterItem(WetterType.Heiss,"heiß"),
-            new WetterItem(WetterType.Gering_Bewoelkt,"gering bewölkt"),
+            new WetterItem(WetterType.Wolkenlos,"wolkenlos"),
+            new WetterItem(WetterType.SonnigUndHeiss,"heiß"),
+            new WetterItem(WetterType.LeichtBewoelkt,"gering bewölkt"),
             new WetterItem(WetterType.Bewoelkt,"wolkig"),
-            new WetterItem(WetterType.Regenschauer,"Regenschauer"),
-            new WetterItem(WetterType.Schneeregenschauer,"Schneeregen-Schauer"),
-            new WetterItem(WetterType.Schneeschauer,"Schneeschauer"),
-            new WetterItem(WetterType.Stark_Bewoelkt,"dicht bewölkt"),
-            new WetterItem(WetterType.Regen,"Regen"),
-            new WetterItem(WetterType.Starkregen,"ergiebiger Regen"),
-            new WetterItem(WetterType.Schneefall,"Schneefall"),
-            new WetterItem(WetterType.Schneeregen,"Schneeregen"),
+            new WetterItem(WetterType.BewoelktMitSchauern,"Regenschauer"),
+            new WetterItem(WetterType.BewoelktMitSchneeregen,"Schneeregen-Schauer"),
+            new WetterItem(WetterType.BewoelktMitSchneeschauern,"Schneeschauer"),
+            new WetterItem(WetterType.StarkBewoelkt,"dicht bewölkt"),
+            new WetterItem(WetterType.DichtBewoelktMitRegen,"Regen"),
+            new WetterItem(WetterType.ErgiebigerRegen,"ergiebiger Regen"),
+            new WetterItem(WetterType.DichtBewoelktMitSchneefall,"Schneefall"),
+            new WetterItem(WetterType.DichtBewoelktMitSchneeregen,"Schneeregen"),
             new WetterItem(WetterType.Gewitter,"Gewitter"),
             new WetterItem(WetterType.Nebel,"Nebel"),
             new WetterItem(WetterType.Hochnebel,"Hochnebel"),
-            new WetterItem(WetterType.Sonnig,"heiter")
+            new WetterItem(WetterType.MeistSonnig,"heiter")
         };
 
         public class WetterItem

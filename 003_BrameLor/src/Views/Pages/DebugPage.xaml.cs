@@ -21,7 +21,7 @@ namespace BrameLor.Views.Pages
         public DebugPage()
         {
             // Logs the opening of the page together with the current session username.
-            _ = _logger.Info("Seite geöffnet", (Exception)null, new[] {"Seite", nameof(DebugPage), "Username", AppToolsV3.Api.SessionHelper.Username});
+            _logger.Info("Seite geöffnet", (Exception)null, new[] {"Seite", nameof(DebugPage), "Username", AppToolsV3.Api.SessionHelper.Username});
             InitializeComponent();
             if (!AppToolsV3.StaticValues.IsDebugMode)
             {
@@ -109,7 +109,7 @@ namespace BrameLor.Views.Pages
         public static void ActivateDebug(bool isCallFromInit = false)
         {
             AppToolsV3.StaticValues.IsDebugMode = true;
-            Logger.DefaultLogLevel = LogLevel.Information;
+            Logger.DefaultLogLevel = LogLevel.Info;
             AppToolsV3.StaticValues.Logger = new CombinedLogger(new DebugConsoleLogger(),
                                                                 new NetworkLogger(),
                                                                 new AppCenterLogger());
@@ -139,7 +139,7 @@ namespace BrameLor.Views.Pages
         public static void DeactivateDebug()
         {
             AppToolsV3.StaticValues.IsDebugMode = false;
-            Logger.DefaultLogLevel = LogLevel.Warning;
+            Logger.DefaultLogLevel = LogLevel.Warn;
             AppToolsV3.StaticValues.Logger = new CombinedLogger(new AppCenterLogger());
         }
 

@@ -45,7 +45,7 @@ namespace BrameLor.Views.Pages
 		{
 			// Back closes the topmost flyout first; only with no flyout open does the page handle
 			// back normally.
-			if (this.RequestCloseTopFlyout() != IFlyoutPageExtensions.RequestCloseTopFlyoutResult.NoFlyoutOpen)
+			if (this.RequestCloseTopFlyout() != IFlyoutPageExtensions.RequestCloseTopFlyoutResult.NoFlyoutLeft)
 				return true;
 
 			return base.OnBackButtonPressed();

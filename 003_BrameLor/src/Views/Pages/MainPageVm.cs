@@ -47,7 +47,7 @@ namespace BrameLor.Views.Pages
 			if (viewToActivate == _currentView)
 				return;
 
-			_logger.Info("Tab geändert", tags: new[] { "Tab", viewToActivate.GetType().Name });
+			_logger.Info("Tab geändert", null, "Tab", viewToActivate.GetType().Name);
 
 			// The incoming view is made visible at zero opacity before the fade so both views
 			// overlap during the animation.

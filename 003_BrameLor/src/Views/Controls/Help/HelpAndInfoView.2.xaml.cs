@@ -4,16 +4,36 @@ using Xamarin.Forms.Xaml;
 
 using AppToolsV3;
 using AppToolsV3.Logging;
-using AppToolsV3.Xamarin;
-using AppToolsV3.Xamarin.Areas.Menu;
-
-using BrameLor.Common.Services;
+using AppToolsV3.Views.Controls;
+using AppToolsV3.Views.Extensions;
 
 namespace BrameLor.Views.Controls.Help
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class HelpAndInfoView : ContentView
     {
+        // The elements that InitializeComponent builds and the handlers it wires.
+        private Button BtnClose;
+        private Label LblSupport;
+        private Button BtnSupport;
+        private Label LblEmail;
+        private Button BtnEmail;
+        private Button BtnCloseBottom;
+
+        private void BtnClose_Clicked(object sender, System.EventArgs e)
+        {
+            this.GetParentOfType<FlyoutControl>().CloseAsync();
+        }
+
+        private void BtnSupport_Clicked(object sender, System.EventArgs e)
+        {
+            PhoneDialer.Open(LblSupport.Text);
+        }
+
+        private void BtnEmail_Clicked(object sender, System.EventArgs e)
+        {
+            Email.ComposeAsync(new EmailMessage(null, null, LblEmail.Text));
+        }
+
         #region    --  Class Methods and Constructors  --
         /// <summary>
         /// One logger shared by every instance of this view; the string passed is this file's

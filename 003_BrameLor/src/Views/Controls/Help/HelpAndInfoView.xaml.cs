@@ -1,5 +1,3 @@
-using BrameLor.Infrastructure;
-using BrameLor.Sync.Service;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

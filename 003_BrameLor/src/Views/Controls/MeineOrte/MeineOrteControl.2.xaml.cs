@@ -2,20 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using AppToolsV3.Collections;
 using AppToolsV3.Helpers.Extensions;
 using AppToolsV3.Logging;
 using AppToolsV3.Views;
 using AppToolsV3.Views.Controls;
-using AppToolsV3.Views.Converter;
 using AppToolsV3.Views.Extensions;
 using AppToolsV3.Views.Pages.Interfaces;
-using AppToolsV3.Views.TemplateSelectors;
 using BrameLor.Models;
-using BrameLor.Resources.Animations;
 using BrameLor.Sync.Controller;
 using BrameLor.Sync.Models.Dto;
-using BrameLor.Views.Controls.MeineOrte.Day;
-using BrameLor.Views.Controls.MeineOrte.Hour;
 using BrameLor.Views.Controls.MeineOrte.SearchOrt;
 using Xamarin.Forms;
 using static AppToolsV3.Helpers.Extensions.FlyoutExtensions;
@@ -42,7 +38,7 @@ namespace BrameLor.Views.Controls.MeineOrte
             control.ListViewItems.DragAndDropEndedCommand = new Command(UpdateOrderIndices);
         }
 
-        public ObservableRangeCollection<ViewModelBase> ViewModels { get; } = new ObservableRangeCollection<ViewModelBase>();
+        public AdvancedObservableCollection<ViewModelBase> ViewModels { get; } = new AdvancedObservableCollection<ViewModelBase>();
 
         public void ReloadVms()
         {

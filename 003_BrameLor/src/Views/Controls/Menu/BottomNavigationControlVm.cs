@@ -5,6 +5,7 @@ using AppToolsV3.Helpers.Extensions;
 using AppToolsV3.Views;
 using AppToolsV3.Views.Controls;
 using AppToolsV3.Views.Extensions;
+using AppToolsV3.Views.Pages.Interfaces;
 
 namespace BrameLor.Views.Controls.Menu
 {
@@ -47,7 +48,7 @@ namespace BrameLor.Views.Controls.Menu
         public OccupyingCommand ZahnradCommand => new OccupyingCommand(async () =>
         {
             var view = new FilterMenuView();
-            var flyout = new FlyoutControl("Zahnrad Menü", _control.GetParentPage())
+            var flyout = new FlyoutControl("Zahnrad Menü", _control.GetParentPage() as IFlyoutPage)
             {
                 InnerContent = view,
                 SafeAreaMode = FlyoutControl.SafeAreaModes.None

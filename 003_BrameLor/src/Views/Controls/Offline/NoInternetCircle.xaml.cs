@@ -66,7 +66,7 @@ namespace BrameLor.Views.Controls.Offline
 
                     // Status changes for other places are ignored. Only the place of the bound
                     // forecast can change this badge.
-                    if (args.OrtId != WeatherData.City.Id)
+                    if (args.idCity != WeatherData.City.Id)
                         return;
 
                     UpdateIsVisible();
@@ -91,17 +91,17 @@ namespace BrameLor.Views.Controls.Offline
 
                 switch (datenStatus)
                 {
-                    case DatenStatus.ValidDates:
+                    case DatenStatus.DatenVorhanden:
                         break;
                     // Missing data counts only while offline. With a connection, a download is
                     // expected, so the badge stays hidden.
-                    case DatenStatus.NoDates when ConnectionService.Instance.Connection != ConnectionState.Connected:
+                    case DatenStatus.KeineDatenVorhanden when ConnectionService.Instance.Connection != ConnectionState.Online:
                         shouldBeVisible = true;
                         Icon.SharedSource = "BrameLor.Resources.Svg.Dialogs.kein_internet_white_red_white.svg";
                         icon = IconStatus.NoInternet;
                         break;
                     // Outdated data shows the badge whatever the connection state is.
-                    case DatenStatus.InvalidDates:
+                    case DatenStatus.DatenVeraltet:
                         shouldBeVisible = true;
                         Icon.SharedSource = "BrameLor.Resources.Svg.Dialogs.exclamation_white_red_white.svg";
                         icon = IconStatus.NoData;
@@ -131,7 +131,7 @@ namespace BrameLor.Views.Controls.Offline
         private OccupyingCommand OpenCommand => _openCommand ??= new OccupyingCommand(async () =>
         {
             // The panels open from a flyout page. Without one as the parent, a tap does nothing.
-            if (GetParentPage() is not IFlyoutPage parent)
+            if (this.GetParentPage() is not IFlyoutPage parent)
                 return;
 
             switch (Status)

@@ -6,8 +6,6 @@ using AppToolsV3.Interfaces;
 using AppToolsV3.Logging;
 using AppToolsV3.Views.Controls;
 
-using Sharpnado.Presentation.Forms.CustomViews;
-
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -4,7 +4,6 @@ using AppToolsV3.Logging;
 using AppToolsV3.Views.Controls;
 using AppToolsV3.Views.Extensions;
 using AppToolsV3.Views.Pages.Interfaces;
-using AppToolsV3.Views.Pages.Modals;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -9,7 +9,6 @@ using AppToolsV3.Helpers;
 using AppToolsV3.Helpers.Extensions;
 using AppToolsV3.Logging;
 using AppToolsV3.Services;
-using AppToolsV3.Services.RestServices.Interfaces;
 using AppToolsV3.ViewModels;
 using AppToolsV3.Views.Controls;
 using AppToolsV3.Views.Pages.Interfaces;
@@ -47,8 +46,8 @@ namespace BrameLor.Views.Pages.Intro
 
         public bool IsShowBeforeSearch => !HasSearchText && !HasResults;
         public bool IsShowResults => HasResults;
-        public bool IsShowNoResults => HasSearchText && !HasResults && ConnectionService.Instance.Connection == ConnectionState.Connected;
-        public bool IsShowNoInternet => HasSearchText && !HasResults && ConnectionService.Instance.Connection != ConnectionState.Connected;
+        public bool IsShowNoResults => HasSearchText && !HasResults && ConnectionService.Instance.Connection == ConnectionState.Online;
+        public bool IsShowNoInternet => HasSearchText && !HasResults && ConnectionService.Instance.Connection != ConnectionState.Online;
 
         public bool HasSearchText => !string.IsNullOrWhiteSpace(SearchText);
         public bool HasResults => Results.Count > 0;
@@ -85,7 +84,7 @@ namespace BrameLor.Views.Pages.Intro
                     {
                         // With no connection the search is skipped and only the visibility flags
                         // are refreshed, which leads to IsShowNoInternet being displayed.
-                        if (ConnectionService.Instance.Connection != ConnectionState.Connected)
+                        if (ConnectionService.Instance.Connection != ConnectionState.Online)
                         {
                             Notify(
                                 nameof(SearchText),
@@ -230,7 +229,7 @@ namespace BrameLor.Views.Pages.Intro
             try
             {
                 ResultDto result;
-                if(vm.Type == ResultItemViewVm.ResultType.OpenStreetMap)
+                if(vm.Type == ResultItemViewVm.ResultType.Search)
                 {
                     result = await _wetLocationsController.SearchFor(new Location(vm.OSMFeature.Geometry.Coordinates[1], vm.OSMFeature.Geometry.Coordinates[0])).ConfigureAwait(true);
                     // Both a null and an empty answer are shown to the user as missing
@@ -277,7 +276,7 @@ namespace BrameLor.Views.Pages.Intro
                     element = result.ToWeatherDataDto();
                     // Only map features supply their own display name and postcode; a ResultDto
                     // keeps whatever ToWeatherDataDto produced.
-                    if (vm.Type == ResultItemViewVm.ResultType.OpenStreetMap)
+                    if (vm.Type == ResultItemViewVm.ResultType.Search)
                     {
                         element.DisplayName = vm.OSMFeature.ToDisplayName();
                         element.DisplayPlz = vm.OSMFeature.Properties.Postcode;
@@ -325,7 +324,7 @@ namespace BrameLor.Views.Pages.Intro
                 // When location access is denied or revoked, the page is unlocked and nothing is
                 // shown, even if a weather result exists.
                 if (locationResult != null && (
-                        locationResult.ErrorType == LocationResult.Type.AccessRevoked ||
+                        locationResult.ErrorType == LocationResult.Type.FeatureNotEnabled ||
                         locationResult.ErrorType == LocationResult.Type.PermissionDenied
                         ))
                 {

@@ -6,7 +6,7 @@ using AppToolsV3.Collections;
 using AppToolsV3.Commanding;
 using AppToolsV3.Helpers;
 using AppToolsV3.Helpers.Extensions;
-using AppToolsV3.Helpers.LocationHelper;
+using static AppToolsV3.Helpers.LocationHelper;
 using AppToolsV3.Logging;
 using AppToolsV3.Services;
 using AppToolsV3.Views;
@@ -35,8 +35,8 @@ namespace BrameLor.Views.Controls.MeineOrte.SearchOrt
 
         public bool IsShowBeforeSearch => !HasSearchText && !HasResults;
         public bool IsShowResults => HasResults;
-        public bool IsShowNoResults => HasSearchText && !HasResults && ConnectionService.Instance.Connection == ConnectionState.Connected;
-        public bool IsShowNoInternet => HasSearchText && !HasResults && ConnectionService.Instance.Connection != ConnectionState.Connected;
+        public bool IsShowNoResults => HasSearchText && !HasResults && ConnectionService.Instance.Connection == ConnectionState.Online;
+        public bool IsShowNoInternet => HasSearchText && !HasResults && ConnectionService.Instance.Connection != ConnectionState.Online;
 
         public bool HasSearchText => !string.IsNullOrWhiteSpace(SearchText);
         public bool HasResults => Results.Count > 0;
@@ -64,7 +64,7 @@ namespace BrameLor.Views.Controls.MeineOrte.SearchOrt
                 {
                     // When offline, no search is started. Only the visibility flags are refreshed,
                     // so the no-internet state shows for the current text.
-                    if (ConnectionService.Instance.Connection != ConnectionState.Connected)
+                    if (ConnectionService.Instance.Connection != ConnectionState.Online)
                     {
                         Notify(
                             nameof(IsShowBeforeSearch),
@@ -243,7 +243,7 @@ namespace BrameLor.Views.Controls.MeineOrte.SearchOrt
                 // A postcode-filter item holds only an OSM feature. The place is looked up again
                 // by its coordinates. GeoJSON stores them as [longitude, latitude], hence index 1
                 // is passed first.
-                if (vm.Type == OrtResultItemVm.ItemType.PlzFilter)
+                if (vm.Type == OrtResultItemVm.ResultType.Search)
                 {
                     result = await _wetLocationsController.SearchFor(new Location(vm.OSMFeature.Geometry.Coordinates[1], vm.OSMFeature.Geometry.Coordinates[0]));
                     // A null result and a result with zero matches are both treated as a
@@ -275,7 +275,7 @@ namespace BrameLor.Views.Controls.MeineOrte.SearchOrt
                 
                 var wValue = result.ToWeatherDataDto();
 
-                if (vm.Type == OrtResultItemVm.ItemType.PlzFilter)
+                if (vm.Type == OrtResultItemVm.ResultType.Search)
                 {
                     // For postcode items, the name and postcode from the OSM feature replace those
                     // from the lookup. They are the key for the local store below.
@@ -324,8 +324,8 @@ namespace BrameLor.Views.Controls.MeineOrte.SearchOrt
                 {
                     return;
                 }
-                if (t.Item1?.ErrorType == LocationResult.Type.LocationError 
-                    || t.Item1?.ErrorType == LocationResult.Type.PermissionNotGranted)
+                if (t.Item1?.ErrorType == LocationResult.Type.Exception 
+                    || t.Item1?.ErrorType == LocationResult.Type.PermissionDenied)
                 {
                     return;
                 }
