@@ -8,7 +8,6 @@ using AppToolsV3.Commanding;
 using AppToolsV3.Helpers.Extensions;
 using AppToolsV3.Logging;
 using AppToolsV3.Models;
-using AppToolsV3.Service;
 using AppToolsV3.Views.Extensions;
 using AppToolsV3.Views.Pages.Interfaces;
 using BrameLor.Models;

@@ -2,7 +2,6 @@ using System;
 
 using AppToolsV3.Helpers;
 using AppToolsV3.Helpers.Extensions;
-using AppToolsV3.Interfaces;
 using AppToolsV3.Logging;
 using AppToolsV3.Views.Controls;
 
