@@ -1,0 +1,19 @@
+using System;
+using System.IO;
+using System.Runtime.CompilerServices;
+
+namespace BrameLor.Tests.Sync
+{
+    static class FreshDevice
+    {
+        /// <summary>
+        /// The app keeps its LiteDB under the user's ApplicationData folder: tests get a fresh one.
+        /// </summary>
+        [ModuleInitializer]
+        internal static void Init()
+        {
+            if (Environment.GetEnvironmentVariable("XDG_CONFIG_HOME") == null)
+                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Directory.CreateTempSubdirectory("bramelor-tests").FullName);
+        }
+    }
+}
