@@ -599,6 +599,20 @@ namespace WetterApp.Charts
 
 			paint.TextSize = min;
 			var tsize = MeasureText(c, paint, CS);
+			// Starting from min, the text with its half-size unit is made small enough to fit the
+			// cell.
+			var need = tsize.Size;
+			if (!string.IsNullOrWhiteSpace(u))
+			{
+				var usize = MeasureText(u + "%", paint, CS);
+				need = below ? new SKSize(Math.Max(need.Width, usize.Width / 2), need.Height + usize.Height * 0.75f) : new SKSize(need.Width + usize.Width / 2, need.Height);
+			}
+			var fit = Math.Min(r.Width / need.Width, r.Height / need.Height);
+			if (fit > 0 && fit < 1)
+			{
+				paint.TextSize = min * fit;
+				tsize = MeasureText(c, paint, CS);
+			}
 			SKRect ssize = new SKRect();
 			SKRect psize = new SKRect();
 			SKRect csize = new SKRect();
