@@ -1,4 +1,4 @@
-// Stand-in for ServiceStack.Interfaces' DataAnnotations (PrimaryKey, AutoIncrement): markers on the DTO entities.
+// Stand-in for ServiceStack.Interfaces' DataAnnotations (PrimaryKey, AutoIncrement, AutoId, ForeignKey): markers on the DTO entities.
 using System;
 
 namespace ServiceStack.DataAnnotations
@@ -11,5 +11,21 @@ namespace ServiceStack.DataAnnotations
     [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field)]
     public class AutoIncrementAttribute : Attribute
     {
+    }
+
+    [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field)]
+    public class AutoIdAttribute : Attribute
+    {
+    }
+
+    [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field)]
+    public class ForeignKeyAttribute : Attribute
+    {
+        public ForeignKeyAttribute(Type type)
+        {
+            Type = type;
+        }
+
+        public Type Type { get; }
     }
 }
