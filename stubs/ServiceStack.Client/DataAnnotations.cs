@@ -23,9 +23,6 @@ namespace ServiceStack.DataAnnotations
     {
         public ForeignKeyAttribute(Type type)
         {
-            Type = type;
         }
-
-        public Type Type { get; }
     }
 }
