@@ -67,16 +67,6 @@ namespace AppToolsV3.Helpers.Extensions
             return text.IndexOf(s, contains, CompareOptions.IgnoreCase) >= 0;
         }
 
-        public static bool StartsWithIgnoreCase(this string s, string start)
-        {
-            if (s is null && start is null)
-                return true;
-            if (s is null || start is null)
-                return false;
-
-            return CultureInfo.CurrentCulture.CompareInfo.IsPrefix(s, start, CompareOptions.IgnoreCase);
-        }
-
         public static Stream ToStream(this string s)
         {
             MemoryStream stream = new MemoryStream();
