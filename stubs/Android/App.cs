@@ -1,0 +1,86 @@
+// Stand-in for Mono.Android: Android.App (Activity, ActivityAttribute) and the launcher that starts the activity marked MainLauncher.
+using System;
+using System.Linq;
+using System.Reflection;
+using Android.Content;
+using Android.OS;
+
+namespace Android.App
+{
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class ActivityAttribute : Attribute
+    {
+        public bool MainLauncher { get; set; }
+        public string Label { get; set; }
+        public string Icon { get; set; }
+        public string RoundIcon { get; set; }
+        public string Theme { get; set; }
+        public Content.PM.ConfigChanges ConfigurationChanges { get; set; }
+        public Content.PM.ScreenOrientation ScreenOrientation { get; set; }
+        public bool NoHistory { get; set; }
+    }
+
+    public class Activity : Context
+    {
+        protected virtual void OnCreate(Bundle savedInstanceState)
+        {
+        }
+
+        protected virtual void OnStart()
+        {
+        }
+
+        protected virtual void OnResume()
+        {
+        }
+
+        protected virtual void OnPause()
+        {
+        }
+
+        public virtual void OnBackPressed() => Finish();
+
+        public bool IsFinishing { get; private set; }
+
+        public void Finish()
+        {
+            if (IsFinishing)
+                return;
+            IsFinishing = true;
+            Screen.Print("[device] activity finished");
+            OnPause();
+        }
+
+        internal void Create(Bundle bundle) => OnCreate(bundle);
+
+        internal void Start() => OnStart();
+
+        internal void Resume() => OnResume();
+
+        internal void Pause() => OnPause();
+    }
+
+    /// <summary>What an Android build adds to the app: start the activity marked MainLauncher and hand the screen its input.</summary>
+    public static class Launcher
+    {
+        public static Type FindMainLauncher(Assembly assembly)
+            => assembly.GetTypes().FirstOrDefault(t => typeof(Activity).IsAssignableFrom(t) && t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true)
+               ?? throw new InvalidOperationException("No activity marked MainLauncher in " + assembly.GetName().Name);
+
+        /// <summary>Starts the app's launcher activity and runs the text screen on standard input/output until quit or end of input.</summary>
+        public static int Run(Assembly appAssembly)
+        {
+            var screen = Screen.Start(FindMainLauncher(appAssembly), Console.Out);
+            string line;
+            while ((line = Console.ReadLine()) != null)
+            {
+                var output = screen.Execute(line);
+                if (output.Length > 0)
+                    Console.Write(output);
+                if (screen.HasQuit)
+                    break;
+            }
+            return 0;
+        }
+    }
+}

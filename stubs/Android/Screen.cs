@@ -1,0 +1,672 @@
+// Stand-in for the phone's screen and touch (the renderers of Xamarin.Forms.Platform.Android): lays the app's pages out
+// at 411 x 823, follows page changes (Appearing/Disappearing), shows the visible elements as text and takes one command a line.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Input;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
+using Xamarin.Forms.Platform.Android;
+
+namespace Android.App
+{
+    public sealed class Screen
+    {
+        const double NavigationBarHeight = 56;
+        static readonly Rectangle ScreenArea = new Rectangle(0, 0, StandinDeviceInfo.Width, StandinDeviceInfo.Height);
+        static readonly object s_printLock = new object();
+
+        sealed class Node
+        {
+            public VisualElement Element;
+            public Cell Cell;
+            public int Depth;
+            public string Text;
+        }
+
+        sealed class RealizedItems
+        {
+            public readonly Dictionary<object, View> Views = new Dictionary<object, View>();
+        }
+
+        readonly TextWriter _direct;
+        readonly StringBuilder _buffer = new StringBuilder();
+        readonly MainLoop _loop = MainLoop.Instance;
+        readonly List<object> _alerts = new List<object>();
+        readonly ConditionalWeakTable<ItemsView, RealizedItems> _realized = new ConditionalWeakTable<ItemsView, RealizedItems>();
+        readonly ConditionalWeakTable<WebView, object> _webViews = new ConditionalWeakTable<WebView, object>();
+        FormsAppCompatActivity _activity;
+        List<Page> _chain = new List<Page>();
+        List<Node> _shown;
+
+        Screen(TextWriter direct) => _direct = direct;
+
+        /// <summary>The screen of the app running now.</summary>
+        public static Screen Current { get; private set; }
+
+        /// <summary>Set by the screen's `offline on|off`; the stand-in HTTP handler fails while offline.</summary>
+        public static bool IsOffline { get; internal set; }
+
+        public bool HasQuit { get; private set; }
+
+        /// <summary>Starts the activity on the phone's main thread, as the launcher does; the returned screen takes commands.</summary>
+        public static Screen Start(Type activityType) => Start(activityType, null);
+
+        internal static Screen Start(Type activityType, TextWriter direct)
+        {
+            var screen = new Screen(direct);
+            var loop = MainLoop.Instance;
+            if (direct == null && !(Console.Out is ScreenWriter))
+                Console.SetOut(new ScreenWriter(Console.Out));
+            loop.Invoke(() =>
+            {
+                Current?.Close();
+                Current = screen;
+                loop.Crash = e => Print("[crash] " + e);
+                loop.AfterWork = () => Current?.Refresh();
+                MessagingCenter.Subscribe<Page, AlertArguments>(screen, Page.AlertSignalName, (page, args) => screen.Alert(args));
+                MessagingCenter.Subscribe<Page, ActionSheetArguments>(screen, Page.ActionSheetSignalName, (page, args) => screen.Alert(args));
+                var activity = (Activity)Activator.CreateInstance(activityType);
+                activity.Create(null);
+                activity.Start();
+                activity.Resume();
+                screen.Refresh();
+                return true;
+            });
+            return screen;
+        }
+
+        void Close()
+        {
+            MessagingCenter.Unsubscribe<Page, AlertArguments>(this, Page.AlertSignalName);
+            MessagingCenter.Unsubscribe<Page, ActionSheetArguments>(this, Page.ActionSheetSignalName);
+            _activity?.Finish();
+            HasQuit = true;
+        }
+
+        internal void ApplicationLoaded(FormsAppCompatActivity activity)
+        {
+            _activity = activity;
+            _chain = new List<Page>();
+        }
+
+        /// <summary>A line of the phone's output: `[device] ...`, `[alert] ...`.</summary>
+        public static void Print(string line)
+        {
+            var screen = Current;
+            lock (s_printLock)
+            {
+                if (screen?._direct != null)
+                {
+                    screen._direct.WriteLine(line);
+                    screen._direct.Flush();
+                }
+                else if (screen != null)
+                    screen._buffer.AppendLine(line);
+                else
+                    ScreenWriter.Original.WriteLine(line);
+            }
+        }
+
+        string TakeBuffer()
+        {
+            lock (s_printLock)
+            {
+                var text = _buffer.ToString();
+                _buffer.Clear();
+                return text;
+            }
+        }
+
+        /// <summary>Runs one command line and returns what the screen prints for it (with the device lines printed since the last command).</summary>
+        public string Execute(string command)
+        {
+            command = command?.Trim() ?? "";
+            if (HasQuit || command.Length == 0)
+                return TakeBuffer();
+            var space = command.IndexOf(' ');
+            var verb = space < 0 ? command : command.Substring(0, space);
+            var rest = space < 0 ? "" : command.Substring(space + 1).Trim();
+            string output;
+            if (verb == "wait")
+            {
+                Thread.Sleep(TimeSpan.FromSeconds(double.Parse(rest, CultureInfo.InvariantCulture)));
+                output = "";
+            }
+            else
+                output = _loop.Invoke(() => Run(verb, rest));
+            return TakeBuffer() + output;
+        }
+
+        string Run(string verb, string rest)
+        {
+            if (verb != "answer" && verb != "show")
+                CancelAlerts();
+            var args = rest.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            switch (verb)
+            {
+                case "show": return Show();
+                case "tap": return Tap(Find(args[0]), args.Length >= 3 ? new Point(Number(args[1]), Number(args[2])) : (Point?)null);
+                case "type": return Type(Find(args[0]), rest.Substring(args[0].Length).TrimStart());
+                case "back": _activity?.OnBackPressed(); return "";
+                case "sleep": _activity?.Pause(); return "";
+                case "resume": _activity?.Resume(); return "";
+                case "png": return Png(Find(args[0]), rest.Substring(args[0].Length).Trim());
+                case "drag": return Drag(Find(args[0]), Find(args[1]));
+                case "answer": return Answer(rest);
+                case "offline": IsOffline = rest == "on"; return "";
+                case "quit": Close(); return "";
+                default: return "unknown command: " + verb + Environment.NewLine;
+            }
+        }
+
+        static double Number(string text) => double.Parse(text, CultureInfo.InvariantCulture);
+
+        Node Find(string number)
+        {
+            var shown = _shown ?? Walk();
+            if (!int.TryParse(number.TrimStart('#'), out var n) || n < 1 || n > shown.Count)
+                throw new ArgumentException("no element #" + number + " (run show)");
+            return shown[n - 1];
+        }
+
+        #region Pages: layout, appearing, disappearing
+
+        Page Root
+        {
+            get
+            {
+                var app = _activity?.Application;
+                var main = app?.MainPage;
+                return main?.Navigation.ModalStack.LastOrDefault() ?? main;
+            }
+        }
+
+        static List<Page> Chain(Page root)
+        {
+            var chain = new List<Page>();
+            for (var page = root; page != null && !chain.Contains(page);)
+            {
+                chain.Add(page);
+                if (page is FlyoutPage flyoutPage)
+                    page = flyoutPage.IsPresented ? flyoutPage.Flyout : flyoutPage.Detail;
+                else if (page is IPageContainer<Page> container)
+                    page = container.CurrentPage;
+                else
+                    page = null;
+            }
+            return chain;
+        }
+
+        /// <summary>What the renderers do after the app changed something: lay out the shown page, attach effects, send Appearing/Disappearing.</summary>
+        internal void Refresh()
+        {
+            var root = Root;
+            if (root == null || HasQuit)
+                return;
+            if (root.Bounds != ScreenArea)
+                root.Layout(ScreenArea);
+            var chain = Chain(root);
+            foreach (var navigationPage in chain.OfType<NavigationPage>())
+            {
+                var area = navigationPage.CurrentPage != null && NavigationPage.GetHasNavigationBar(navigationPage.CurrentPage)
+                    ? new Rectangle(0, NavigationBarHeight, navigationPage.Width, navigationPage.Height - NavigationBarHeight)
+                    : new Rectangle(0, 0, navigationPage.Width, navigationPage.Height);
+                if (navigationPage.ContainerArea != area)
+                    navigationPage.ContainerArea = area;
+            }
+            if (chain.SequenceEqual(_chain))
+                return;
+            var old = _chain;
+            _chain = chain;
+            _shown = null;
+            foreach (var page in old.AsEnumerable().Reverse().Where(p => !chain.Contains(p)))
+                page.SendDisappearing();
+            Walk();
+            foreach (var page in chain.Where(p => !old.Contains(p)))
+                page.SendAppearing();
+        }
+
+        #endregion
+
+        #region Walk: the visible elements, in screen order
+
+        List<Node> Walk()
+        {
+            var nodes = new List<Node>();
+            var root = Root;
+            if (root != null)
+                Visit(root, 0, nodes);
+            return nodes;
+        }
+
+        void Add(List<Node> nodes, VisualElement element, int depth, string text, Cell cell = null)
+            => nodes.Add(new Node { Element = element, Cell = cell, Depth = depth, Text = text });
+
+        void Visit(VisualElement element, int depth, List<Node> nodes)
+        {
+            if (!element.IsVisible || element.Opacity <= 0)
+                return;
+            if (element.EffectControlProvider == null)
+                element.EffectControlProvider = StandinEffectControlProvider.Instance;
+            if (element is WebView webView && !_webViews.TryGetValue(webView, out _))
+            {
+                _webViews.Add(webView, null);
+                // No JavaScript engine on the stand-in phone: every call is answered with the result of a script that returns nothing.
+                ((IWebViewController)webView).EvaluateJavaScriptRequested += script => Task.FromResult("null");
+            }
+
+            switch (element)
+            {
+                case NavigationPage navigationPage:
+                    Add(nodes, navigationPage, depth, Describe(navigationPage));
+                    if (navigationPage.CurrentPage != null && NavigationPage.GetHasNavigationBar(navigationPage.CurrentPage))
+                        Add(nodes, navigationPage, depth + 1, "NavigationBar" + Quote(navigationPage.CurrentPage.Title) + (navigationPage.StackDepth > 1 ? " back" : ""));
+                    if (navigationPage.CurrentPage != null)
+                        Visit(navigationPage.CurrentPage, depth + 1, nodes);
+                    return;
+                case FlyoutPage flyoutPage:
+                    Add(nodes, flyoutPage, depth, Describe(flyoutPage));
+                    Visit(flyoutPage.Detail, depth + 1, nodes);
+                    if (flyoutPage.IsPresented)
+                        Visit(flyoutPage.Flyout, depth + 1, nodes);
+                    return;
+                case IPageContainer<Page> container:
+                    Add(nodes, element, depth, Describe(element));
+                    if (container.CurrentPage != null)
+                        Visit(container.CurrentPage, depth + 1, nodes);
+                    return;
+                case ListView listView:
+                    Add(nodes, listView, depth, Describe(listView));
+                    VisitCells(listView, depth + 1, nodes);
+                    return;
+                case ItemsView itemsView:
+                    Add(nodes, itemsView, depth, Describe(itemsView));
+                    foreach (var view in Realize(itemsView))
+                        Visit(view, depth + 1, nodes);
+                    return;
+            }
+
+            Add(nodes, element, depth, Describe(element));
+            foreach (var child in ((IElementController)element).LogicalChildren.OfType<VisualElement>().ToList())
+                Visit(child, depth + 1, nodes);
+        }
+
+        void VisitCells(ListView listView, int depth, List<Node> nodes)
+        {
+            var cells = ((ITemplatedItemsView<Cell>)listView).TemplatedItems.Cast<Cell>().ToList();
+            double y = 0;
+            for (var i = 0; i < cells.Count; i++)
+            {
+                var cell = cells[i];
+                if (cell is ViewCell viewCell && viewCell.View != null)
+                {
+                    var view = viewCell.View;
+                    var height = !listView.HasUnevenRows && listView.RowHeight > 0 ? listView.RowHeight
+                        : viewCell.Height > 0 ? viewCell.Height
+                        : view.Measure(listView.Width, double.PositiveInfinity, MeasureFlags.IncludeMargins).Request.Height;
+                    var bounds = new Rectangle(0, y, listView.Width, height);
+                    if (view.Bounds != bounds)
+                        view.Layout(bounds);
+                    y += height;
+                    Add(nodes, view, depth, "item " + (i + 1), cell);
+                    Visit(view, depth + 1, nodes);
+                }
+                else
+                {
+                    var text = cell is TextCell textCell ? Quote(textCell.Text) + (string.IsNullOrEmpty(textCell.Detail) ? "" : Quote(textCell.Detail)) : "";
+                    Add(nodes, listView, depth, "item " + (i + 1) + " " + cell.GetType().Name + text + (cell.IsEnabled ? "" : " (disabled)"), cell);
+                }
+            }
+        }
+
+        /// <summary>The item views a CollectionView/CarouselView shows: made from its template, laid out one under the other (a carousel: the current one).</summary>
+        IEnumerable<View> Realize(ItemsView itemsView)
+        {
+            var realized = _realized.GetOrCreateValue(itemsView);
+            var items = itemsView.ItemsSource?.Cast<object>().ToList() ?? new List<object>();
+            foreach (var gone in realized.Views.Keys.Where(k => !items.Contains(k)).ToList())
+            {
+                itemsView.RemoveLogicalChild(realized.Views[gone]);
+                realized.Views.Remove(gone);
+            }
+            var views = new List<View>();
+            foreach (var item in items)
+            {
+                if (!realized.Views.TryGetValue(item, out var view))
+                {
+                    var template = itemsView.ItemTemplate;
+                    if (template is DataTemplateSelector selector)
+                        template = selector.SelectTemplate(item, itemsView);
+                    view = template?.CreateContent() as View ?? new Label { Text = item?.ToString() };
+                    view.BindingContext = item;
+                    itemsView.AddLogicalChild(view);
+                    realized.Views[item] = view;
+                }
+                views.Add(view);
+            }
+
+            if (itemsView is CarouselView carousel)
+            {
+                var current = carousel.Position >= 0 && carousel.Position < views.Count ? views[carousel.Position] : null;
+                if (current == null)
+                    return Enumerable.Empty<View>();
+                var area = new Rectangle(0, 0, carousel.Width, carousel.Height);
+                if (current.Bounds != area)
+                    current.Layout(area);
+                return new[] { current };
+            }
+
+            double y = 0;
+            foreach (var view in views)
+            {
+                var height = view.Measure(itemsView.Width, double.PositiveInfinity, MeasureFlags.IncludeMargins).Request.Height;
+                var bounds = new Rectangle(0, y, itemsView.Width, height);
+                if (view.Bounds != bounds)
+                    view.Layout(bounds);
+                y += height;
+            }
+            return views;
+        }
+
+        static string Quote(string text) => text == null ? "" : " \"" + text.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\r", "").Replace("\n", "\\n") + "\"";
+
+        static MethodInfo DrawTo(VisualElement element)
+            => element.GetType().GetMethods().FirstOrDefault(m => m.Name == "DrawTo" && m.GetParameters().Length >= 1);
+
+        string Describe(VisualElement element)
+        {
+            var text = new StringBuilder(element.GetType().Name);
+            switch (element)
+            {
+                case Page page: text.Append(Quote(page.Title)); break;
+                case Label label: text.Append(Quote(label.FormattedText != null ? string.Concat(label.FormattedText.Spans.Select(s => s.Text)) : label.Text)); break;
+                case Button button: text.Append(Quote(button.Text)); break;
+                case Entry entry: text.Append(string.IsNullOrEmpty(entry.Text) ? " placeholder" + Quote(entry.Placeholder) : Quote(entry.IsPassword ? new string('*', entry.Text.Length) : entry.Text)); break;
+                case Editor editor: text.Append(string.IsNullOrEmpty(editor.Text) ? " placeholder" + Quote(editor.Placeholder) : Quote(editor.Text)); break;
+                case SearchBar searchBar: text.Append(string.IsNullOrEmpty(searchBar.Text) ? " placeholder" + Quote(searchBar.Placeholder) : Quote(searchBar.Text)); break;
+                case Switch toggle: text.Append(toggle.IsToggled ? " on" : " off"); break;
+                case CheckBox checkBox: text.Append(checkBox.IsChecked ? " checked" : " unchecked"); break;
+                case Picker picker: text.Append(Quote(picker.SelectedItem?.ToString() ?? picker.Title)); break;
+                case DatePicker datePicker: text.Append(Quote(datePicker.Date.ToString("d", CultureInfo.CurrentCulture))); break;
+                case Slider slider: text.Append(" " + slider.Value.ToString(CultureInfo.InvariantCulture)); break;
+                case ProgressBar progressBar: text.Append(" " + progressBar.Progress.ToString("0.##", CultureInfo.InvariantCulture)); break;
+                case ActivityIndicator indicator: text.Append(indicator.IsRunning ? " running" : " stopped"); break;
+                case WebView webView: text.Append(webView.Source is UrlWebViewSource url ? " " + url.Url : webView.Source is HtmlWebViewSource html ? " html(" + (html.Html?.Length ?? 0) + ")" : ""); break;
+                case Image image: text.Append(ImageText(image.Source)); break;
+                case ImageButton imageButton: text.Append(ImageText(imageButton.Source)); break;
+                case CarouselView carousel: text.Append(" position " + (carousel.Position + 1) + "/" + (carousel.ItemsSource?.Cast<object>().Count() ?? 0)); break;
+                case ItemsView itemsView: text.Append(" " + (itemsView.ItemsSource?.Cast<object>().Count() ?? 0) + " items"); break;
+                case ListView listView: text.Append(" " + (listView.ItemsSource?.Cast<object>().Count() ?? 0) + " items"); break;
+            }
+            if (element.GetType().GetProperty("SharedSource")?.GetValue(element) is string sharedSource)
+                text.Append(" image " + sharedSource);
+            if (DrawTo(element) != null)
+                text.Append(" canvas " + Math.Round(element.Width) + "x" + Math.Round(element.Height));
+            if (!string.IsNullOrEmpty(element.StyleId) && element.StyleId != element.GetType().FullName)
+                text.Append(" [" + element.StyleId + "]");
+            if (!element.IsEnabled)
+                text.Append(" (disabled)");
+            return text.ToString();
+        }
+
+        static string ImageText(ImageSource source)
+        {
+            switch (source)
+            {
+                case FileImageSource file: return " image " + file.File;
+                case UriImageSource uri: return " image " + uri.Uri;
+                case null: return "";
+                default: return " image";
+            }
+        }
+
+        string Show()
+        {
+            _shown = Walk();
+            var text = new StringBuilder();
+            foreach (var alert in _alerts)
+                text.AppendLine(AlertText(alert));
+            for (var i = 0; i < _shown.Count; i++)
+                text.Append(' ', _shown[i].Depth * 2).Append('#').Append(i + 1).Append(' ').AppendLine(_shown[i].Text);
+            return text.ToString();
+        }
+
+        #endregion
+
+        #region Touch and input
+
+        string Tap(Node node, Point? point)
+        {
+            var element = node.Element;
+            if (point != null)
+                return TouchPlatformEffect.Tap(element, point.Value) ? "" : "no touch effect on #" + Describe(element) + Environment.NewLine;
+            if (!element.IsEnabled)
+                return "disabled" + Environment.NewLine;
+            if (node.Cell != null)
+                return TapCell(node.Cell);
+            switch (element)
+            {
+                case Button button: ((IButtonController)button).SendPressed(); ((IButtonController)button).SendReleased(); ((IButtonController)button).SendClicked(); return "";
+                case ImageButton imageButton: ((IButtonController)imageButton).SendPressed(); ((IButtonController)imageButton).SendReleased(); ((IButtonController)imageButton).SendClicked(); return "";
+                case Switch toggle: toggle.IsToggled = !toggle.IsToggled; return "";
+                case CheckBox checkBox: checkBox.IsChecked = !checkBox.IsChecked; return "";
+                case RadioButton radioButton: radioButton.IsChecked = true; return "";
+                case Entry _:
+                case Editor _:
+                case SearchBar _:
+                    SetFocus(element, true); return "";
+            }
+            for (Element e = element; e != null; e = e.Parent)
+            {
+                if (e is VisualElement ve && !ve.IsEnabled)
+                    return "disabled" + Environment.NewLine;
+                if (e is View view)
+                {
+                    var tap = view.GestureRecognizers.OfType<TapGestureRecognizer>().FirstOrDefault(g => g.NumberOfTapsRequired <= 1)
+                              ?? view.GestureRecognizers.OfType<TapGestureRecognizer>().FirstOrDefault();
+                    if (tap != null)
+                    {
+                        for (var i = 0; i < tap.NumberOfTapsRequired; i++)
+                            tap.SendTapped(view);
+                        return "";
+                    }
+                    if (view.GetType().GetProperty("Command")?.GetValue(view) is ICommand command)
+                    {
+                        var parameter = view.GetType().GetProperty("CommandParameter")?.GetValue(view);
+                        if (command.CanExecute(parameter))
+                            command.Execute(parameter);
+                        return "";
+                    }
+                }
+                if (e is Cell cell)
+                    return TapCell(cell);
+                if (e.Parent is SelectableItemsView itemsView && itemsView.SelectionMode != SelectionMode.None && e is View)
+                {
+                    itemsView.SelectedItem = e.BindingContext;
+                    return "";
+                }
+            }
+            return "nothing to tap" + Environment.NewLine;
+        }
+
+        static string TapCell(Cell cell)
+        {
+            if (!(cell.Parent is ListView listView))
+                return "nothing to tap" + Environment.NewLine;
+            if (!cell.IsEnabled)
+                return "disabled" + Environment.NewLine;
+            var index = ((ITemplatedItemsView<Cell>)listView).TemplatedItems.Cast<Cell>().ToList().IndexOf(cell);
+            listView.NotifyRowTapped(index, cell);
+            return "";
+        }
+
+        static void SetFocus(VisualElement element, bool focused)
+        {
+            var key = (BindablePropertyKey)typeof(VisualElement).GetField("IsFocusedPropertyKey", BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static).GetValue(null);
+            ((IVisualElementController)element).SetValueFromRenderer(key, focused);
+        }
+
+        string Type(Node node, string text)
+        {
+            var element = node.Element;
+            if (!element.IsEnabled)
+                return "disabled" + Environment.NewLine;
+            SetFocus(element, true);
+            switch (element)
+            {
+                case Entry entry: entry.Text = text; ((IEntryController)entry).SendCompleted(); break;
+                case Editor editor: editor.Text = text; ((IEditorController)editor).SendCompleted(); break;
+                case SearchBar searchBar: searchBar.Text = text; ((ISearchBarController)searchBar).OnSearchButtonPressed(); break;
+                default: return "not a text field" + Environment.NewLine;
+            }
+            SetFocus(element, false);
+            return "";
+        }
+
+        /// <summary>Drags list item N onto the place of item M: the list (a view with MoveItem(int, int)) moves it as its drag and drop does.</summary>
+        static string Drag(Node from, Node to)
+        {
+            for (Element e = from.Element; e != null; e = e.Parent)
+            {
+                var move = e.GetType().GetMethod("MoveItem", new[] { typeof(int), typeof(int) });
+                if (move == null)
+                    continue;
+                var items = (e.GetType().GetProperty("ItemsSource")?.GetValue(e) as IEnumerable)?.Cast<object>().ToList() ?? new List<object>();
+                int IndexIn(Element x)
+                {
+                    for (; x != null && x.Parent != e; x = x.Parent) { }
+                    return x == null ? -1 : items.IndexOf(x.BindingContext);
+                }
+                var fromIndex = IndexIn(from.Element);
+                var toIndex = IndexIn(to.Element);
+                if (fromIndex < 0 || toIndex < 0)
+                    return "not items of the same list" + Environment.NewLine;
+                move.Invoke(e, new object[] { fromIndex, toIndex });
+                return "";
+            }
+            return "not a draggable list item" + Environment.NewLine;
+        }
+
+        #endregion
+
+        #region Canvas
+
+        string Png(Node node, string file)
+        {
+            var element = node.Element;
+            var drawTo = DrawTo(element);
+            if (drawTo == null)
+                return "not a canvas" + Environment.NewLine;
+            var size = element.GetType().GetProperty("CanvasSize")?.GetValue(element) is SkiaSharp.SKSize canvasSize && canvasSize.Width > 0
+                ? canvasSize
+                : new SkiaSharp.SKSize((float)element.Width, (float)element.Height);
+            var info = new SkiaSharp.SKImageInfo(Math.Max(1, (int)size.Width), Math.Max(1, (int)size.Height));
+            using (var surface = SkiaSharp.SKSurface.Create(info))
+            {
+                surface.Canvas.Clear(SkiaSharp.SKColors.White);
+                var parameters = drawTo.GetParameters().Select(p =>
+                    p.ParameterType == typeof(SkiaSharp.SKSurface) ? surface
+                    : p.ParameterType == typeof(SkiaSharp.SKCanvas) ? surface.Canvas
+                    : p.ParameterType == typeof(SkiaSharp.SKImageInfo) ? (object)info
+                    : null).ToArray();
+                drawTo.Invoke(element, parameters);
+                surface.Canvas.Flush();
+                using (var image = surface.Snapshot())
+                using (var data = image.Encode(SkiaSharp.SKEncodedImageFormat.Png, 100))
+                using (var stream = File.Create(file))
+                    data.SaveTo(stream);
+            }
+            return "";
+        }
+
+        #endregion
+
+        #region Alerts
+
+        void Alert(object args)
+        {
+            _alerts.Add(args);
+            Print(AlertText(args));
+        }
+
+        static string AlertText(object args)
+        {
+            switch (args)
+            {
+                case AlertArguments alert:
+                    return "[alert] " + alert.Title + (string.IsNullOrEmpty(alert.Message) ? "" : ": " + alert.Message.Replace("\n", " ")) +
+                           (alert.Accept != null ? " [" + alert.Accept + "]" : "") + " [" + alert.Cancel + "]";
+                case ActionSheetArguments sheet:
+                    return "[alert] " + sheet.Title + ": " + string.Join(" ", sheet.Buttons.Select(b => "[" + b + "]")) +
+                           (sheet.Destruction != null ? " [" + sheet.Destruction + "]" : "") + (sheet.Cancel != null ? " [" + sheet.Cancel + "]" : "");
+                default:
+                    return "[alert] " + args;
+            }
+        }
+
+        string Answer(string text)
+        {
+            var args = _alerts.FirstOrDefault();
+            if (args == null)
+                return "no alert" + Environment.NewLine;
+            _alerts.RemoveAt(0);
+            switch (args)
+            {
+                case AlertArguments alert: alert.SetResult(text == alert.Accept); break;
+                case ActionSheetArguments sheet: sheet.SetResult(text); break;
+            }
+            return "";
+        }
+
+        /// <summary>An alert left open when another command comes is dismissed, as a tap beside it does.</summary>
+        void CancelAlerts()
+        {
+            foreach (var args in _alerts.ToList())
+            {
+                _alerts.Remove(args);
+                switch (args)
+                {
+                    case AlertArguments alert: alert.SetResult(false); break;
+                    case ActionSheetArguments sheet: sheet.SetResult(sheet.Cancel); break;
+                }
+            }
+        }
+
+        #endregion
+
+        /// <summary>Console output of the app and the other stand-ins goes to the screen's output.</summary>
+        sealed class ScreenWriter : TextWriter
+        {
+            internal static TextWriter Original = Console.Out;
+            readonly StringBuilder _line = new StringBuilder();
+
+            public ScreenWriter(TextWriter original) => Original = original;
+
+            public override Encoding Encoding => Encoding.UTF8;
+
+            public override void Write(char value)
+            {
+                lock (_line)
+                {
+                    if (value == '\n')
+                    {
+                        var line = _line.ToString().TrimEnd('\r');
+                        _line.Clear();
+                        Print(line);
+                    }
+                    else
+                        _line.Append(value);
+                }
+            }
+        }
+    }
+}
