@@ -96,6 +96,16 @@ namespace Android.App
         {
             _activity = activity;
             _chain = new List<Page>();
+            activity.Application.DescendantAdded += (sender, e) => Enable(e.Element);
+        }
+
+        /// <summary>Gives the element and everything in it a native view, as the renderers do when a view enters the screen.</summary>
+        static void Enable(Element element)
+        {
+            if (element is VisualElement view && !view.IsPlatformEnabled)
+                view.IsPlatformEnabled = true;
+            foreach (var child in ((IElementController)element).LogicalChildren.ToList())
+                Enable(child);
         }
 
         /// <summary>A line of the phone's output: `[device] ...`, `[alert] ...`.</summary>
@@ -212,6 +222,8 @@ namespace Android.App
             var root = Root;
             if (root == null || HasQuit)
                 return;
+            if (!root.IsPlatformEnabled)
+                Enable(root);
             if (root.Bounds != ScreenArea)
                 root.Layout(ScreenArea);
             var chain = Chain(root);
@@ -255,6 +267,8 @@ namespace Android.App
         {
             if (!element.IsVisible || element.Opacity <= 0)
                 return;
+            if (!element.IsPlatformEnabled)
+                Enable(element);
             if (element.EffectControlProvider == null)
                 element.EffectControlProvider = StandinEffectControlProvider.Instance;
             if (element is WebView webView && !_webViews.TryGetValue(webView, out _))
@@ -415,6 +429,7 @@ namespace Android.App
                 text.Append(" [" + element.StyleId + "]");
             if (!element.IsEnabled)
                 text.Append(" (disabled)");
+            if (Environment.GetEnvironmentVariable("STANDIN_BOUNDS") == "1") text.Append(" @" + element.Bounds);
             return text.ToString();
         }
 
