@@ -2,8 +2,6 @@ using Android.App;
 using Android.Content.Res;
 using Android.OS;
 using Android.Runtime;
-using Android.Views;
-using Android.Widget;
 using Xamarin.Forms.Platform.Android;
 
 namespace AppToolsV3.Droid

@@ -1,11 +1,53 @@
-// Stand-in for Mono.Android: Android.Content (Context) and Android.Content.Res (Resources, Configuration) of the stand-in phone.
+// Stand-in for Mono.Android: Android.Content (Context, Intent), Android.Content.Res (Resources, Configuration),
+// Android.Content.PM (PackageManager) and Android.Net.Uri of the stand-in phone.
+using System.Collections.Generic;
+using Android.Content.PM;
 using Android.Content.Res;
 
 namespace Android.Content
 {
+    public class Intent
+    {
+        public const string ActionView = "android.intent.action.VIEW";
+
+        public Intent(string action, Net.Uri uri)
+        {
+            Action = action;
+            Data = uri;
+        }
+
+        public string Action { get; }
+
+        public Net.Uri Data { get; }
+
+        public IDictionary<string, string> Extras { get; } = new Dictionary<string, string>();
+
+        public Intent PutExtra(string name, string value)
+        {
+            Extras[name] = value;
+            return this;
+        }
+    }
+
+    public class ContentResolver
+    {
+    }
+
     public class Context
     {
         Resources _resources;
+
+        public PackageManager PackageManager { get; } = new PackageManager();
+
+        public ContentResolver ContentResolver { get; } = new ContentResolver();
+
+        /// <summary>The phone shows what the intent asks for: a store page for store links, else the viewer for the address.</summary>
+        public void StartActivity(Intent intent)
+        {
+            var uri = intent.Data?.ToString() ?? "";
+            var isStore = uri.StartsWith("market:") || uri.Contains("play.google.com/store");
+            App.Screen.Print("[device] " + (isStore ? "store " : "open ") + uri);
+        }
 
         public virtual Resources Resources => _resources ?? (_resources = new Resources(new Configuration()));
 
@@ -53,6 +95,12 @@ namespace Android.Content.Res
 
 namespace Android.Content.PM
 {
+    public class PackageManager
+    {
+        /// <summary>No other app is installed on the stand-in phone.</summary>
+        public Intent GetLaunchIntentForPackage(string packageName) => null;
+    }
+
     [System.Flags]
     public enum ConfigChanges
     {
@@ -64,5 +112,34 @@ namespace Android.Content.PM
     public enum ScreenOrientation
     {
         Unspecified = -1, Landscape = 0, Portrait = 1
+    }
+}
+
+namespace Android.Net
+{
+    public sealed class Uri
+    {
+        readonly string _text;
+
+        Uri(string text) => _text = text;
+
+        public static Uri Parse(string uriString) => new Uri(uriString);
+
+        public override string ToString() => _text;
+    }
+}
+
+namespace Android.Provider
+{
+    public static class Settings
+    {
+        public static class Secure
+        {
+            public const string DefaultInputMethod = "default_input_method";
+
+            /// <summary>The stand-in phone's secure settings: its keyboard is the stock Android one.</summary>
+            public static string GetString(Content.ContentResolver resolver, string name)
+                => name == DefaultInputMethod ? "com.android.inputmethod.latin/.LatinIME" : null;
+        }
     }
 }

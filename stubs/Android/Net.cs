@@ -13,7 +13,7 @@ namespace Xamarin.Android.Net
 
         protected override Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
         {
-            if (global::Android.App.Screen.IsOffline)
+            if (global::Xamarin.Essentials.StandinDevice.Offline)
                 throw new HttpRequestException("Network is unreachable (the stand-in phone is offline).");
             var server = Server;
             request.RequestUri = new UriBuilder(request.RequestUri) { Scheme = server.Scheme, Host = server.Host, Port = server.Port }.Uri;

@@ -12,6 +12,7 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Input;
+using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Xamarin.Forms.Platform.Android;
@@ -51,9 +52,6 @@ namespace Android.App
 
         /// <summary>The screen of the app running now.</summary>
         public static Screen Current { get; private set; }
-
-        /// <summary>Set by the screen's `offline on|off`; the stand-in HTTP handler fails while offline.</summary>
-        public static bool IsOffline { get; internal set; }
 
         public bool HasQuit { get; private set; }
 
@@ -172,7 +170,8 @@ namespace Android.App
                 case "png": return Png(Find(args[0]), rest.Substring(args[0].Length).Trim());
                 case "drag": return Drag(Find(args[0]), Find(args[1]));
                 case "answer": return Answer(rest);
-                case "offline": IsOffline = rest == "on"; return "";
+                case "offline": StandinDevice.Offline = rest == "on"; return "";
+                case "location": StandinDevice.Location = rest == "off" ? null : new Location(Number(args[0].Split(',')[0]), Number(args[0].Split(',')[1])); return "";
                 case "quit": Close(); return "";
                 default: return "unknown command: " + verb + Environment.NewLine;
             }
