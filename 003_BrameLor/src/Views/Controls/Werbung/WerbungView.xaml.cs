@@ -2,11 +2,8 @@ using System;
 
 using AppToolsV3.Helpers;
 using AppToolsV3.Helpers.Extensions;
-using AppToolsV3.Interfaces;
 using AppToolsV3.Logging;
 using AppToolsV3.Views.Controls;
-
-using Sharpnado.Presentation.Forms.CustomViews;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
