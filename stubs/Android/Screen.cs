@@ -393,7 +393,7 @@ namespace Android.App
         static string Quote(string text) => text == null ? "" : " \"" + text.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\r", "").Replace("\n", "\\n") + "\"";
 
         static MethodInfo DrawTo(VisualElement element)
-            => element.GetType().GetMethods().FirstOrDefault(m => m.Name == "DrawTo" && m.GetParameters().Length >= 1);
+            => element.GetType().GetMethod("DrawTo", new[] { typeof(string) });
 
         string Describe(VisualElement element)
         {
@@ -428,7 +428,6 @@ namespace Android.App
                 text.Append(" [" + element.StyleId + "]");
             if (!element.IsEnabled)
                 text.Append(" (disabled)");
-            if (Environment.GetEnvironmentVariable("STANDIN_BOUNDS") == "1") text.Append(" @" + element.Bounds);
             return text.ToString();
         }
 
@@ -546,26 +545,27 @@ namespace Android.App
             return "";
         }
 
-        /// <summary>Drags list item N onto the place of item M: the list (a view with MoveItem(int, int)) moves it as its drag and drop does.</summary>
+        /// <summary>Drags list item N onto the place of item M: the list (a view with DragAndDrop(int from, int to), e.g. Sharpnado's HorizontalListView) moves it as its drag and drop does.</summary>
         static string Drag(Node from, Node to)
         {
-            for (Element e = from.Element; e != null; e = e.Parent)
+            for (Element list = from.Element; list != null; list = list.Parent)
             {
-                var move = e.GetType().GetMethod("MoveItem", new[] { typeof(int), typeof(int) });
-                if (move == null)
+                var dragAndDrop = list.GetType().GetMethod("DragAndDrop", new[] { typeof(int), typeof(int) });
+                if (dragAndDrop == null)
                     continue;
-                var items = (e.GetType().GetProperty("ItemsSource")?.GetValue(e) as IEnumerable)?.Cast<object>().ToList() ?? new List<object>();
-                int IndexIn(Element x)
+                var items = (list.GetType().GetProperty("ItemsSource")?.GetValue(list) as IEnumerable)?.Cast<object>().ToList() ?? new List<object>();
+                int IndexIn(Element element)
                 {
-                    for (; x != null && x.Parent != e; x = x.Parent) { }
-                    return x == null ? -1 : items.IndexOf(x.BindingContext);
+                    for (; element != null && element != list; element = element.Parent)
+                        if (element.BindingContext != null && items.Contains(element.BindingContext))
+                            return items.IndexOf(element.BindingContext);
+                    return -1;
                 }
                 var fromIndex = IndexIn(from.Element);
                 var toIndex = IndexIn(to.Element);
                 if (fromIndex < 0 || toIndex < 0)
                     return "not items of the same list" + Environment.NewLine;
-                move.Invoke(e, new object[] { fromIndex, toIndex });
-                return "";
+                return dragAndDrop.Invoke(list, new object[] { fromIndex, toIndex }) is false ? "not moved" + Environment.NewLine : "";
             }
             return "not a draggable list item" + Environment.NewLine;
         }
@@ -574,32 +574,13 @@ namespace Android.App
 
         #region Canvas
 
-        string Png(Node node, string file)
+        /// <summary>Draws canvas N to a PNG file: the canvas (a view with DrawTo(string pngPath), e.g. the SKCanvasView stand-in) paints itself.</summary>
+        static string Png(Node node, string file)
         {
-            var element = node.Element;
-            var drawTo = DrawTo(element);
+            var drawTo = DrawTo(node.Element);
             if (drawTo == null)
                 return "not a canvas" + Environment.NewLine;
-            var size = element.GetType().GetProperty("CanvasSize")?.GetValue(element) is SkiaSharp.SKSize canvasSize && canvasSize.Width > 0
-                ? canvasSize
-                : new SkiaSharp.SKSize((float)element.Width, (float)element.Height);
-            var info = new SkiaSharp.SKImageInfo(Math.Max(1, (int)size.Width), Math.Max(1, (int)size.Height));
-            using (var surface = SkiaSharp.SKSurface.Create(info))
-            {
-                surface.Canvas.Clear(SkiaSharp.SKColors.White);
-                var parameters = drawTo.GetParameters().Select(p =>
-                    p.ParameterType == typeof(SkiaSharp.SKSurface) ? surface
-                    : p.ParameterType == typeof(SkiaSharp.SKCanvas) ? surface.Canvas
-                    : p.ParameterType == typeof(SkiaSharp.SKImageInfo) ? (object)info
-                    : null).ToArray();
-                drawTo.Invoke(element, parameters);
-                surface.Canvas.Flush();
-                using (var image = surface.Snapshot())
-                using (var data = image.Encode(SkiaSharp.SKEncodedImageFormat.Png, 100))
-                using (var stream = File.Create(file))
-                    data.SaveTo(stream);
-            }
-            return "";
+            return drawTo.Invoke(node.Element, new object[] { file }) is false ? "canvas has no size" + Environment.NewLine : "";
         }
 
         #endregion
