@@ -111,7 +111,7 @@ namespace Android.App
                                 if (t.Due - now < wait)
                                     wait = t.Due - now;
                             Monitor.Wait(_lock, wait < TimeSpan.Zero ? TimeSpan.Zero : wait);
-                            continue;
+                            next = () => { };
                         }
                     }
                 }
