@@ -43,7 +43,6 @@ namespace Android.App
         readonly MainLoop _loop = MainLoop.Instance;
         readonly List<object> _alerts = new List<object>();
         readonly ConditionalWeakTable<ItemsView, RealizedItems> _realized = new ConditionalWeakTable<ItemsView, RealizedItems>();
-        readonly ConditionalWeakTable<WebView, object> _webViews = new ConditionalWeakTable<WebView, object>();
         FormsAppCompatActivity _activity;
         List<Page> _chain = new List<Page>();
         List<Node> _shown;
@@ -101,9 +100,39 @@ namespace Android.App
         static void Enable(Element element)
         {
             if (element is VisualElement view && !view.IsPlatformEnabled)
+            {
+                CreateRenderer(view);
                 view.IsPlatformEnabled = true;
+            }
             foreach (var child in ((IElementController)element).LogicalChildren.ToList())
                 Enable(child);
+        }
+
+        /// <summary>The native side of a view: effects attach to it, a web view answers scripts, a scroll view scrolls.</summary>
+        static void CreateRenderer(VisualElement view)
+        {
+            if (view.EffectControlProvider == null)
+                view.EffectControlProvider = StandinEffectControlProvider.Instance;
+            switch (view)
+            {
+                case WebView webView:
+                    // No JavaScript engine on the stand-in phone: every call is answered with the result of a script that returns nothing.
+                    ((IWebViewController)webView).EvaluateJavaScriptRequested += script => Task.FromResult("null");
+                    break;
+                case ScrollView scrollView:
+                    ((IScrollViewController)scrollView).ScrollToRequested += (sender, e) => ScrollTo(scrollView, e);
+                    break;
+            }
+        }
+
+        static void ScrollTo(ScrollView scrollView, ScrollToRequestedEventArgs e)
+        {
+            var controller = (IScrollViewController)scrollView;
+            var point = e.Mode == ScrollToMode.Element ? controller.GetScrollPositionForElement((VisualElement)e.Element, e.Position) : new Point(e.ScrollX, e.ScrollY);
+            var x = Math.Max(0, Math.Min(point.X, scrollView.ContentSize.Width - scrollView.Width));
+            var y = Math.Max(0, Math.Min(point.Y, scrollView.ContentSize.Height - scrollView.Height));
+            controller.SetScrolledPosition(scrollView.Orientation == ScrollOrientation.Vertical ? 0 : x, scrollView.Orientation == ScrollOrientation.Horizontal ? 0 : y);
+            controller.SendScrollFinished();
         }
 
         /// <summary>A line of the phone's output: `[device] ...`, `[alert] ...`.</summary>
@@ -268,14 +297,6 @@ namespace Android.App
                 return;
             if (!element.IsPlatformEnabled)
                 Enable(element);
-            if (element.EffectControlProvider == null)
-                element.EffectControlProvider = StandinEffectControlProvider.Instance;
-            if (element is WebView webView && !_webViews.TryGetValue(webView, out _))
-            {
-                _webViews.Add(webView, null);
-                // No JavaScript engine on the stand-in phone: every call is answered with the result of a script that returns nothing.
-                ((IWebViewController)webView).EvaluateJavaScriptRequested += script => Task.FromResult("null");
-            }
 
             switch (element)
             {
