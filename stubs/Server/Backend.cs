@@ -127,9 +127,10 @@ public static class BackendRoutes
                 return Results.NotFound();
             var min = state.MinVersion ?? (string)versions["Min"];
             bool required = Compare(AppVersion, min) < 0;
+            var latest = (string)versions["Latest"];
             return Results.Json(new
             {
-                LatestVersion = (string)versions["Latest"],
+                LatestVersion = Compare(latest, min) < 0 ? min : latest,
                 UpdateStatus = required ? "UpdateRequired" : "NotRequired"
             });
         });
