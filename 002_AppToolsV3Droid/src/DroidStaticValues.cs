@@ -15,7 +15,7 @@ namespace AppToolsV3.Droid
         /// On API 25 and above a new context is returned; below that the passed resources are
         /// changed in place.
         /// </summary>
-        public static Resources GetCustomResources(FormsAppCompatActivity activity, Resources baseResource)
+        public static Android.Content.Res.Resources GetCustomResources(FormsAppCompatActivity activity, Android.Content.Res.Resources baseResource)
         {
             var configuration = new Configuration();
             configuration.SetToDefaults();

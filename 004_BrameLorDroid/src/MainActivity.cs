@@ -1,6 +1,5 @@
 using Android.App;
 using Android.Content.PM;
-using Android.Content.Res;
 using Android.OS;
 using AppToolsV3.Droid;
 using Xamarin.Forms.Platform.Android;
@@ -25,6 +24,6 @@ namespace BrameLor.Droid
         /// <summary>
         /// The app's layouts use fixed text sizes, so the user's font scale is not applied.
         /// </summary>
-        public override Resources Resources => DroidStaticValues.GetCustomResources(this, base.Resources);
+        public override Android.Content.Res.Resources Resources => DroidStaticValues.GetCustomResources(this, base.Resources);
     }
 }
