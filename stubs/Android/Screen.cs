@@ -122,6 +122,32 @@ namespace Android.App
                 case ScrollView scrollView:
                     ((IScrollViewController)scrollView).ScrollToRequested += (sender, e) => ScrollTo(scrollView, e);
                     break;
+                case CarouselView carousel:
+                    var offset = 0d;
+                    carousel.PropertyChanged += (sender, e) =>
+                    {
+                        if (e.PropertyName != CarouselView.PositionProperty.PropertyName)
+                            return;
+                        // The carousel scrolls to the new position and reports where it stopped.
+                        var position = carousel.Position;
+                        var newOffset = position * carousel.Width;
+                        carousel.SendScrolled(new ItemsViewScrolledEventArgs
+                        {
+                            HorizontalDelta = newOffset - offset, HorizontalOffset = newOffset,
+                            FirstVisibleItemIndex = position, CenterItemIndex = position, LastVisibleItemIndex = position
+                        });
+                        offset = newOffset;
+                    };
+                    break;
+                case Entry _:
+                case Editor _:
+                case SearchBar _:
+                    view.FocusChangeRequested += (sender, e) =>
+                    {
+                        SetFocus(view, e.Focus);
+                        e.Result = true;
+                    };
+                    break;
             }
         }
 
@@ -390,13 +416,11 @@ namespace Android.App
 
             if (itemsView is CarouselView carousel)
             {
-                var current = carousel.Position >= 0 && carousel.Position < views.Count ? views[carousel.Position] : null;
-                if (current == null)
-                    return Enumerable.Empty<View>();
+                // Every page has the carousel's size; the current one is on screen.
                 var area = new Rectangle(0, 0, carousel.Width, carousel.Height);
-                if (current.Bounds != area)
-                    current.Layout(area);
-                return new[] { current };
+                foreach (var view in views.Where(v => v.Bounds != area))
+                    view.Layout(area);
+                return carousel.Position >= 0 && carousel.Position < views.Count ? new[] { views[carousel.Position] } : Enumerable.Empty<View>();
             }
 
             double y = 0;
