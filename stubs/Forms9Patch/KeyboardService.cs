@@ -1,5 +1,6 @@
-// Stand-in for Forms9Patch.KeyboardService (Forms9Patch package): the soft keyboard. The stand-in
-// platform calls Show when an input takes the focus; Hide reports the keyboard hidden.
+// Stand-in for Forms9Patch.KeyboardService (Forms9Patch package): the soft keyboard. The stand-in phone
+// takes text without a soft keyboard, so Shown never fires and Height stays 0; Hide reports the
+// keyboard hidden once the service is active.
 using System;
 
 namespace Forms9Patch
@@ -16,13 +17,6 @@ namespace Forms9Patch
         public static void Activate()
         {
             IsActive = true;
-        }
-
-        public static void Show(double height)
-        {
-            Height = height;
-            if (IsActive)
-                Shown?.Invoke(null, EventArgs.Empty);
         }
 
         public static void Hide()
