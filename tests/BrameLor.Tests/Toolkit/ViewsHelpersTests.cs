@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using System.Globalization;
 using AppToolsV3.Commanding;
+using AppToolsV3.Logging;
 using AppToolsV3.Models.Converters.Json;
+using System.Text.RegularExpressions;
 using Newtonsoft.Json;
 using Xunit;
 
@@ -62,6 +64,32 @@ namespace BrameLor.Tests.Toolkit
             {
                 CultureInfo.CurrentCulture = culture;
             }
+        }
+    }
+
+    public class ViewsLoggingTests
+    {
+        class KeptLogger : BaseLogger
+        {
+            public readonly List<string> Messages = new List<string>();
+            public KeptLogger() => LogLevel = LogLevel.All;
+            protected override void DebugInternal(string message, System.Exception ex, IDictionary<string, string> properties) => Messages.Add(message);
+            protected override void InfoInternal(string message, System.Exception ex, IDictionary<string, string> properties) => Messages.Add(message);
+            protected override void WarnInternal(string message, System.Exception ex, IDictionary<string, string> properties) => Messages.Add(message);
+            protected override void ErrorInternal(string message, System.Exception ex, IDictionary<string, string> properties) => Messages.Add(message);
+            protected override void FatalInternal(string message, System.Exception ex, IDictionary<string, string> properties) => Messages.Add(message);
+        }
+
+        [Fact]
+        public void Combined_logger_passes_each_entry_on_with_only_the_callers_line()
+        {
+            var kept = new KeptLogger();
+            var combined = new CombinedLogger(kept) { LogLevel = LogLevel.Info };
+
+            combined.Debug("ausgefiltert");
+            combined.Warn("GetLocationAsync fehlgeschlagen", null, "Grund", "Timeout");
+
+            Assert.Matches(new Regex(@"^\d+: GetLocationAsync fehlgeschlagen$"), Assert.Single(kept.Messages));
         }
     }
 }

@@ -28,34 +28,34 @@ namespace AppToolsV3.Logging
 
         protected override void DebugInternal(string message, System.Exception ex, IDictionary<string, string> properties)
         {
-            // Every child gets a message that already carries the line prefix, and its own Combine
-            // adds another one at the line within this method.
+            // Every child gets the message with the caller's line prefix already in it, so no
+            // second prefix is added.
             foreach (var log in Logs)
-                log.Debug(message, ex, properties);
+                log.Debug(message, ex, properties, UndefinedLineNumber);
         }
 
         protected override void ErrorInternal(string message, System.Exception ex, IDictionary<string, string> properties)
         {
             foreach (var log in Logs)
-                log.Error(message, ex, properties);
+                log.Error(message, ex, properties, UndefinedLineNumber);
         }
 
         protected override void FatalInternal(string message, System.Exception ex, IDictionary<string, string> properties)
         {
             foreach (var log in Logs)
-                log.Fatal(message, ex, properties);
+                log.Fatal(message, ex, properties, UndefinedLineNumber);
         }
 
         protected override void InfoInternal(string message, System.Exception ex, IDictionary<string, string> properties)
         {
             foreach (var log in Logs)
-                log.Info(message, ex, properties);
+                log.Info(message, ex, properties, UndefinedLineNumber);
         }
 
         protected override void WarnInternal(string message, System.Exception ex, IDictionary<string, string> properties)
         {
             foreach (var log in Logs)
-                log.Warn(message, ex, properties);
+                log.Warn(message, ex, properties, UndefinedLineNumber);
         }
     }
 }

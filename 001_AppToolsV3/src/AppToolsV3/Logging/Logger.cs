@@ -66,19 +66,19 @@ namespace AppToolsV3.Logging
         public string LoggerName { get; }
 
         protected override void DebugInternal(string message, Exception ex, IDictionary<string, string> properties) =>
-            StaticValues.Logger.Debug($"[{LoggerName}] " + message, ex, properties);
+            StaticValues.Logger.Debug($"[{LoggerName}] " + message, ex, properties, UndefinedLineNumber);
 
         protected override void InfoInternal(string message, Exception ex, IDictionary<string, string> properties) =>
-            StaticValues.Logger.Info($"[{LoggerName}] " + message, ex, properties);
+            StaticValues.Logger.Info($"[{LoggerName}] " + message, ex, properties, UndefinedLineNumber);
 
         protected override void WarnInternal(string message, Exception ex, IDictionary<string, string> properties) =>
-            StaticValues.Logger.Warn($"[{LoggerName}] " + message, ex, properties);
+            StaticValues.Logger.Warn($"[{LoggerName}] " + message, ex, properties, UndefinedLineNumber);
 
         protected override void ErrorInternal(string message, Exception ex, IDictionary<string, string> properties) =>
-            StaticValues.Logger.Error($"[{LoggerName}] " + message, ex, properties);
+            StaticValues.Logger.Error($"[{LoggerName}] " + message, ex, properties, UndefinedLineNumber);
 
         protected override void FatalInternal(string message, Exception ex, IDictionary<string, string> properties) =>
-            StaticValues.Logger.Fatal($"[{LoggerName}] " + message, ex, properties);
+            StaticValues.Logger.Fatal($"[{LoggerName}] " + message, ex, properties, UndefinedLineNumber);
 
         /// <summary>
         /// Info is used by every logger whose level is still Default.
