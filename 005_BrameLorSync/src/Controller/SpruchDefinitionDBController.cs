@@ -26,11 +26,12 @@ namespace BrameLor.Sync.Controller
 
         /// <summary>
         /// Matches on month and day only, so one saying serves every year. With no match, the
-        /// built-in default is returned.
+        /// built-in default is returned. The database hands dates back in UTC, so the saying's
+        /// date is compared as the local date it was given for.
         /// </summary>
         public static SpruchDefinitionDto GetSpruchDefinitionForDate(DateTime date)
         {
-            return GetAllSpruchDefinitionen().Find(x => x.Datum.Month == date.Month && x.Datum.Day == date.Day)
+            return GetAllSpruchDefinitionen().Find(x => x.Datum.ToLocalTime().Month == date.Month && x.Datum.ToLocalTime().Day == date.Day)
                 ?? StandardSpruchDefinition;
         }
 
