@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Runtime.CompilerServices;
+using Xunit;
 
 namespace BrameLor.Tests.Sync
 {
@@ -15,5 +16,14 @@ namespace BrameLor.Tests.Sync
             if (Environment.GetEnvironmentVariable("XDG_CONFIG_HOME") == null)
                 Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Directory.CreateTempSubdirectory("bramelor-tests").FullName);
         }
+    }
+
+    /// <summary>
+    /// Tests of the stored data share one database and the debug settings: they run one at a time,
+    /// alone.
+    /// </summary>
+    [CollectionDefinition("LocalDB", DisableParallelization = true)]
+    public class LocalDBCollection
+    {
     }
 }
