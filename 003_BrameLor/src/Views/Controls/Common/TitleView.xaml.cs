@@ -1,3 +1,4 @@
+using AppToolsV3;
 using AppToolsV3.Helpers;
 using AppToolsV3.Logging;
 using BrameLor.Views.Pages;

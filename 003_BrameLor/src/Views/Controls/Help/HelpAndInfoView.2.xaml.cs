@@ -4,6 +4,7 @@ using Xamarin.Forms.Xaml;
 
 using AppToolsV3;
 using AppToolsV3.Logging;
+using AppToolsV3.Helpers.Extensions;
 using AppToolsV3.Views.Controls;
 using AppToolsV3.Views.Extensions;
 

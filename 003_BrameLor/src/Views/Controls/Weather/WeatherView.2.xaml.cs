@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using AppToolsV3.Views.Extensions;
+using Xamarin.Forms;
 using BrameLor.Models.Extensions;
 using BrameLor.Sync.Api;
 using BrameLor.Sync.Models.Extensions;

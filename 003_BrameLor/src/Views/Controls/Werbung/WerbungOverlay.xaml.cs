@@ -17,7 +17,7 @@ namespace BrameLor.Views.Controls.Werbung
         private System.Guid _animationToken;
         private static readonly Logger _logger = new Logger();
 
-        public static readonly BindableProperty IsAnimationActiveProperty = BindableProperty.Create("IsAnimationActive", typeof(bool), typeof(WerbungOverlay), false, mode: BindingMode.OneWay);
+        public static readonly BindableProperty IsAnimationActiveProperty = BindableProperty.Create("IsAnimationActive", typeof(bool), typeof(WerbungOverlay), false, defaultBindingMode: BindingMode.OneWay);
 
         public bool IsAnimationActive
         {
@@ -29,7 +29,7 @@ namespace BrameLor.Views.Controls.Werbung
         {
             InitializeComponent();
 
-            SetBinding(IsAnimationActiveProperty, nameof(WerbungOverlayVm.IsAnimationActive));
+            this.SetBinding(IsAnimationActiveProperty, nameof(WerbungOverlayVm.IsAnimationActive));
         }
 
         private async System.Threading.Tasks.Task RunAnimation()
