@@ -153,8 +153,8 @@ namespace WetterApp.Charts
 					CS.HasPrevious = Skip != 0;
 
 					// Next stays available until the window ends at the last hour index. Example:
-					// Skip 0, Take 8 with 9 hours gives 8 == 8, so there is no next.
-					CS.HasNext = Skip + Take != Data.Hours.Count - 1;
+					// Skip 48, Take 8 with 56 hours gives 56 == 56, so there is no next.
+					CS.HasNext = Skip + Take != Data.Hours.Count;
 				}
 				else if (DataMode == ChartDataMode.Day)
 				{
