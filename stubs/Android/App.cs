@@ -71,12 +71,16 @@ namespace Android.App
         public static int Run(Assembly appAssembly)
         {
             var screen = Screen.Start(FindMainLauncher(appAssembly), Console.Out);
+            // A driving program (the tests) may ask for a line that ends each command's output.
+            var mark = Environment.GetEnvironmentVariable("STANDIN_SCREEN_MARK");
             string line;
             while ((line = Console.ReadLine()) != null)
             {
                 var output = screen.Execute(line);
                 if (output.Length > 0)
                     Console.Write(output);
+                if (mark != null)
+                    Console.WriteLine(mark);
                 if (screen.HasQuit)
                     break;
             }

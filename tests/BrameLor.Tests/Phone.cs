@@ -1,0 +1,121 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.Extensions.DependencyInjection;
+using Standin.Server;
+
+namespace BrameLor.Tests
+{
+    /// <summary>
+    /// The app started the way a user starts it: 004's head run as its own program on the stand-in Android, one device
+    /// (data folder) per phone, driven through its text screen. The server stand-in runs in this test process.
+    /// </summary>
+    public sealed class Phone : IDisposable
+    {
+        const string Mark = "<<end of command>>";
+        static readonly Lazy<WebApplication> server = new(() => StandinServer.Start("http://127.0.0.1:0"));
+
+        public static string ServerUrl => server.Value.Urls.First();
+        public static StandinState ServerState => server.Value.Services.GetRequiredService<StandinState>();
+
+        readonly Process process;
+
+        /// <summary>The device's data folder; hand it to a new phone to start the app again on the same device.</summary>
+        public string DataFolder { get; }
+
+        /// <summary>Lines of the last <c>show</c>.</summary>
+        public string[] Screen { get; private set; } = new string[0];
+
+        public Phone(string dataFolder = null, IDictionary<string, string> settings = null)
+        {
+            DataFolder = dataFolder ?? Directory.CreateTempSubdirectory("phone").FullName;
+            var start = new ProcessStartInfo("dotnet", Quote(HeadPath()))
+            {
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+                UseShellExecute = false,
+                StandardOutputEncoding = Encoding.UTF8,
+            };
+            start.Environment["XDG_CONFIG_HOME"] = DataFolder;
+            start.Environment["STANDIN_SERVER"] = ServerUrl;
+            start.Environment["STANDIN_SCREEN_MARK"] = Mark;
+            start.Environment["NETWORKLOGGER_ADDRESS"] = "127.0.0.1";
+            foreach (var setting in settings ?? new Dictionary<string, string>())
+                start.Environment[setting.Key] = setting.Value;
+            process = Process.Start(start);
+            process.ErrorDataReceived += (s, e) => { };
+            process.BeginErrorReadLine();
+        }
+
+        /// <summary>Runs one screen command and returns what the screen printed for it.</summary>
+        public string Do(string command)
+        {
+            process.StandardInput.WriteLine(command);
+            process.StandardInput.Flush();
+            var output = new StringBuilder();
+            string line;
+            while ((line = process.StandardOutput.ReadLine()) != null && line != Mark)
+                output.AppendLine(line);
+            if (line == null)
+                throw new InvalidOperationException("The app ended: " + output);
+            return output.ToString();
+        }
+
+        /// <summary>Waits (running the app's main loop), then lists the screen.</summary>
+        public string Show(double waitSeconds = 0.5)
+        {
+            Do(FormattableString.Invariant($"wait {waitSeconds}"));
+            var shown = Do("show");
+            Screen = shown.Split('\n').Select(l => l.TrimEnd('\r')).ToArray();
+            return shown;
+        }
+
+        /// <summary>The number of the first element of the last <c>show</c> whose line contains the text.</summary>
+        public int Find(string text)
+        {
+            var line = Screen.FirstOrDefault(l => l.Contains(text))
+                ?? throw new InvalidOperationException($"'{text}' is not on the screen:\n" + string.Join("\n", Screen));
+            return int.Parse(Regex.Match(line, @"#(\d+)").Groups[1].Value);
+        }
+
+        /// <summary>Shows the screen and taps the first element whose line contains the text.</summary>
+        public string Tap(string text)
+        {
+            Show();
+            return Do("tap " + Find(text));
+        }
+
+        public void Dispose()
+        {
+            try
+            {
+                process.StandardInput.WriteLine("quit");
+                process.StandardInput.Close();
+                if (!process.WaitForExit(10000))
+                    process.Kill(true);
+            }
+            catch (InvalidOperationException)
+            {
+            }
+            process.Dispose();
+        }
+
+        static string Quote(string path) => "\"" + path + "\"";
+
+        /// <summary>004's build output beside this test build (same configuration).</summary>
+        static string HeadPath()
+        {
+            var dir = new DirectoryInfo(AppContext.BaseDirectory);
+            var configuration = dir.Parent.Name;
+            while (!File.Exists(Path.Combine(dir.FullName, "BrameLor.sln")))
+                dir = dir.Parent;
+            return Path.Combine(dir.FullName, "004_BrameLorDroid", "bin", configuration, "net10.0", "BrameLor.Droid.dll");
+        }
+    }
+}
