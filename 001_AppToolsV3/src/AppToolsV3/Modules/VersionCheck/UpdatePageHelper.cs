@@ -258,8 +258,8 @@ namespace AppToolsV3.Modules.VersionCheck
 
         /// <summary>
         /// Built from OnClose as it is at the time of reading, so OnClose must be set before the
-        /// page binds.
+        /// page binds; the blocked page sets none and gets no command.
         /// </summary>
-        public OccupyingCommand CloseCommand => new OccupyingCommand(OnClose);
+        public OccupyingCommand CloseCommand => OnClose == null ? null : new OccupyingCommand(OnClose);
     }
 }
