@@ -147,7 +147,16 @@ namespace DATEN
             if (string.IsNullOrWhiteSpace(body))
                 return default;
 
+            // DTOs that name their fields and converters with Newtonsoft attributes (the forecast,
+            // geocoder and sayings DTOs of BrameLor.Sync) are read with Newtonsoft.
+            if (UsesNewtonsoft(typeof(T)))
+                return Newtonsoft.Json.JsonConvert.DeserializeObject<T>(body);
+
             return JsonSerializer.DeserializeFromString<T>(body);
         }
+
+        private static bool UsesNewtonsoft(Type type) =>
+            type.GetProperties().Any(p => p.IsDefined(typeof(Newtonsoft.Json.JsonPropertyAttribute), true) || p.IsDefined(typeof(Newtonsoft.Json.JsonConverterAttribute), true))
+            || (type.IsGenericType && type.GetGenericArguments().Any(UsesNewtonsoft));
     }
 }
