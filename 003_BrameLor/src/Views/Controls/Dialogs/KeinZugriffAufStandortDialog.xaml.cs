@@ -12,18 +12,11 @@ namespace BrameLor.Views.Controls.Dialogs
     {
         /// <summary>
         /// Explains that location access must be granted in the device settings.
-        /// InitializeComponent loads the XAML buttons, and only the second one has a handler here,
-        /// which opens the app's settings page.
+        /// InitializeComponent loads the XAML buttons; the caller's PermissionHelper opens the app's
+        /// settings page when the second one is chosen.
         /// </summary>
         public KeinZugriffAufStandortDialog(IFlyoutPage flyoutPage)
             : base("Kein Zugriff auf Standort", flyoutPage)
             => InitializeComponent();
-
-        // ==============================================================================
-        // Event Handling
-        // ==============================================================================
-
-        private void DialogFlyout_SecondButtonTapped(object sender, System.EventArgs e)
-            => AppInfo.ShowSettingsUI();
     }
 }
