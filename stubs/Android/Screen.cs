@@ -205,7 +205,17 @@ namespace Android.App
                 output = "";
             }
             else
-                output = _loop.Invoke(() => Run(verb, rest));
+                output = _loop.Invoke(() =>
+                {
+                    try
+                    {
+                        return Run(verb, rest);
+                    }
+                    catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException)
+                    {
+                        return "not understood: " + command + " (" + e.Message + ")" + Environment.NewLine;
+                    }
+                });
             return TakeBuffer() + output;
         }
 
@@ -448,7 +458,7 @@ namespace Android.App
                 case Page page: text.Append(Quote(page.Title)); break;
                 case Label label: text.Append(Quote(label.FormattedText != null ? string.Concat(label.FormattedText.Spans.Select(s => s.Text)) : label.Text)); break;
                 case Button button: text.Append(Quote(button.Text)); break;
-                case Entry entry: text.Append(string.IsNullOrEmpty(entry.Text) ? " placeholder" + Quote(entry.Placeholder) : Quote(entry.IsPassword ? new string('*', entry.Text.Length) : entry.Text)); break;
+                case Entry entry: text.Append(string.IsNullOrEmpty(entry.Text) ? (string.IsNullOrEmpty(entry.Placeholder) ? "" : " placeholder" + Quote(entry.Placeholder)) : Quote(entry.IsPassword ? new string('*', entry.Text.Length) : entry.Text)); break;
                 case Editor editor: text.Append(string.IsNullOrEmpty(editor.Text) ? " placeholder" + Quote(editor.Placeholder) : Quote(editor.Text)); break;
                 case SearchBar searchBar: text.Append(string.IsNullOrEmpty(searchBar.Text) ? " placeholder" + Quote(searchBar.Placeholder) : Quote(searchBar.Text)); break;
                 case Switch toggle: text.Append(toggle.IsToggled ? " on" : " off"); break;
@@ -459,7 +469,6 @@ namespace Android.App
                 case ProgressBar progressBar: text.Append(" " + progressBar.Progress.ToString("0.##", CultureInfo.InvariantCulture)); break;
                 case ActivityIndicator indicator: text.Append(indicator.IsRunning ? " running" : " stopped"); break;
                 case WebView webView: text.Append(webView.Source is UrlWebViewSource url ? " " + url.Url : webView.Source is HtmlWebViewSource html ? " html(" + (html.Html?.Length ?? 0) + ")" : ""); break;
-                case Image image: text.Append(ImageText(image.Source)); break;
                 case ImageButton imageButton: text.Append(ImageText(imageButton.Source)); break;
                 case CarouselView carousel: text.Append(" position " + (carousel.Position + 1) + "/" + (carousel.ItemsSource?.Cast<object>().Count() ?? 0)); break;
                 case ItemsView itemsView: text.Append(" " + (itemsView.ItemsSource?.Cast<object>().Count() ?? 0) + " items"); break;
@@ -467,6 +476,8 @@ namespace Android.App
             }
             if (element.GetType().GetProperty("SharedSource")?.GetValue(element) is string sharedSource)
                 text.Append(" image " + sharedSource);
+            else if (element is Image image)
+                text.Append(ImageText(image.Source));
             if (DrawTo(element) != null)
                 text.Append(" canvas " + Math.Round(element.Width) + "x" + Math.Round(element.Height));
             if (!string.IsNullOrEmpty(element.StyleId) && element.StyleId != element.GetType().FullName)
