@@ -515,9 +515,16 @@ namespace Android.App
 
         string Tap(Node node, Point? point)
         {
-            var element = node.Element;
             if (point != null)
-                return TouchPlatformEffect.Tap(element, point.Value) ? "" : "no touch effect on #" + Describe(element) + Environment.NewLine;
+                return TouchPlatformEffect.Tap(node.Element, point.Value) ? "" : "no touch effect on " + Describe(node.Element) + Environment.NewLine;
+            // A finger on an element that takes no taps itself lands on whatever takes taps on top at its centre (e.g. a transparent button over a row).
+            if (!IsTappable(node))
+            {
+                var bounds = Absolute(node.Element);
+                var centre = new Point(bounds.Center.X, bounds.Center.Y);
+                node = (_shown ?? Walk()).LastOrDefault(n => IsTappable(n) && ReceivesInput(n.Element) && Absolute(n.Element).Contains(centre)) ?? node;
+            }
+            var element = node.Element;
             if (!element.IsEnabled)
                 return "disabled" + Environment.NewLine;
             if (node.Cell != null)
@@ -565,6 +572,47 @@ namespace Android.App
                 }
             }
             return "nothing to tap" + Environment.NewLine;
+        }
+
+        static bool IsTappable(Node node)
+        {
+            var element = node.Element;
+            return node.Cell != null
+                   || element is Button || element is ImageButton || element is Switch || element is CheckBox || element is RadioButton
+                   || element is Entry || element is Editor || element is SearchBar
+                   || element is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().Any()
+                   || element.GetType().GetProperty("Command")?.GetValue(element) is ICommand
+                   || element.Parent is SelectableItemsView itemsView && itemsView.SelectionMode != SelectionMode.None;
+        }
+
+        static bool ReceivesInput(VisualElement element)
+        {
+            if (element.InputTransparent)
+                return false;
+            for (var parent = element.Parent; parent != null; parent = parent.Parent)
+                if (parent is VisualElement view && view.InputTransparent && (!(view is Layout layout) || layout.CascadeInputTransparent))
+                    return false;
+            return true;
+        }
+
+        /// <summary>Where the element is on the screen: its bounds moved by its parents' positions, translations and scrolling.</summary>
+        static Rectangle Absolute(VisualElement element)
+        {
+            double x = 0, y = 0;
+            for (Element e = element; e != null; e = e.Parent)
+            {
+                if (e is VisualElement view)
+                {
+                    x += view.X + view.TranslationX;
+                    y += view.Y + view.TranslationY;
+                }
+                if (e != element && e is ScrollView scrollView)
+                {
+                    x -= scrollView.ScrollX;
+                    y -= scrollView.ScrollY;
+                }
+            }
+            return new Rectangle(x, y, element.Width, element.Height);
         }
 
         static string TapCell(Cell cell)
