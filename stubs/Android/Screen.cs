@@ -201,8 +201,13 @@ namespace Android.App
             string output;
             if (verb == "wait")
             {
-                Thread.Sleep(TimeSpan.FromSeconds(double.Parse(rest, CultureInfo.InvariantCulture)));
-                output = "";
+                if (double.TryParse(rest, NumberStyles.Float, CultureInfo.InvariantCulture, out var seconds))
+                {
+                    Thread.Sleep(TimeSpan.FromSeconds(seconds));
+                    output = "";
+                }
+                else
+                    output = "not understood: " + command + Environment.NewLine;
             }
             else
                 output = _loop.Invoke(() =>
@@ -211,9 +216,14 @@ namespace Android.App
                     {
                         return Run(verb, rest);
                     }
-                    catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException)
+                    catch (InputException e)
                     {
                         return "not understood: " + command + " (" + e.Message + ")" + Environment.NewLine;
+                    }
+                    catch (Exception e)
+                    {
+                        // The app failed on the main thread while handling the input: the device log shows the crash.
+                        return "[crash] " + (e is TargetInvocationException && e.InnerException != null ? e.InnerException : e) + Environment.NewLine;
                     }
                 });
             return TakeBuffer() + output;
@@ -227,28 +237,36 @@ namespace Android.App
             switch (verb)
             {
                 case "show": return Show();
-                case "tap": return Tap(Find(args[0]), args.Length >= 3 ? new Point(Number(args[1]), Number(args[2])) : (Point?)null);
-                case "type": return Type(Find(args[0]), rest.Substring(args[0].Length).TrimStart());
+                case "tap": return Tap(Find(Arg(args, 0)), args.Length >= 3 ? new Point(Number(args[1]), Number(args[2])) : (Point?)null);
+                case "type": return Type(Find(Arg(args, 0)), rest.Substring(args[0].Length).TrimStart());
                 case "back": _activity?.OnBackPressed(); return "";
                 case "sleep": _activity?.Pause(); return "";
                 case "resume": _activity?.Resume(); return "";
-                case "png": return Png(Find(args[0]), rest.Substring(args[0].Length).Trim());
-                case "drag": return Drag(Find(args[0]), Find(args[1]));
+                case "png": return Png(Find(Arg(args, 0)), rest.Substring(Arg(args, 1).Length > 0 ? args[0].Length : 0).Trim());
+                case "drag": return Drag(Find(Arg(args, 0)), Find(Arg(args, 1)));
                 case "answer": return Answer(rest);
                 case "offline": StandinDevice.Offline = rest == "on"; return "";
-                case "location": StandinDevice.Location = rest == "off" ? null : new Location(Number(args[0].Split(',')[0]), Number(args[0].Split(',')[1])); return "";
+                case "location": StandinDevice.Location = rest == "off" ? null : new Location(Number(Arg(rest.Split(','), 0)), Number(Arg(rest.Split(','), 1))); return "";
                 case "quit": Close(); return "";
                 default: return "unknown command: " + verb + Environment.NewLine;
             }
         }
 
-        static double Number(string text) => double.Parse(text, CultureInfo.InvariantCulture);
+        sealed class InputException : Exception
+        {
+            public InputException(string message) : base(message) { }
+        }
+
+        static double Number(string text)
+            => double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out var number) ? number : throw new InputException("not a number: " + text);
+
+        static string Arg(string[] args, int index) => index < args.Length ? args[index] : throw new InputException("argument missing");
 
         Node Find(string number)
         {
             var shown = _shown ?? Walk();
             if (!int.TryParse(number.TrimStart('#'), out var n) || n < 1 || n > shown.Count)
-                throw new ArgumentException("no element #" + number + " (run show)");
+                throw new InputException("no element #" + number + " (run show)");
             return shown[n - 1];
         }
 
