@@ -242,7 +242,7 @@ namespace Android.App
                 case "back": _activity?.OnBackPressed(); return "";
                 case "sleep": _activity?.Pause(); return "";
                 case "resume": _activity?.Resume(); return "";
-                case "png": return Png(Find(Arg(args, 0)), rest.Substring(Arg(args, 1).Length > 0 ? args[0].Length : 0).Trim());
+                case "png": return Png(Find(Arg(args, 0)), args.Length > 1 ? rest.Substring(args[0].Length).Trim() : throw new InputException("file missing"));
                 case "drag": return Drag(Find(Arg(args, 0)), Find(Arg(args, 1)));
                 case "answer": return Answer(rest);
                 case "offline": StandinDevice.Offline = rest == "on"; return "";
