@@ -94,5 +94,36 @@ namespace BrameLor.Tests.App
                 WeatherDataDBController.DeleteCity(WeatherDataDBController.GetWeatherDataById(4713).City);
             }
         }
+        [Fact]
+        public void Dragging_a_place_in_my_places_stores_the_new_order()
+        {
+            foreach (var (id, name, order) in new[] { (4714, "Aheim", 0), (4715, "Bdorf", 1) })
+            {
+                var data = Sync.Forecast.Data(id, DateTime.UtcNow.AddHours(3));
+                data.DisplayName = name;
+                data.OrderIndex = order;
+                WeatherDataDBController.AddWeatherData(data);
+            }
+            WetStaticValues.GlobalSelectedCityId = 4714;
+            var screen = Screen.Start(typeof(MainActivity));
+            try
+            {
+                var shown = ShowWhen(screen, s => s.Contains("MainPage") && s.Contains("[BtnEdit]"));
+                screen.Execute("tap " + Regex.Matches(shown, @"#(\d+) Button \[BtnEdit\]").Last().Groups[1].Value);
+                shown = ShowWhen(screen, s => s.Contains("MEINE ORTE BEARBEITEN") && s.Contains("Bdorf"));
+
+                var list = shown.Substring(shown.IndexOf("[ListViewItems]"));
+                screen.Execute($"drag {Id(list, "Label \"Aheim\"")} {Id(list, "Label \"Bdorf\"")}");
+
+                var order = WeatherDataDBController.GetAllWeatherData().Where(x => x.Id == 4714 || x.Id == 4715).OrderBy(x => x.OrderIndex).Select(x => x.DisplayName);
+                Assert.Equal(new[] { "Bdorf", "Aheim" }, order);
+            }
+            finally
+            {
+                screen.Execute("quit");
+                foreach (var id in new[] { 4714, 4715 })
+                    WeatherDataDBController.DeleteCity(WeatherDataDBController.GetWeatherDataById(id).City);
+            }
+        }
     }
 }
