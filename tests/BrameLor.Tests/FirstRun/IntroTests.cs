@@ -76,7 +76,7 @@ namespace BrameLor.Tests.FirstRun
             var entry = phone.Find("[Entry]");
 
             phone.Do($"type {entry} abc");
-            Assert.Contains("placeholder [Entry]", phone.Show());
+            Assert.Contains("#" + entry + " Entry [Entry]", phone.Show());
 
             phone.Do($"type {entry} 8");
             phone.Show(1);
@@ -89,7 +89,7 @@ namespace BrameLor.Tests.FirstRun
 
             phone.Tap("[BtnClear]");
             var cleared = phone.Show();
-            Assert.Contains("placeholder [Entry]", cleared);
+            Assert.Contains("#" + entry + " Entry [Entry]", cleared);
             Assert.Contains("Füge jetzt Deinen ersten Ort hinzu", cleared);
 
             phone.Do("offline on");
