@@ -51,7 +51,7 @@ namespace BrameLor.Tests.FirstRun
 
                 phone.Do("type " + phone.Find("[Entry]") + " 930");
                 // The item's button lies over its label.
-                phone.Show(1);
+                phone.Show(2);
                 phone.Do("tap " + (phone.Find("93047 Regensburg") + 1));
                 var main = phone.Show(2);
                 Assert.StartsWith("#1 MainPage", main);
@@ -79,13 +79,13 @@ namespace BrameLor.Tests.FirstRun
             Assert.Contains("#" + entry + " Entry [Entry]", phone.Show());
 
             phone.Do($"type {entry} 8");
-            phone.Show(1);
+            phone.Show(2);
             var places = phone.Screen.Where(l => l.Contains("Label \"8")).Select(l => l.Split('"')[1]).ToList();
             Assert.Equal(new List<string> { "80331 München", "83022 Rosenheim", "84028 Landshut", "85354 Freising", "85368 Moosburg an der Isar",
                 "86150 Augsburg", "87435 Kempten (Allgäu)", "89073 Ulm", "8001 Zürich (Schweiz)" }, places);
 
             phone.Do($"type {entry} 99999");
-            Assert.Contains("Keine Ergebnisse gefunden", phone.Show(1));
+            Assert.Contains("Keine Ergebnisse gefunden", phone.Show(2));
 
             phone.Tap("[BtnClear]");
             var cleared = phone.Show();

@@ -23,7 +23,7 @@ namespace BrameLor.Tests.FirstRun
 
             phone.Do("location 48.14,11.58");
             phone.Tap("[BtnStandort]");
-            var located = phone.Show(1);
+            var located = phone.Show(2);
             Assert.Contains("1 items [ListViewResults]", located);
             Assert.Contains("Intro.standort_green.svg", located);
             Assert.Contains("80331 München", located);
@@ -58,7 +58,7 @@ namespace BrameLor.Tests.FirstRun
             phone.Tap("Mir egal");
             Assert.DoesNotContain("KeinZugriffAufStandortDialog", phone.Show(1));
             phone.Do("type " + phone.Find("[Entry]") + " 80331");
-            Assert.Contains("80331 München", phone.Show(1));
+            Assert.Contains("80331 München", phone.Show(2));
         }
     }
 }

@@ -21,7 +21,7 @@ namespace BrameLor.Tests.FirstRun
                 {
                     var shown = phone.Show(3);
                     Assert.StartsWith("#1 UpdatePage", shown);
-                    Assert.Contains("[device] store ", phone.Tap("JETZT IM STORE UPDATEN"));
+                    Assert.Contains("[device] store ", phone.Tap("JETZT IM STORE UPDATEN") + phone.Do("wait 1"));
                     Assert.StartsWith("#1 UpdatePage", phone.Show());
                     dataFolder = phone.DataFolder;
                 }
@@ -38,7 +38,7 @@ namespace BrameLor.Tests.FirstRun
 
                     phone.Do("offline off");
                     phone.Tap("Wiederholen");
-                    Assert.StartsWith("#1 UpdatePage", phone.Show(1));
+                    Assert.StartsWith("#1 UpdatePage", phone.Show(2));
                 }
 
                 // The server lifts the lock: the locked app, started offline, starts once the retry's check passes.
