@@ -109,12 +109,13 @@ namespace DATEN
                 request.Content = new StringContent(json, Encoding.UTF8, "application/json");
             }
 
-            if (StaticValues.IsPrintRequestJson)
-                _logger.Debug($"{method} {request.RequestUri}: {json ?? JsonSerializer.SerializeToString(req, req.GetType())}");
-
             var response = await Client.SendAsync(request).ConfigureAwait(false);
             // Buffers the body, so it can be read more than once.
             await response.Content.LoadIntoBufferAsync().ConfigureAwait(false);
+
+            // Debug page switch: logs the JSON received (at Info, the level debug mode logs at).
+            if (StaticValues.IsPrintRequestJson && response.Content.Headers.ContentType?.MediaType?.Contains("json") == true)
+                _logger.Info($"{method} {request.RequestUri} {json}: {await response.Content.ReadAsStringAsync().ConfigureAwait(false)}");
             return response;
         }
 
