@@ -1,5 +1,6 @@
 using System;
-using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -25,8 +26,15 @@ namespace BrameLor.Tests.Debug
             return received.ToString();
         }
 
+        static DateTime ShownNow(Phone phone)
+        {
+            phone.Show();
+            var line = phone.Screen.First(l => l.Contains("[LblTimeOffsetResult]"));
+            return DateTime.ParseExact(line.Split('"')[1], "dd.MM.yyyy HH:mm:ss", CultureInfo.InvariantCulture);
+        }
+
         [Fact]
-        public void SevenLogoTapsOpenTheDebugPageWhoseJsonSwitchSendsRequestJsonToTheNetworkLogger()
+        public void SevenLogoTapsOpenTheDebugPageWhoseTimeOffsetShiftsTheClockAndWhoseJsonSwitchSendsRequestJsonToTheNetworkLogger()
         {
             using var udp = ListenToNetworkLogger();
             using var phone = new Phone();
@@ -37,13 +45,23 @@ namespace BrameLor.Tests.Debug
             Assert.Contains("DebugPage", phone.Show());
             Assert.Contains("Seite ge?ffnet", ReceiveUntil(udp, "DebugPage"));
 
+            // The time offset: parts add up; input with a part it can't read is refused (no offset).
+            var entry = phone.Find("EntryDateTimeOffset");
+            phone.Do($"type {entry} -2d 3h");
+            Assert.InRange(ShownNow(phone) - DateTime.Now, TimeSpan.FromHours(-45.1), TimeSpan.FromHours(-44.9));
+            phone.Do($"type {entry} 5x");
+            Assert.InRange(ShownNow(phone) - DateTime.Now, TimeSpan.FromMinutes(-1), TimeSpan.FromMinutes(1));
+
             phone.Tap("SwitchPrintRequestJson");
             phone.Do("tap " + phone.Find("IconButton"));
             phone.Show();
             phone.Do("tap " + (phone.Find("L O S  G E H T ' S") + 1));
-            phone.Tap("BtnRight");
-            phone.Tap("BtnRight");
-            phone.Show();
+            for (var page = 2; page < 4; page++)
+            {
+                phone.Show(1);
+                phone.Do("tap " + phone.Find("[BtnRight]"));
+            }
+            phone.Show(1);
             phone.Do("type " + phone.Find("Entry") + " 80331");
 
             Assert.Contains("GET ", ReceiveUntil(udp, "\"postcode\":\"80331\""));
