@@ -66,5 +66,57 @@ namespace BrameLor.Tests.Debug
 
             Assert.Contains("GET ", ReceiveUntil(udp, "\"postcode\":\"80331\""));
         }
+
+        [Fact]
+        public void InThePastThePlaceAddedGetsTheFakeForecastWhoseAgeTheDebugPageShowsAfterARestart()
+        {
+            string dataFolder;
+            using (var phone = new Phone())
+            {
+                phone.Show(2);
+                var logo = phone.Find("logo_brameLor");
+                for (var i = 0; i < 7; i++)
+                    phone.Do("tap " + logo);
+                phone.Show();
+                var offset = DateTime.UtcNow - new DateTime(2024, 5, 1, 3, 0, 0, DateTimeKind.Utc);
+                phone.Do($"type {phone.Find("EntryDateTimeOffset")} -{offset.Days}d -{offset.Hours}h -{offset.Minutes}m");
+                phone.Do("tap " + phone.Find("IconButton"));
+                phone.Show();
+                phone.Do("tap " + (phone.Find("L O S  G E H T ' S") + 1));
+                for (var page = 2; page < 4; page++)
+                {
+                    phone.Show(1);
+                    phone.Do("tap " + phone.Find("[BtnRight]"));
+                }
+                phone.Show(1);
+                phone.Do("type " + phone.Find("Entry") + " 80331");
+                phone.Show(3);
+                phone.Do("tap " + (phone.Find("80331 München") + 1));
+
+                var shown = phone.Show(4);
+                Assert.Contains("\"Fakestadt\"", shown);
+                Assert.Contains("\"01.05. (heute)\"", shown);
+
+                // After the intro the main page stands without a navigation stack: the logo only tells.
+                phone.Do("tap " + (phone.Find("burger_menu") + 1));
+                phone.Show(1);
+                logo = phone.Find("logo_brameLor");
+                phone.Do("tap " + logo);
+                Assert.Contains("[alert] Debug Modus aktiv", phone.Do("tap " + logo));
+                phone.Do("answer Ok");
+                dataFolder = phone.DataFolder;
+            }
+
+            using (var phone = new Phone(dataFolder))
+            {
+                phone.Show(3);
+                phone.Do("tap " + (phone.Find("burger_menu") + 1));
+                phone.Show(1);
+                var logo = phone.Find("logo_brameLor");
+                phone.Do("tap " + logo);
+                phone.Do("tap " + logo);
+                Assert.Contains("München\\nDaten: 01.05.2024 00-Uhr-Paket", phone.Show());
+            }
+        }
     }
 }
