@@ -21,6 +21,9 @@ public class StandinState
 
     public List<Dictionary<string, object>> Betriebe { get; } = new();
 
+    /// <summary>Items pushed through the generic sync routes, per table (each carries its Version and Vorgang).</summary>
+    public Dictionary<string, List<System.Text.Json.Nodes.JsonObject>> SyncTabellen { get; } = new(StringComparer.OrdinalIgnoreCase);
+
     public void LogRequest(string line)
     {
         lock (_lock)
@@ -47,6 +50,7 @@ public class StandinState
                 Fehlerberichte = Fehlerberichte.ToList(),
                 Zustimmungen = Zustimmungen.ToList(),
                 Betriebe = Betriebe.ToList(),
+                SyncTabellen = SyncTabellen.ToDictionary(t => t.Key, t => t.Value.ToList()),
                 Anfragen = _requests.ToList()
             };
     }

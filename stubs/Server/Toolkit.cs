@@ -1,6 +1,6 @@
 // Stand-in for the app's servers (forecast API, geocoder, backend): the toolkit's backend routes
 // (user data with session token, farm (Betrieb), ring (MR) service information, products, legal
-// documents and consent, linked apps with their pictures).
+// documents and consent, linked apps with their pictures) and a generic versioned table for its sync.
 using System.Text;
 using System.Text.Json;
 using System.Text.Json.Nodes;
@@ -186,11 +186,75 @@ public static class ToolkitRoutes
             return bild == null ? Results.NotFound() : Results.File(Png.Plain((int)bild["Breite"], (int)bild["Hoehe"], (string)bild["Farbe"]), "image/png");
         });
 
+        // A generic versioned table for the toolkit's sync (BaseSyncController): every create, update
+        // or delete gives the item the table's next version and its Vorgang (I, U, D); a pull answers
+        // the items changed after the asked version, deletes included.
+        app.MapGet("/standin/sync/{tabelle}", (string tabelle, long? version, StandinState state) =>
+            Results.Json(state.Locked(() => Tabelle(state, tabelle).Where(i => (long)i["Version"] > (version ?? 0)).ToList())));
+
+        app.MapGet("/standin/sync/{tabelle}/version", (string tabelle, StandinState state) =>
+            Results.Json(state.Locked(() => Tabelle(state, tabelle).Select(i => (long)i["Version"]).DefaultIfEmpty(0).Max())));
+
+        app.MapPost("/standin/sync/{tabelle}", async (string tabelle, HttpRequest req, StandinState state) =>
+        {
+            if (JsonNode.Parse(await new StreamReader(req.Body).ReadToEndAsync()) is not JsonObject item)
+                return Results.BadRequest();
+            return state.Locked(() =>
+            {
+                var items = Tabelle(state, tabelle);
+                if (items.Any(i => Id(i) == Id(item)))
+                    return Results.StatusCode(StatusCodes.Status409Conflict);
+                Stamp(items, item, "I");
+                items.Add(item);
+                return Results.Json(item);
+            });
+        });
+
+        app.MapPut("/standin/sync/{tabelle}/{ID}", async (string tabelle, string ID, HttpRequest req, StandinState state) =>
+        {
+            if (JsonNode.Parse(await new StreamReader(req.Body).ReadToEndAsync()) is not JsonObject item)
+                return Results.BadRequest();
+            return state.Locked(() =>
+            {
+                var items = Tabelle(state, tabelle);
+                int index = items.FindIndex(i => Id(i) == Id(ID) && (string)i["Vorgang"] != "D");
+                if (index < 0)
+                    return Results.NotFound();
+                Stamp(items, item, "U");
+                items[index] = item;
+                return Results.Json(item);
+            });
+        });
+
+        app.MapDelete("/standin/sync/{tabelle}/{ID}", (string tabelle, string ID, StandinState state) => state.Locked(() =>
+        {
+            var items = Tabelle(state, tabelle);
+            var item = items.FirstOrDefault(i => Id(i) == Id(ID) && (string)i["Vorgang"] != "D");
+            if (item == null)
+                return Results.NotFound();
+            Stamp(items, item, "D");
+            return Results.Json(true);
+        }));
+
         app.MapGet("/seltefen/{MRNR}", (string MRNR, StandinData data) =>
         {
             var ring = Ring(data.Read("seltefen.json"), MRNR);
             return ring == null ? Results.NotFound() : Results.Json(RingInfo(ring));
         });
+    }
+
+    static List<JsonObject> Tabelle(StandinState state, string tabelle) =>
+        state.SyncTabellen.TryGetValue(tabelle, out var items) ? items : state.SyncTabellen[tabelle] = new List<JsonObject>();
+
+    /// <summary>The item's ID as text; a Guid in any of its forms (the app writes it without dashes) counts as one.</summary>
+    static string Id(JsonNode item) => Id(item["ID"] is JsonValue v ? v.ToString() : null);
+
+    static string Id(string id) => Guid.TryParse(id, out var g) ? g.ToString() : id;
+
+    static void Stamp(List<JsonObject> items, JsonObject item, string vorgang)
+    {
+        item["Version"] = items.Select(i => (long)i["Version"]).DefaultIfEmpty(0).Max() + 1;
+        item["Vorgang"] = vorgang;
     }
 
     static JsonNode Ring(JsonNode s, string mrnr) =>

@@ -100,8 +100,8 @@ namespace DATEN
         }
 
         /// <summary>
-        /// Changes the header on the existing client in place, so it needs a client to exist
-        /// already; if none has been created yet, _client is null.
+        /// Changes the header on the existing client in place; a service without a client yet
+        /// takes the token when CreateClient builds it.
         /// </summary>
         internal void UpdateToken()
         {
@@ -109,7 +109,7 @@ namespace DATEN
             if(string.IsNullOrWhiteSpace(SessionHelper.SSTOK))
                 throw new InvalidOperationException("SSTOK ist null");
 
-            _client.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", SessionHelper.SSTOK);
+            _client?.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", SessionHelper.SSTOK);
         }
 
         public void Dispose()

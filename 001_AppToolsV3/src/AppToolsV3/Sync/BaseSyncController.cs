@@ -282,7 +282,7 @@ namespace AppToolsV3.Sync
                             {
                                 // NotFound means the server does not know the record, so it is
                                 // sent as a create instead, and that result stands for this item.
-                                if (requestResult.Message.StatusCode == System.Net.HttpStatusCode.NotFound)
+                                if (requestResult.Message?.StatusCode == System.Net.HttpStatusCode.NotFound)
                                 {
                                     return await PushCreateInternalAsync(item).ConfigureAwait(false);
                                 }
@@ -343,14 +343,14 @@ namespace AppToolsV3.Sync
             bool pushed = await PushDelteInternalAsync().ConfigureAwait(false);
             if (pushed)
             {
-                TypeRequestErrorEntryDBController.RemoveRequestError(Config.Type, TypeRequestErrorEntry.RequestError.RequestType.PullVersion);
+                TypeRequestErrorEntryDBController.RemoveRequestError(Config.Type, TypeRequestErrorEntry.RequestError.RequestType.PushDelete);
             }
             else
             {
                 TypeRequestErrorEntryDBController.AddRequestError(Config.Type,
                                                            new TypeRequestErrorEntry.RequestError()
                                                            {
-                                                               Type = TypeRequestErrorEntry.RequestError.RequestType.PushCreate,
+                                                               Type = TypeRequestErrorEntry.RequestError.RequestType.PushDelete,
                                                                Funktionspfad = requestPath,
                                                                CountFailed = countFailed
                                                            });

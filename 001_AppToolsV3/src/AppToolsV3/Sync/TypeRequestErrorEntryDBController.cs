@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using AppToolsV3.LocalDB.LiteDB;
 using P42.Utils;
 
@@ -11,6 +12,9 @@ namespace AppToolsV3.Sync
         /// Stores an error for the type and replaces any earlier error of the same request type.
         /// CreateType wins over UpdateError when both apply.
         /// </summary>
+        // Create, update and delete pushes run at once and read, change and write the same type
+        // entry: one at a time, so no error is lost.
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public static AddErrorResult AddRequestError(SyncType type, TypeRequestErrorEntry.RequestError requestError)
         {
             AddErrorResult? result = null;
@@ -44,6 +48,7 @@ namespace AppToolsV3.Sync
         /// Removes one request type's error and deletes the whole type entry once its list is
         /// empty, so an entry is never stored with no errors.
         /// </summary>
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public static RemoveErrorResult RemoveRequestError(SyncType type, TypeRequestErrorEntry.RequestError.RequestType typeToDelete)
         {
             var typeEntry = DBContext.Instance.TypeRequestErrorEntries().FindOne(x => x.Type == type);

@@ -29,12 +29,12 @@ namespace AppToolsV3.Modules.Notifications
         }
         public void HandleNotificationClicked(Action onReload, Action onNoInternet)
         {
-            // When online nothing happens here; onReload is not called.
             if (!IsOnline)
             {
                 onNoInternet();
                 return;
             }
+            onReload();
         }
     }
 }
