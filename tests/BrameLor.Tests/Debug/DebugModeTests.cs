@@ -8,6 +8,8 @@ using Xunit;
 
 namespace BrameLor.Tests.Debug
 {
+    // Binds the NetworkLogger's port, as the other tests of this collection do.
+    [Collection("LocalDB")]
     public class DebugModeTests
     {
         /// <summary>The NetworkLogger's port; Phone points NETWORKLOGGER_ADDRESS at 127.0.0.1.</summary>
