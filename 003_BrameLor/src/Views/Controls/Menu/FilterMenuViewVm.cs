@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using AppToolsV3.Commanding;
 using AppToolsV3.Views;
@@ -56,10 +57,9 @@ namespace BrameLor.Views.Controls.Menu
         }
 
         /// <summary>
-        /// Assumes all five measurements are active when the menu opens; the count is never read
-        /// from WetStaticValues.
+        /// The number of measurements switched on, read from WetStaticValues.
         /// </summary>
-        private int _countActive = 5;
+        private int _countActive => new[] { IsNiederschlagActive, IsTemperaturActive, IsWindActive, IsLuftfeuchteActive, IsLuftdruckActive }.Count(x => x);
         /// <summary>
         /// Runs the matching view command first so the chosen view's icon fades to full opacity and
         /// the other to 0.4.
@@ -87,18 +87,12 @@ namespace BrameLor.Views.Controls.Menu
             if (enable == false)
             {
                 // With one measurement left, a disable request only raises the notification,
-                // leaving the count and the stored value unchanged.
+                // leaving the stored value unchanged.
                 if (_countActive == 1)
                 {
                     Notify(propertyName);
                     return;
                 }
-                _countActive--;
-            }
-            else
-            {
-                // Every enable request increments, even when the value is already on.
-                _countActive++;
             }
             action.Invoke();
         }
