@@ -201,11 +201,31 @@ namespace Android.App
             string output;
             if (verb == "wait")
             {
-                Thread.Sleep(TimeSpan.FromSeconds(double.Parse(rest, CultureInfo.InvariantCulture)));
-                output = "";
+                if (double.TryParse(rest, NumberStyles.Float, CultureInfo.InvariantCulture, out var seconds))
+                {
+                    Thread.Sleep(TimeSpan.FromSeconds(seconds));
+                    output = "";
+                }
+                else
+                    output = "not understood: " + command + Environment.NewLine;
             }
             else
-                output = _loop.Invoke(() => Run(verb, rest));
+                output = _loop.Invoke(() =>
+                {
+                    try
+                    {
+                        return Run(verb, rest);
+                    }
+                    catch (InputException e)
+                    {
+                        return "not understood: " + command + " (" + e.Message + ")" + Environment.NewLine;
+                    }
+                    catch (Exception e)
+                    {
+                        // The app failed on the main thread while handling the input: the device log shows the crash.
+                        return "[crash] " + (e is TargetInvocationException && e.InnerException != null ? e.InnerException : e) + Environment.NewLine;
+                    }
+                });
             return TakeBuffer() + output;
         }
 
@@ -217,28 +237,36 @@ namespace Android.App
             switch (verb)
             {
                 case "show": return Show();
-                case "tap": return Tap(Find(args[0]), args.Length >= 3 ? new Point(Number(args[1]), Number(args[2])) : (Point?)null);
-                case "type": return Type(Find(args[0]), rest.Substring(args[0].Length).TrimStart());
+                case "tap": return Tap(Find(Arg(args, 0)), args.Length >= 3 ? new Point(Number(args[1]), Number(args[2])) : (Point?)null);
+                case "type": return Type(Find(Arg(args, 0)), rest.Substring(args[0].Length).TrimStart());
                 case "back": _activity?.OnBackPressed(); return "";
                 case "sleep": _activity?.Pause(); return "";
                 case "resume": _activity?.Resume(); return "";
-                case "png": return Png(Find(args[0]), rest.Substring(args[0].Length).Trim());
-                case "drag": return Drag(Find(args[0]), Find(args[1]));
+                case "png": return Png(Find(Arg(args, 0)), args.Length > 1 ? rest.Substring(args[0].Length).Trim() : throw new InputException("file missing"));
+                case "drag": return Drag(Find(Arg(args, 0)), Find(Arg(args, 1)));
                 case "answer": return Answer(rest);
                 case "offline": StandinDevice.Offline = rest == "on"; return "";
-                case "location": StandinDevice.Location = rest == "off" ? null : new Location(Number(args[0].Split(',')[0]), Number(args[0].Split(',')[1])); return "";
+                case "location": StandinDevice.Location = rest == "off" ? null : new Location(Number(Arg(rest.Split(','), 0)), Number(Arg(rest.Split(','), 1))); return "";
                 case "quit": Close(); return "";
                 default: return "unknown command: " + verb + Environment.NewLine;
             }
         }
 
-        static double Number(string text) => double.Parse(text, CultureInfo.InvariantCulture);
+        sealed class InputException : Exception
+        {
+            public InputException(string message) : base(message) { }
+        }
+
+        static double Number(string text)
+            => double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out var number) ? number : throw new InputException("not a number: " + text);
+
+        static string Arg(string[] args, int index) => index < args.Length ? args[index] : throw new InputException("argument missing");
 
         Node Find(string number)
         {
             var shown = _shown ?? Walk();
             if (!int.TryParse(number.TrimStart('#'), out var n) || n < 1 || n > shown.Count)
-                throw new ArgumentException("no element #" + number + " (run show)");
+                throw new InputException("no element #" + number + " (run show)");
             return shown[n - 1];
         }
 
@@ -448,7 +476,7 @@ namespace Android.App
                 case Page page: text.Append(Quote(page.Title)); break;
                 case Label label: text.Append(Quote(label.FormattedText != null ? string.Concat(label.FormattedText.Spans.Select(s => s.Text)) : label.Text)); break;
                 case Button button: text.Append(Quote(button.Text)); break;
-                case Entry entry: text.Append(string.IsNullOrEmpty(entry.Text) ? " placeholder" + Quote(entry.Placeholder) : Quote(entry.IsPassword ? new string('*', entry.Text.Length) : entry.Text)); break;
+                case Entry entry: text.Append(string.IsNullOrEmpty(entry.Text) ? (string.IsNullOrEmpty(entry.Placeholder) ? "" : " placeholder" + Quote(entry.Placeholder)) : Quote(entry.IsPassword ? new string('*', entry.Text.Length) : entry.Text)); break;
                 case Editor editor: text.Append(string.IsNullOrEmpty(editor.Text) ? " placeholder" + Quote(editor.Placeholder) : Quote(editor.Text)); break;
                 case SearchBar searchBar: text.Append(string.IsNullOrEmpty(searchBar.Text) ? " placeholder" + Quote(searchBar.Placeholder) : Quote(searchBar.Text)); break;
                 case Switch toggle: text.Append(toggle.IsToggled ? " on" : " off"); break;
@@ -459,7 +487,6 @@ namespace Android.App
                 case ProgressBar progressBar: text.Append(" " + progressBar.Progress.ToString("0.##", CultureInfo.InvariantCulture)); break;
                 case ActivityIndicator indicator: text.Append(indicator.IsRunning ? " running" : " stopped"); break;
                 case WebView webView: text.Append(webView.Source is UrlWebViewSource url ? " " + url.Url : webView.Source is HtmlWebViewSource html ? " html(" + (html.Html?.Length ?? 0) + ")" : ""); break;
-                case Image image: text.Append(ImageText(image.Source)); break;
                 case ImageButton imageButton: text.Append(ImageText(imageButton.Source)); break;
                 case CarouselView carousel: text.Append(" position " + (carousel.Position + 1) + "/" + (carousel.ItemsSource?.Cast<object>().Count() ?? 0)); break;
                 case ItemsView itemsView: text.Append(" " + (itemsView.ItemsSource?.Cast<object>().Count() ?? 0) + " items"); break;
@@ -467,6 +494,8 @@ namespace Android.App
             }
             if (element.GetType().GetProperty("SharedSource")?.GetValue(element) is string sharedSource)
                 text.Append(" image " + sharedSource);
+            else if (element is Image image)
+                text.Append(ImageText(image.Source));
             if (DrawTo(element) != null)
                 text.Append(" canvas " + Math.Round(element.Width) + "x" + Math.Round(element.Height));
             if (!string.IsNullOrEmpty(element.StyleId) && element.StyleId != element.GetType().FullName)
@@ -504,9 +533,16 @@ namespace Android.App
 
         string Tap(Node node, Point? point)
         {
-            var element = node.Element;
             if (point != null)
-                return TouchPlatformEffect.Tap(element, point.Value) ? "" : "no touch effect on #" + Describe(element) + Environment.NewLine;
+                return TouchPlatformEffect.Tap(node.Element, point.Value) ? "" : "no touch effect on " + Describe(node.Element) + Environment.NewLine;
+            // A finger on an element that takes no taps itself lands on whatever takes taps on top at its centre (e.g. a transparent button over a row).
+            if (!IsTappable(node))
+            {
+                var bounds = Absolute(node.Element);
+                var centre = new Point(bounds.Center.X, bounds.Center.Y);
+                node = (_shown ?? Walk()).LastOrDefault(n => IsTappable(n) && ReceivesInput(n.Element) && Absolute(n.Element).Contains(centre)) ?? node;
+            }
+            var element = node.Element;
             if (!element.IsEnabled)
                 return "disabled" + Environment.NewLine;
             if (node.Cell != null)
@@ -554,6 +590,47 @@ namespace Android.App
                 }
             }
             return "nothing to tap" + Environment.NewLine;
+        }
+
+        static bool IsTappable(Node node)
+        {
+            var element = node.Element;
+            return node.Cell != null
+                   || element is Button || element is ImageButton || element is Switch || element is CheckBox || element is RadioButton
+                   || element is Entry || element is Editor || element is SearchBar
+                   || element is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().Any()
+                   || element.GetType().GetProperty("Command")?.GetValue(element) is ICommand
+                   || element.Parent is SelectableItemsView itemsView && itemsView.SelectionMode != SelectionMode.None;
+        }
+
+        static bool ReceivesInput(VisualElement element)
+        {
+            if (element.InputTransparent)
+                return false;
+            for (var parent = element.Parent; parent != null; parent = parent.Parent)
+                if (parent is VisualElement view && view.InputTransparent && (!(view is Layout layout) || layout.CascadeInputTransparent))
+                    return false;
+            return true;
+        }
+
+        /// <summary>Where the element is on the screen: its bounds moved by its parents' positions, translations and scrolling.</summary>
+        static Rectangle Absolute(VisualElement element)
+        {
+            double x = 0, y = 0;
+            for (Element e = element; e != null; e = e.Parent)
+            {
+                if (e is VisualElement view)
+                {
+                    x += view.X + view.TranslationX;
+                    y += view.Y + view.TranslationY;
+                }
+                if (e != element && e is ScrollView scrollView)
+                {
+                    x -= scrollView.ScrollX;
+                    y -= scrollView.ScrollY;
+                }
+            }
+            return new Rectangle(x, y, element.Width, element.Height);
         }
 
         static string TapCell(Cell cell)

@@ -57,7 +57,7 @@ namespace BrameLor.Views.Controls.Menu
         }
 
         /// <summary>
-        /// The number of measurements switched on, read from WetStaticValues.
+        /// Number of measurements that are on, read from WetStaticValues.
         /// </summary>
         private int _countActive => new[] { IsNiederschlagActive, IsTemperaturActive, IsWindActive, IsLuftfeuchteActive, IsLuftdruckActive }.Count(x => x);
         /// <summary>
