@@ -147,7 +147,7 @@ namespace DATEN
             if (string.IsNullOrWhiteSpace(body))
                 return default;
 
-            return JsonSerializer.DeserializeFromString<T>(body);
+            return Newtonsoft.Json.JsonConvert.DeserializeObject<T>(body);
         }
     }
 }
