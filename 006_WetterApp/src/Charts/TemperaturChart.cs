@@ -90,14 +90,13 @@ namespace WetterApp.Charts
 
             var j = TempData.TargetMin;
             var counter = 0;
-            // Counts up a degree at a time from the minimum; zero is found only when it lies at a
-            // whole-degree offset from the minimum. With -5 to 15, zero is at counter 5, so the
-            // stop is 0.05 * 15 = 0.75.
+            // Counts up a degree at a time from the minimum until the degree that holds zero.
+            // With -5 to 15, zero is at counter 5, so the stop is 0.05 * 15 = 0.75.
             while (j <= TempData.TargetMax)
             {
-                if (j == 0)
+                if (j <= 0 && j + 1 > 0)
                 {
-                    celszero = pos2 = step * (diff - counter);
+                    celszero = pos2 = step * (diff - counter + j);
                     // The two stops sit almost together so the colour change is a sharp edge, not
                     // a blend.
                     pos1 = pos2 - 0.00001f;
