@@ -1,5 +1,6 @@
 // Stand-in for SkiaSharp.Views.Forms.SKCanvasView (package SkiaSharp.Views.Forms): a plain Xamarin.Forms view whose
-// drawing surface is an offscreen SkiaSharp surface of the view's laid-out size (1 pixel per unit).
+// drawing surface is an offscreen SkiaSharp surface of the view's laid-out size in device pixels (units times the
+// device's scaling factor, as a canvas view that does not ignore pixel scaling).
 using System;
 using System.IO;
 using SkiaSharp;
@@ -44,8 +45,9 @@ namespace SkiaSharp.Views.Forms
         {
             lock (_lock)
             {
-                var width = (int)Math.Round(Width);
-                var height = (int)Math.Round(Height);
+                var scale = Device.Info.ScalingFactor;
+                var width = (int)Math.Round(Width * scale);
+                var height = (int)Math.Round(Height * scale);
                 if (width <= 0 || height <= 0)
                     return null;
 
