@@ -82,5 +82,38 @@ namespace BrameLor.Tests.Weather
             phone.Do($"tap {rain.Number} {rain.Width - 10} 10");
             Assert.Contains(Day(6), ShowUntil(phone, s => s.Contains(Day(6))));
         }
+
+        [Fact]
+        public void Bottom_tabs_switch_day_week_and_menu_and_a_tapped_week_day_opens_that_day()
+        {
+            using var phone = place.Start();
+            phone.Show(1);
+            phone.Do("tap " + ButtonBelow(phone, "[BtnTage]"));
+            ShowUntil(phone, s => s.Contains("7-Tage-Übersicht"));
+
+            // Seven day columns fill the head strip: the last one is the sixth day from today.
+            var head = Canvases(phone).Last();
+            phone.Do($"tap {head.Number} {head.Width / 7 * 6 + 10} 10");
+            Assert.Contains(Day(6), ShowUntil(phone, s => s.Contains(Day(6))));
+            Assert.Contains("\"TAG\" [LblTitle]", phone.Show(0.6));
+
+            phone.Do("tap " + ButtonBelow(phone, "[BtnMenu]"));
+            var shown = ShowUntil(phone, s => !s.Contains("WeatherView"));
+            Assert.Contains("MenuView", shown);
+            Assert.DoesNotContain("WeatherView", shown);
+
+            phone.Do("tap " + ButtonBelow(phone, "[BtnTag]"));
+            shown = ShowUntil(phone, s => s.Contains("WeatherView") && !s.Contains("MenuView"));
+            Assert.Contains(Day(6), shown);
+        }
+
+        [Fact]
+        public void Question_mark_opens_the_help_flyout()
+        {
+            using var phone = place.Start();
+            phone.Show(1);
+            phone.Do("tap " + ButtonBelow(phone, "fragezeichen_white_black"));
+            Assert.Contains("\"HILFE UND INFO\"", ShowUntil(phone, s => s.Contains("HelpAndInfoFlyout")));
+        }
     }
 }
