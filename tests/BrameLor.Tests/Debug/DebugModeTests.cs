@@ -1,0 +1,122 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using Xunit;
+
+namespace BrameLor.Tests.Debug
+{
+    public class DebugModeTests
+    {
+        /// <summary>The NetworkLogger's port; Phone points NETWORKLOGGER_ADDRESS at 127.0.0.1.</summary>
+        static UdpClient ListenToNetworkLogger() => new UdpClient(new IPEndPoint(IPAddress.Loopback, 8080));
+
+        static string ReceiveUntil(UdpClient udp, string text)
+        {
+            var received = new StringBuilder();
+            var until = DateTime.UtcNow.AddSeconds(10);
+            while (DateTime.UtcNow < until && !received.ToString().Contains(text))
+            {
+                var next = udp.ReceiveAsync();
+                if (next.Wait(until - DateTime.UtcNow))
+                    received.Append(Encoding.ASCII.GetString(next.Result.Buffer));
+            }
+            return received.ToString();
+        }
+
+        static DateTime ShownNow(Phone phone)
+        {
+            phone.Show();
+            var line = phone.Screen.First(l => l.Contains("[LblTimeOffsetResult]"));
+            return DateTime.ParseExact(line.Split('"')[1], "dd.MM.yyyy HH:mm:ss", CultureInfo.InvariantCulture);
+        }
+
+        [Fact]
+        public void SevenLogoTapsOpenTheDebugPageWhoseTimeOffsetShiftsTheClockAndWhoseJsonSwitchSendsRequestJsonToTheNetworkLogger()
+        {
+            using var udp = ListenToNetworkLogger();
+            using var phone = new Phone();
+            phone.Show(2);
+            var logo = phone.Find("logo_brameLor");
+            for (var i = 0; i < 7; i++)
+                phone.Do("tap " + logo);
+            Assert.Contains("DebugPage", phone.Show());
+            Assert.Contains("Seite ge?ffnet", ReceiveUntil(udp, "DebugPage"));
+
+            // The time offset: parts add up; input with a part it can't read is refused (no offset).
+            var entry = phone.Find("EntryDateTimeOffset");
+            phone.Do($"type {entry} -2d 3h");
+            Assert.InRange(ShownNow(phone) - DateTime.Now, TimeSpan.FromHours(-45.1), TimeSpan.FromHours(-44.9));
+            phone.Do($"type {entry} 5x");
+            Assert.InRange(ShownNow(phone) - DateTime.Now, TimeSpan.FromMinutes(-1), TimeSpan.FromMinutes(1));
+
+            phone.Tap("SwitchPrintRequestJson");
+            phone.Do("tap " + phone.Find("IconButton"));
+            phone.Show();
+            phone.Do("tap " + (phone.Find("L O S  G E H T ' S") + 1));
+            for (var page = 2; page < 4; page++)
+            {
+                phone.Show(1);
+                phone.Do("tap " + phone.Find("[BtnRight]"));
+            }
+            phone.Show(1);
+            phone.Do("type " + phone.Find("Entry") + " 80331");
+
+            Assert.Contains("GET ", ReceiveUntil(udp, "\"postcode\":\"80331\""));
+        }
+
+        [Fact]
+        public void InThePastThePlaceAddedGetsTheFakeForecastWhoseAgeTheDebugPageShowsAfterARestart()
+        {
+            string dataFolder;
+            using (var phone = new Phone())
+            {
+                phone.Show(2);
+                var logo = phone.Find("logo_brameLor");
+                for (var i = 0; i < 7; i++)
+                    phone.Do("tap " + logo);
+                phone.Show();
+                var offset = DateTime.UtcNow - new DateTime(2024, 5, 1, 3, 0, 0, DateTimeKind.Utc);
+                phone.Do($"type {phone.Find("EntryDateTimeOffset")} -{offset.Days}d -{offset.Hours}h -{offset.Minutes}m");
+                phone.Do("tap " + phone.Find("IconButton"));
+                phone.Show();
+                phone.Do("tap " + (phone.Find("L O S  G E H T ' S") + 1));
+                for (var page = 2; page < 4; page++)
+                {
+                    phone.Show(1);
+                    phone.Do("tap " + phone.Find("[BtnRight]"));
+                }
+                phone.Show(1);
+                phone.Do("type " + phone.Find("Entry") + " 80331");
+                phone.Show(3);
+                phone.Do("tap " + (phone.Find("80331 München") + 1));
+
+                var shown = phone.Show(4);
+                Assert.Contains("\"Fakestadt\"", shown);
+                Assert.Contains("\"01.05. (heute)\"", shown);
+
+                // After the intro the main page stands without a navigation stack: the logo only tells.
+                phone.Do("tap " + (phone.Find("burger_menu") + 1));
+                phone.Show(1);
+                logo = phone.Find("logo_brameLor");
+                phone.Do("tap " + logo);
+                Assert.Contains("[alert] Debug Modus aktiv", phone.Do("tap " + logo));
+                phone.Do("answer Ok");
+                dataFolder = phone.DataFolder;
+            }
+
+            using (var phone = new Phone(dataFolder))
+            {
+                phone.Show(3);
+                phone.Do("tap " + (phone.Find("burger_menu") + 1));
+                phone.Show(1);
+                var logo = phone.Find("logo_brameLor");
+                phone.Do("tap " + logo);
+                phone.Do("tap " + logo);
+                Assert.Contains("München\\nDaten: 01.05.2024 00-Uhr-Paket", phone.Show());
+            }
+        }
+    }
+}
