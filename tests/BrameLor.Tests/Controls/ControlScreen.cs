@@ -18,7 +18,12 @@ namespace BrameLor.Tests.Controls
             {
                 base.OnCreate(savedInstanceState);
                 Forms.Init(this, savedInstanceState);
-                LoadApplication(new Application { MainPage = Page() });
+                AppToolsV3.Droid.Initialize.Init(this);
+                // A caller's app merges the toolkit's resources first, as the app does (App.ImportResources).
+                var app = new Application();
+                app.Resources.Add(new AppToolsV3.Resources.Xaml.Resources());
+                app.MainPage = Page();
+                LoadApplication(app);
             }
         }
 

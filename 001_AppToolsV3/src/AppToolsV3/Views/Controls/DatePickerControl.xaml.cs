@@ -167,7 +167,7 @@ namespace AppToolsV3.Views.Controls
                     if(displayDate.Month == Selected.Month)
                         if(displayDate.Day == Selected.Day)
                         {
-                            if (!isInitDate)
+                            if (!isInitDate || _bv?.Parent != DatumAufl)
                             {
                                 _bv = new BoxView { BackgroundColor = StaticValues.MRGreen };
                                 _bv.WidthRequest = _bv.HeightRequest = 42;
