@@ -149,7 +149,7 @@ namespace AppToolsV3.Views.Controls.Input
                 if (_isSetActive)
                     return;
                 if (Number != null)
-                    DoPreventLoop(() => _activeEntry.Text = Number.Value.ToString($"N{DecimalPlaces.ToString()}", StaticValues.NumberFormatInfo));
+                    DoPreventLoop(() => _activeEntry.Text = Number.Value.ToString($"F{DecimalPlaces.ToString()}", StaticValues.NumberFormatInfo));
                 else
                     DoPreventLoop(() => _activeEntry.Text = "");
             }
@@ -197,7 +197,7 @@ namespace AppToolsV3.Views.Controls.Input
         void Entry_Unfocused(object sender, FocusEventArgs e)
         {
             if (Number != null)
-                DoPreventLoop(() => _activeEntry.Text = Number.Value.ToString("N" + DecimalPlaces.ToString(), StaticValues.NumberFormatInfo));
+                DoPreventLoop(() => _activeEntry.Text = Number.Value.ToString("F" + DecimalPlaces.ToString(), StaticValues.NumberFormatInfo));
             else
                 DoPreventLoop(() => _activeEntry.Text = "");
         }
