@@ -390,8 +390,13 @@ namespace Android.App
 
         void VisitCells(ListView listView, int depth, List<Node> nodes)
         {
-            var cells = ((ITemplatedItemsView<Cell>)listView).TemplatedItems.Cast<Cell>().ToList();
-            double y = 0;
+            var templated = ((ITemplatedItemsView<Cell>)listView).TemplatedItems;
+            // A grouped list shows each group's header cell, then the group's cells.
+            var cells = listView.IsGroupingEnabled
+                ? Enumerable.Range(0, templated.Count).SelectMany(g => new[] { templated.GetGroup(g).HeaderContent }.Concat(templated.GetGroup(g).Cast<Cell>())).ToList()
+                : templated.Cast<Cell>().ToList();
+            var controller = (IListViewController)listView;
+            double y = controller.HeaderElement is View header ? VisitHeaderOrFooter(listView, header, 0, depth, nodes) : 0;
             for (var i = 0; i < cells.Count; i++)
             {
                 var cell = cells[i];
@@ -414,6 +419,21 @@ namespace Android.App
                     Add(nodes, listView, depth, "item " + (i + 1) + " " + cell.GetType().Name + text + (cell.IsEnabled ? "" : " (disabled)"), cell);
                 }
             }
+            if (controller.FooterElement is View footer)
+                VisitHeaderOrFooter(listView, footer, y, depth, nodes);
+        }
+
+        /// <summary>The list's header or footer view, laid out above or below its rows; returns where the next row starts.</summary>
+        double VisitHeaderOrFooter(ListView listView, View view, double y, int depth, List<Node> nodes)
+        {
+            if (!view.IsVisible)
+                return y;
+            var height = view.Measure(listView.Width, double.PositiveInfinity, MeasureFlags.IncludeMargins).Request.Height;
+            var bounds = new Rectangle(0, y, listView.Width, height);
+            if (view.Bounds != bounds)
+                view.Layout(bounds);
+            Visit(view, depth, nodes);
+            return y + height;
         }
 
         /// <summary>The item views a CollectionView/CarouselView shows: made from its template, laid out one under the other (a carousel: the current one).</summary>
@@ -639,7 +659,15 @@ namespace Android.App
                 return "nothing to tap" + Environment.NewLine;
             if (!cell.IsEnabled)
                 return "disabled" + Environment.NewLine;
-            var index = ((ITemplatedItemsView<Cell>)listView).TemplatedItems.Cast<Cell>().ToList().IndexOf(cell);
+            var templated = ((ITemplatedItemsView<Cell>)listView).TemplatedItems;
+            if (listView.IsGroupingEnabled)
+            {
+                for (var g = 0; g < templated.Count; g++)
+                    if (templated.GetGroup(g).IndexOf(cell) is var inGroup && inGroup >= 0)
+                        listView.NotifyRowTapped(g, inGroup, cell);
+                return "";
+            }
+            var index = templated.Cast<Cell>().ToList().IndexOf(cell);
             listView.NotifyRowTapped(index, cell);
             return "";
         }

@@ -13,6 +13,7 @@ using Xunit;
 
 namespace BrameLor.Tests.Toolkit
 {
+    [Collection("LocalDB")]
     public class ViewsDialogFlyoutTests
     {
         class FlyoutHostPage : ContentPage, IFlyoutPage

@@ -190,7 +190,7 @@ namespace AppToolsV3.Views.Controls.OptionsList
 
         #region commands
 
-        public OccupyingCommand CloseCommand => new OccupyingCommand(OnClose);
+        public OccupyingCommand CloseCommand => new OccupyingCommand(() => OnClose?.Invoke());
 
         public OccupyingCommand SubmitCommand
             => new OccupyingCommand(async () =>
@@ -231,7 +231,7 @@ namespace AppToolsV3.Views.Controls.OptionsList
                 UpdateMultiselect();
             });
 
-        public OccupyingCommand InfoCommand => new OccupyingCommand(_config.OnInfoClicked);
+        public OccupyingCommand InfoCommand => new OccupyingCommand(() => _config.OnInfoClicked?.Invoke());
         #endregion
 
 
