@@ -81,6 +81,35 @@ namespace BrameLor.Tests.Controls
         }
 
         [Fact]
+        public void A_collection_tapped_during_a_search_submits_all_its_options()
+        {
+            var submitted = new List<string>();
+            var items = Sorten();
+            var mischung = new CollectionItemVm(new OptionsListConfig.CollectionItem { Name = "Wintermischung" }, items.Where(s => s.Title == "Weizen" || s.Title == "Roggen").ToList());
+            var phone = ControlScreen.Start(() =>
+            {
+                var control = new OptionsListControl();
+                control.BindingContext = new OptionsListControlVm(control, new OptionsListConfig { SingleName = "Sorte", MultipleName = "Sorten", OpenDetails = d => { } },
+                    items, new List<CollectionItemVm> { mischung })
+                {
+                    OnSubmitCollection = (selected, collection) =>
+                    {
+                        submitted.AddRange(selected.Select(s => s.Title));
+                        return Task.CompletedTask;
+                    }
+                };
+                return control;
+            });
+
+            phone.Tap("search_black.svg");
+            phone.Do("wait 0.5");
+            phone.Do("type " + phone.Find("Entry") + " ei");
+            phone.Tap("\"Wintermischung\"");
+
+            Assert.Equal(new[] { "Roggen", "Weizen" }, submitted.OrderBy(t => t));
+        }
+
+        [Fact]
         public void Details_editor_opens_for_the_tapped_option_and_its_save_submits_it_and_the_info_item_answers()
         {
             var submitted = new List<string>();

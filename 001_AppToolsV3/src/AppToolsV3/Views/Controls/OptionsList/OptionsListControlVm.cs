@@ -310,7 +310,7 @@ namespace AppToolsV3.Views.Controls.OptionsList
             // selected.
             vm.Collection.ForEach(x => x.IsSelected = true);
             if (_config.OpenDetails != null)
-                OnSubmitCollection.Invoke(Items.Where(x => x.IsSelected).ToList(), vm.CollectionItem );
+                OnSubmitCollection.Invoke(_allItems.Where(x => x.IsSelected).ToList(), vm.CollectionItem );
             UpdateMultiselect();
             Notify(nameof(FooterText), nameof(IsSubmitEnabled));
             _isCollectionUpdate = false;
