@@ -109,12 +109,13 @@ namespace DATEN
                 request.Content = new StringContent(json, Encoding.UTF8, "application/json");
             }
 
-            if (StaticValues.IsPrintRequestJson)
-                _logger.Debug($"{method} {request.RequestUri}: {json ?? JsonSerializer.SerializeToString(req, req.GetType())}");
-
             var response = await Client.SendAsync(request).ConfigureAwait(false);
             // Buffers the body, so it can be read more than once.
             await response.Content.LoadIntoBufferAsync().ConfigureAwait(false);
+
+            // Debug page switch: logs the JSON received (at Info, the level debug mode logs at).
+            if (StaticValues.IsPrintRequestJson && response.Content.Headers.ContentType?.MediaType?.Contains("json") == true)
+                _logger.Info($"{method} {request.RequestUri} {json}: {await response.Content.ReadAsStringAsync().ConfigureAwait(false)}");
             return response;
         }
 
@@ -147,7 +148,16 @@ namespace DATEN
             if (string.IsNullOrWhiteSpace(body))
                 return default;
 
+            // DTOs that name their fields and converters with Newtonsoft attributes (the forecast,
+            // geocoder and sayings DTOs of BrameLor.Sync) are read with Newtonsoft.
+            if (UsesNewtonsoft(typeof(T)))
+                return Newtonsoft.Json.JsonConvert.DeserializeObject<T>(body);
+
             return JsonSerializer.DeserializeFromString<T>(body);
         }
+
+        private static bool UsesNewtonsoft(Type type) =>
+            type.GetProperties().Any(p => p.IsDefined(typeof(Newtonsoft.Json.JsonPropertyAttribute), true) || p.IsDefined(typeof(Newtonsoft.Json.JsonConverterAttribute), true))
+            || (type.IsGenericType && type.GetGenericArguments().Any(UsesNewtonsoft));
     }
 }
