@@ -190,7 +190,7 @@ namespace AppToolsV3.Views.Controls.OptionsList
 
         #region commands
 
-        public OccupyingCommand CloseCommand => new OccupyingCommand(OnClose);
+        public OccupyingCommand CloseCommand => new OccupyingCommand(() => OnClose?.Invoke());
 
         public OccupyingCommand SubmitCommand
             => new OccupyingCommand(async () =>
@@ -231,7 +231,7 @@ namespace AppToolsV3.Views.Controls.OptionsList
                 UpdateMultiselect();
             });
 
-        public OccupyingCommand InfoCommand => new OccupyingCommand(_config.OnInfoClicked);
+        public OccupyingCommand InfoCommand => new OccupyingCommand(() => _config.OnInfoClicked?.Invoke());
         #endregion
 
 
@@ -310,7 +310,7 @@ namespace AppToolsV3.Views.Controls.OptionsList
             // selected.
             vm.Collection.ForEach(x => x.IsSelected = true);
             if (_config.OpenDetails != null)
-                OnSubmitCollection.Invoke(Items.Where(x => x.IsSelected).ToList(), vm.CollectionItem );
+                OnSubmitCollection.Invoke(_allItems.Where(x => x.IsSelected).ToList(), vm.CollectionItem );
             UpdateMultiselect();
             Notify(nameof(FooterText), nameof(IsSubmitEnabled));
             _isCollectionUpdate = false;
