@@ -24,6 +24,8 @@ namespace BrameLor.Tests
         public static StandinState ServerState => server.Value.Services.GetRequiredService<StandinState>();
 
         readonly Process process;
+        /// <summary>What the commands since the last <see cref="Show"/> printed (device lines).</summary>
+        readonly StringBuilder printed = new StringBuilder();
 
         /// <summary>The device's data folder; hand it to a new phone to start the app again on the same device.</summary>
         public string DataFolder { get; }
@@ -64,6 +66,8 @@ namespace BrameLor.Tests
                 output.AppendLine(line);
             if (line == null)
                 throw new InvalidOperationException("The app ended: " + output);
+            if (command != "show")
+                printed.Append(output);
             return output.ToString();
         }
 
@@ -71,9 +75,39 @@ namespace BrameLor.Tests
         public string Show(double waitSeconds = 0.5)
         {
             Do(FormattableString.Invariant($"wait {waitSeconds}"));
+            printed.Clear();
+            return List();
+        }
+
+        string List()
+        {
             var shown = Do("show");
             Screen = shown.Split('\n').Select(l => l.TrimEnd('\r')).ToArray();
             return shown;
+        }
+
+        /// <summary>
+        /// Shows the screen every quarter second until it, or a line the phone printed since the last <see cref="Show"/> (the
+        /// tap before included), holds the text (meets the condition); returns the last <c>show</c> followed by those lines. For what the app does in
+        /// the background (requests, debounces, page changes, work it queues on the main thread).
+        /// </summary>
+        public string ShowUntil(string text, double timeoutSeconds = 30) => ShowUntil(seen => seen.Contains(text), timeoutSeconds);
+
+        public string ShowUntil(Func<string, bool> done, double timeoutSeconds = 30)
+        {
+            var until = DateTime.UtcNow.AddSeconds(timeoutSeconds);
+            while (true)
+            {
+                Do("wait 0.25");
+                var seen = List() + printed;
+                if (done(seen))
+                {
+                    printed.Clear();
+                    return seen;
+                }
+                if (DateTime.UtcNow > until)
+                    throw new TimeoutException($"What the test waits for did not show within {timeoutSeconds} s:\n" + seen);
+            }
         }
 
         /// <summary>The number of the first element of the last <c>show</c> whose line contains the text.</summary>
@@ -84,10 +118,12 @@ namespace BrameLor.Tests
             return int.Parse(Regex.Match(line, @"#(\d+)").Groups[1].Value);
         }
 
-        /// <summary>Shows the screen and taps the first element whose line contains the text.</summary>
+        /// <summary>Shows the screen (waiting for the text) and taps the first element whose line contains the text.</summary>
         public string Tap(string text)
         {
             Show();
+            if (!Screen.Any(l => l.Contains(text)))
+                ShowUntil(text);
             return Do("tap " + Find(text));
         }
 

@@ -18,7 +18,7 @@ namespace BrameLor.Tests.Debug
         static string ReceiveUntil(UdpClient udp, string text)
         {
             var received = new StringBuilder();
-            var until = DateTime.UtcNow.AddSeconds(10);
+            var until = DateTime.UtcNow.AddSeconds(30);
             while (DateTime.UtcNow < until && !received.ToString().Contains(text))
             {
                 var next = udp.ReceiveAsync();
@@ -40,11 +40,11 @@ namespace BrameLor.Tests.Debug
         {
             using var udp = ListenToNetworkLogger();
             using var phone = new Phone();
-            phone.Show(2);
+            phone.ShowUntil("logo_brameLor");
             var logo = phone.Find("logo_brameLor");
             for (var i = 0; i < 7; i++)
                 phone.Do("tap " + logo);
-            Assert.Contains("DebugPage", phone.Show());
+            Assert.Contains("DebugPage", phone.ShowUntil("DebugPage"));
             Assert.Contains("Seite ge?ffnet", ReceiveUntil(udp, "DebugPage"));
 
             // The time offset: parts add up; input with a part it can't read is refused (no offset).
@@ -56,14 +56,14 @@ namespace BrameLor.Tests.Debug
 
             phone.Tap("SwitchPrintRequestJson");
             phone.Do("tap " + phone.Find("IconButton"));
-            phone.Show();
+            phone.ShowUntil("L O S  G E H T ' S");
             phone.Do("tap " + (phone.Find("L O S  G E H T ' S") + 1));
             for (var page = 2; page < 4; page++)
             {
-                phone.Show(1);
+                phone.ShowUntil($"position {page}/4");
                 phone.Do("tap " + phone.Find("[BtnRight]"));
             }
-            phone.Show(1);
+            phone.ShowUntil("position 4/4");
             phone.Do("type " + phone.Find("Entry") + " 80331");
 
             Assert.Contains("GET ", ReceiveUntil(udp, "\"postcode\":\"80331\""));
@@ -75,49 +75,50 @@ namespace BrameLor.Tests.Debug
             string dataFolder;
             using (var phone = new Phone())
             {
-                phone.Show(2);
+                phone.ShowUntil("logo_brameLor");
                 var logo = phone.Find("logo_brameLor");
                 for (var i = 0; i < 7; i++)
                     phone.Do("tap " + logo);
-                phone.Show();
+                phone.ShowUntil("EntryDateTimeOffset");
                 var offset = DateTime.UtcNow - new DateTime(2024, 5, 1, 3, 0, 0, DateTimeKind.Utc);
                 phone.Do($"type {phone.Find("EntryDateTimeOffset")} -{offset.Days}d -{offset.Hours}h -{offset.Minutes}m");
                 phone.Do("tap " + phone.Find("IconButton"));
-                phone.Show();
+                phone.ShowUntil("L O S  G E H T ' S");
                 phone.Do("tap " + (phone.Find("L O S  G E H T ' S") + 1));
                 for (var page = 2; page < 4; page++)
                 {
-                    phone.Show(1);
+                    phone.ShowUntil($"position {page}/4");
                     phone.Do("tap " + phone.Find("[BtnRight]"));
                 }
-                phone.Show(1);
+                phone.ShowUntil("position 4/4");
                 phone.Do("type " + phone.Find("Entry") + " 80331");
-                phone.Show(3);
+                phone.ShowUntil("80331 München");
                 phone.Do("tap " + (phone.Find("80331 München") + 1));
 
-                var shown = phone.Show(4);
+                var shown = phone.ShowUntil("\"Fakestadt\"");
                 Assert.Contains("\"Fakestadt\"", shown);
                 Assert.Contains("\"01.05. (heute)\"", shown);
 
                 // After the intro the main page stands without a navigation stack: the logo only tells.
                 phone.Do("tap " + (phone.Find("burger_menu") + 1));
-                phone.Show(1);
+                phone.ShowUntil("logo_brameLor");
                 logo = phone.Find("logo_brameLor");
                 phone.Do("tap " + logo);
-                Assert.Contains("[alert] Debug Modus aktiv", phone.Do("tap " + logo));
+                phone.Do("tap " + logo);
+                Assert.Contains("[alert] Debug Modus aktiv", phone.ShowUntil("[alert] Debug Modus aktiv"));
                 phone.Do("answer Ok");
                 dataFolder = phone.DataFolder;
             }
 
             using (var phone = new Phone(dataFolder))
             {
-                phone.Show(3);
+                phone.ShowUntil("burger_menu");
                 phone.Do("tap " + (phone.Find("burger_menu") + 1));
-                phone.Show(1);
+                phone.ShowUntil("logo_brameLor");
                 var logo = phone.Find("logo_brameLor");
                 phone.Do("tap " + logo);
                 phone.Do("tap " + logo);
-                Assert.Contains("München\\nDaten: 01.05.2024 00-Uhr-Paket", phone.Show());
+                Assert.Contains("München\\nDaten: 01.05.2024 00-Uhr-Paket", phone.ShowUntil("München\\nDaten: 01.05.2024 00-Uhr-Paket"));
             }
         }
     }

@@ -15,7 +15,9 @@ namespace BrameLor.Tests.FirstRun
             IntroTests.GoToSearch(phone);
 
             phone.Tap("[BtnStandort]");
-            var none = phone.Show(1);
+            // The page is locked (disabled) while the location is sought.
+            phone.Do("wait 1");
+            var none = phone.ShowUntil(s => !s.Contains("(disabled)"));
             Assert.DoesNotContain("ListViewResults", none);
             Assert.Contains("[BtnStandort]", none);
             Assert.DoesNotContain("(disabled)", none);
@@ -23,13 +25,13 @@ namespace BrameLor.Tests.FirstRun
 
             phone.Do("location 48.14,11.58");
             phone.Tap("[BtnStandort]");
-            var located = phone.Show(2);
+            var located = phone.ShowUntil("1 items [ListViewResults]");
             Assert.Contains("1 items [ListViewResults]", located);
             Assert.Contains("Intro.standort_green.svg", located);
             Assert.Contains("80331 München", located);
 
             phone.Do("tap " + (phone.Find("80331 München") + 1));
-            var main = phone.Show(2);
+            var main = phone.ShowUntil("\"München\" [LblName]");
             Assert.StartsWith("#1 MainPage", main);
             Assert.Contains("\"München\" [LblName]", main);
         }
@@ -41,14 +43,16 @@ namespace BrameLor.Tests.FirstRun
             IntroTests.GoToSearch(phone);
 
             phone.Tap("[BtnStandort]");
-            Assert.Contains("KeinZugriffAufStandortDialog", phone.Show());
-            var settings = phone.Tap("zu den") + phone.Do("wait 1");
-            Assert.Single(Regex.Matches(settings, @"\[device\] settings"));
+            Assert.Contains("KeinZugriffAufStandortDialog", phone.ShowUntil("KeinZugriffAufStandortDialog"));
+            phone.Tap("zu den");
+            var settings = phone.ShowUntil("[device] settings");
+            Assert.Single(Regex.Matches(settings + phone.Do("wait 1"), @"\[device\] settings"));
 
             // Back from the settings, still denied.
             phone.Do("sleep");
             phone.Do("resume");
-            var back = phone.Show(1);
+            phone.Do("wait 1");
+            var back = phone.ShowUntil(s => !s.Contains("KeinZugriffAufStandortDialog") && !s.Contains("(disabled)"));
             Assert.DoesNotContain("KeinZugriffAufStandortDialog", back);
             Assert.DoesNotContain("ListViewResults", back);
             Assert.DoesNotContain("(disabled)", back);
@@ -56,9 +60,9 @@ namespace BrameLor.Tests.FirstRun
             // "Mir egal": the dialog closes, and the postcode search works.
             phone.Tap("[BtnStandort]");
             phone.Tap("Mir egal");
-            Assert.DoesNotContain("KeinZugriffAufStandortDialog", phone.Show(1));
+            Assert.DoesNotContain("KeinZugriffAufStandortDialog", phone.ShowUntil(s => !s.Contains("KeinZugriffAufStandortDialog")));
             phone.Do("type " + phone.Find("[Entry]") + " 80331");
-            Assert.Contains("80331 München", phone.Show(2));
+            Assert.Contains("80331 München", phone.ShowUntil("80331 München"));
         }
     }
 }

@@ -19,9 +19,10 @@ namespace BrameLor.Tests.FirstRun
                 string dataFolder;
                 using (var phone = new Phone(settings: online))
                 {
-                    var shown = phone.Show(3);
+                    var shown = phone.ShowUntil("UpdatePage");
                     Assert.StartsWith("#1 UpdatePage", shown);
-                    Assert.Contains("[device] store ", phone.Tap("JETZT IM STORE UPDATEN") + phone.Do("wait 1"));
+                    phone.Tap("JETZT IM STORE UPDATEN");
+                    Assert.Contains("[device] store ", phone.ShowUntil("[device] store "));
                     Assert.StartsWith("#1 UpdatePage", phone.Show());
                     dataFolder = phone.DataFolder;
                 }
@@ -29,7 +30,7 @@ namespace BrameLor.Tests.FirstRun
                 var offline = new Dictionary<string, string>(online) { ["STANDIN_OFFLINE"] = "1" };
                 using (var phone = new Phone(dataFolder, offline))
                 {
-                    var shown = phone.Show(3);
+                    var shown = phone.ShowUntil("NoInternetPage");
                     Assert.StartsWith("#1 NoInternetPage", shown);
                     Assert.Contains("DU HAST KEIN INTERNET", shown);
 
@@ -38,17 +39,17 @@ namespace BrameLor.Tests.FirstRun
 
                     phone.Do("offline off");
                     phone.Tap("Wiederholen");
-                    Assert.StartsWith("#1 UpdatePage", phone.Show(2));
+                    Assert.StartsWith("#1 UpdatePage", phone.ShowUntil("UpdatePage"));
                 }
 
                 // The server lifts the lock: the locked app, started offline, starts once the retry's check passes.
                 server.Services.GetRequiredService<StandinState>().MinVersion = null;
                 using (var phone = new Phone(dataFolder, offline))
                 {
-                    Assert.StartsWith("#1 NoInternetPage", phone.Show(3));
+                    Assert.StartsWith("#1 NoInternetPage", phone.ShowUntil("NoInternetPage"));
                     phone.Do("offline off");
                     phone.Tap("Wiederholen");
-                    Assert.Contains("IntroPage", phone.Show(2));
+                    Assert.Contains("IntroPage", phone.ShowUntil("IntroPage"));
                 }
             }
             finally

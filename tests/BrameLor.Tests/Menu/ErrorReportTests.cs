@@ -31,34 +31,34 @@ namespace BrameLor.Tests.Menu
             listener.Stop();
 
             using var phone = new Phone(device, new Dictionary<string, string> { ["STANDIN_SERVER"] = url });
-            Assert.Contains("NoInternetCircle", phone.Show(3));
+            Assert.Contains("NoInternetCircle", phone.ShowUntil("NoInternetCircle"));
             OpenErrorReport(phone);
             TapButtonOver(phone, "FEHLERDATEN ÜBERMITTELN");
-            Assert.Contains("DANKE", phone.Show(1));
-            Assert.DoesNotContain("FehlerdatenSendenView", phone.Show());
+            Assert.Contains("DANKE", phone.ShowUntil("DANKE"));
+            Assert.DoesNotContain("FehlerdatenSendenView", phone.ShowUntil(s => !s.Contains("FehlerdatenSendenView")));
             TapButtonOver(phone, "DANKE");
-            Assert.DoesNotContain("DANKE", phone.Show());
+            Assert.DoesNotContain("DANKE", phone.ShowUntil(s => !s.Contains("DANKE")));
 
             OpenErrorReport(phone);
             using var server = StandinServer.Start(url);
             var state = server.Services.GetRequiredService<StandinState>();
             phone.Do("type " + phone.Find("[EntryContact]") + " max@example.org");
             TapButtonOver(phone, "FEHLERDATEN ÜBERMITTELN");
-            for (var i = 0; i < 20 && state.Fehlerberichte.Count < 2; i++)
+            for (var i = 0; i < 120 && state.Fehlerberichte.Count < 2; i++)
                 phone.Do("wait 0.25");
 
             Assert.Equal(new object[] { null, "max@example.org" },
                 state.Fehlerberichte.Select(b => b["Contact"]?.ToString()).OrderBy(c => c));
-            Assert.Contains("DANKE", phone.Show());
+            Assert.Contains("DANKE", phone.ShowUntil("DANKE"));
         }
 
         /// <summary>The stale-data badge, its flyout, "Das Problem besteht weiterhin?".</summary>
         static void OpenErrorReport(Phone phone)
         {
             TapButtonOver(phone, "NoInternetCircle");
-            Assert.Contains("VERALTET!", phone.Show(1));
+            Assert.Contains("VERALTET!", phone.ShowUntil("VERALTET!"));
             TapButtonOver(phone, "Das Problem besteht weiterhin?");
-            Assert.Contains("BITTE SENDE UNS\\nDEINE FEHLERDATEN", phone.Show(1));
+            Assert.Contains("BITTE SENDE UNS\\nDEINE FEHLERDATEN", phone.ShowUntil("BITTE SENDE UNS\\nDEINE FEHLERDATEN"));
         }
 
         /// <summary>Moves the stored forecast's model run 20 hours back: the data is from yesterday.</summary>

@@ -17,14 +17,14 @@ namespace BrameLor.Tests.Places
                 var allColumns = ChartWidth(phone);
                 phone.Show();
                 phone.Do("tap " + (Last(phone, "zahnrad_green") + 1));
-                phone.Show(1);
+                phone.ShowUntil("\"Wind\" [LblTitle]");
                 phone.Do("tap " + (Last(phone, "\"Wind\" [LblTitle]") + 1));
                 phone.Show();
                 phone.Do("tap " + (Last(phone, "[Icon5Spalten]") + 1));
-                phone.Show(1);
+                phone.ShowUntil("[BtnClose]");
                 phone.Do("tap " + (Last(phone, "[BtnClose]") + 2));
 
-                var shown = phone.Show(1.5);
+                var shown = phone.ShowUntil(s => !s.Contains("FilterMenuView"));
                 Assert.DoesNotContain("FilterMenuView", shown);
                 Assert.DoesNotContain("\"Wind\" [LblTitle]", shown);
                 Assert.Contains("\"Temperatur\" [LblTitle]", shown);
@@ -33,7 +33,8 @@ namespace BrameLor.Tests.Places
             }
 
             using var again = new Phone(folder);
-            var restarted = again.Show(3);
+            WaitFor(again, "München");
+            var restarted = again.Show();
             Assert.DoesNotContain("\"Wind\" [LblTitle]", restarted);
             Assert.True(ChartWidth(again) > 413);
         }

@@ -14,17 +14,17 @@ namespace BrameLor.Tests.Places
                 TapLast(phone, "[BtnEdit]");
                 TapLast(phone, "\"Ort hinzufügen\"");
                 AddBySearch(phone, "Hamburg", "20095 Hamburg");
-                Assert.Contains("MEINE ORTE BEARBEITEN", phone.Show());
+                Assert.Contains("MEINE ORTE BEARBEITEN", phone.ShowUntil("MEINE ORTE BEARBEITEN"));
                 phone.Do($"drag {Last(phone, "\"Hamburg\"")} {Last(phone, "\"München\"")}");
                 phone.Show();
                 phone.Do("tap " + (Last(phone, "\"Fertig\"") - 1));
-                Assert.DoesNotContain("MeineOrteFlyout", phone.Show(1));
+                Assert.DoesNotContain("MeineOrteFlyout", phone.ShowUntil(s => !s.Contains("MeineOrteFlyout")));
                 Assert.Equal(new[] { "Hamburg", "München" }, Strip(phone));
                 folder = phone.DataFolder;
             }
 
             using var again = new Phone(folder);
-            again.Show(3);
+            again.ShowUntil(s => s.Contains("(heute)") && s.Contains("[BtnAdd]"));
             Assert.Equal(new[] { "Hamburg", "München" }, Strip(again));
         }
 
@@ -35,9 +35,10 @@ namespace BrameLor.Tests.Places
             TapLast(phone, "[BtnAdd]");
             AddBySearch(phone, "Hamburg", "20095 Hamburg");
             TapLast(phone, "[BtnEdit]");
-            phone.Show(1);
+            phone.ShowUntil("[GridDelete]");
             // The second place's delete button.
             phone.Do("tap " + (Last(phone, "[GridDelete]") + 2));
+            WaitFor(phone, "München");
 
             Assert.Equal(("München", "München"), Selected(phone));
             Assert.Equal(new[] { "München" }, Strip(phone));

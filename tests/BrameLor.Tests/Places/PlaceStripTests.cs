@@ -14,14 +14,16 @@ namespace BrameLor.Tests.Places
                 TapLast(phone, "[BtnAdd]");
                 AddBySearch(phone, "Hamburg", "20095 Hamburg");
                 TapLast(phone, "\"München\" [LblName]");
+                WaitFor(phone, "München");
                 Assert.Equal(("München", "München"), Selected(phone));
                 TapLast(phone, "\"Hamburg\" [LblName]");
+                WaitFor(phone, "Hamburg");
                 Assert.Equal(("Hamburg", "Hamburg"), Selected(phone));
                 folder = phone.DataFolder;
             }
 
             using var again = new Phone(folder);
-            again.Show(3);
+            WaitFor(again, "Hamburg");
             Assert.Equal(("Hamburg", "Hamburg"), Selected(again));
         }
 
@@ -30,19 +32,20 @@ namespace BrameLor.Tests.Places
         {
             using var phone = StartWithMuenchen();
             TapLast(phone, "[BtnAdd]");
-            phone.Show(1);
+            phone.ShowUntil("OrtSearchView");
             phone.Do($"type {Last(phone, "[Entry]")} Berli");
-            phone.Show(1.5);
+            phone.ShowUntil("\"10115 Berlin\"");
             var result = Last(phone, "\"10115 Berlin\"") + 1;
 
             phone.Do("offline on");
             phone.Do("tap " + result);
-            Assert.Contains("KeinInternetView", phone.Show(1));
+            Assert.Contains("KeinInternetView", phone.ShowUntil("KeinInternetView"));
             phone.Do("tap " + (Last(phone, "Ok, verstanden") - 1));
 
             phone.Do("offline off");
             phone.Do("tap " + result);
-            Assert.DoesNotContain("OrtSearchView", phone.Show(2));
+            Assert.DoesNotContain("OrtSearchView", phone.ShowUntil(s => !s.Contains("OrtSearchView")));
+            WaitFor(phone, "Berlin");
             Assert.Equal(new[] { "München", "Berlin" }, Strip(phone));
             Assert.Equal(("Berlin", "Berlin"), Selected(phone));
         }

@@ -11,15 +11,18 @@ namespace BrameLor.Tests.Places
         public static Phone StartWithMuenchen()
         {
             var phone = new Phone();
-            phone.Show(2);
+            phone.ShowUntil("L O S  G E H T ' S");
             phone.Do("tap " + (phone.Find("L O S  G E H T ' S") + 1));
             for (var page = 2; page < 4; page++)
+            {
+                phone.ShowUntil($"position {page}/4");
                 phone.Tap("[BtnRight]");
-            phone.Show(1);
+            }
+            phone.ShowUntil("position 4/4");
             phone.Do("type " + phone.Find("[Entry]") + " 80331");
-            phone.Show(1.5);
+            phone.ShowUntil("\"80331 München\"");
             phone.Do("tap " + (phone.Find("\"80331 München\"") + 1));
-            phone.Show(3);
+            WaitFor(phone, "München");
             return phone;
         }
 
@@ -30,18 +33,29 @@ namespace BrameLor.Tests.Places
         public static string TapLast(Phone phone, string text)
         {
             phone.Show();
+            if (!phone.Screen.Any(l => l.Contains(text)))
+                phone.ShowUntil(text);
             return phone.Do("tap " + Last(phone, text));
         }
 
         /// <summary>In the open place search: types the text and picks the result.</summary>
         public static void AddBySearch(Phone phone, string text, string result)
         {
-            phone.Show(1);
+            phone.ShowUntil("OrtSearchView");
             phone.Do($"type {Last(phone, "[Entry]")} {text}");
-            phone.Show(1.5);
+            phone.ShowUntil($"\"{result}\"");
             phone.Do("tap " + (Last(phone, $"\"{result}\"") + 1));
-            phone.Show(2);
+            var place = result.Substring(result.IndexOf(' ') + 1);
+            phone.ShowUntil(s => !s.Contains("OrtSearchView") && s.Contains($"\"{place}\" [LblName]"));
         }
+
+        /// <summary>Waits until the weather view's header names the place.</summary>
+        public static void WaitFor(Phone phone, string place) => phone.ShowUntil(s =>
+        {
+            var lines = s.Split('\n');
+            var shown = Array.FindLastIndex(lines, l => l.Contains("(heute)"));
+            return shown >= 0 && shown + 1 < lines.Length && lines[shown + 1].Contains($"\"{place}\"");
+        });
 
         /// <summary>The places of the strip on top, in order.</summary>
         public static string[] Strip(Phone phone)

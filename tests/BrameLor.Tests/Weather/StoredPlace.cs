@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
@@ -52,15 +51,7 @@ namespace BrameLor.Tests.Weather
             return phone;
         }
 
-        public static string ShowUntil(Phone phone, Func<string, bool> condition, double seconds = 20)
-        {
-            var watch = Stopwatch.StartNew();
-            string shown;
-            while (!condition(shown = phone.Show(0.2)) && watch.Elapsed < TimeSpan.FromSeconds(seconds))
-            {
-            }
-            return shown;
-        }
+        public static string ShowUntil(Phone phone, Func<string, bool> condition) => phone.ShowUntil(condition);
 
         /// <summary>The first plain Button listed below the first (or last) line that contains the text.</summary>
         public static int ButtonBelow(Phone phone, string text, bool last = false)

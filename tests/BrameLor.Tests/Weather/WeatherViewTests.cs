@@ -21,7 +21,7 @@ namespace BrameLor.Tests.Weather
         public void Day_view_shows_place_date_sun_moon_and_drawn_charts()
         {
             using var phone = place.Start();
-            var shown = phone.Show(1);
+            var shown = ShowUntil(phone, s => s.Split('\n').Count(l => l.Contains(" SKCanvasView canvas ")) == 10);
             var today = Forecast().Days[0];
 
             Assert.Contains("\"München\"", shown);
@@ -41,11 +41,11 @@ namespace BrameLor.Tests.Weather
         public void Saying_of_the_day_is_the_synced_one_where_its_picture_is_there_else_the_built_in_one()
         {
             using var phone = place.Start();
-            var shown = phone.Show(1);
 
             var ofToday = Sayings().FirstOrDefault(s => s.Datum.Date == DateTime.Today);
             var hasPicture = ofToday != null && typeof(BrameLor.App).Assembly.GetManifestResourceInfo($"BrameLor.Resources.Jpg.Wetterbilder.{ofToday.Bild}@3x.jpg") != null;
             var expected = hasPicture ? ofToday : SpruchDefinitionDBController.StandardSpruchDefinition;
+            var shown = ShowUntil(phone, s => s.Contains($"Wetterbilder.{expected.Bild}@3x.jpg"));
             Assert.Contains(expected.Spruch.Replace("\n", "\\n"), shown.Split('\n').Single(l => l.Contains("[LblText]")));
             Assert.Contains($"Wetterbilder.{expected.Bild}@3x.jpg", shown);
         }
@@ -95,7 +95,7 @@ namespace BrameLor.Tests.Weather
             var head = Canvases(phone).Last();
             phone.Do($"tap {head.Number} {head.Width / 7 * 6 + 10} 10");
             Assert.Contains(Day(6), ShowUntil(phone, s => s.Contains(Day(6))));
-            Assert.Contains("\"TAG\" [LblTitle]", phone.Show(0.6));
+            Assert.Contains("\"TAG\" [LblTitle]", ShowUntil(phone, s => s.Contains("\"TAG\" [LblTitle]")));
 
             phone.Do("tap " + ButtonBelow(phone, "[BtnMenu]"));
             var shown = ShowUntil(phone, s => !s.Contains("WeatherView"));
