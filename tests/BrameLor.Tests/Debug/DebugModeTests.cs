@@ -4,6 +4,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Threading;
 using Xunit;
 
 namespace BrameLor.Tests.Debug
@@ -12,10 +13,22 @@ namespace BrameLor.Tests.Debug
     [Collection("LocalDB")]
     public class DebugModeTests
     {
-        /// <summary>The NetworkLogger's port; Phone points NETWORKLOGGER_ADDRESS at 127.0.0.1.</summary>
-        static UdpClient ListenToNetworkLogger() => new UdpClient(new IPEndPoint(IPAddress.Loopback, 8080));
+        /// <summary>The NetworkLogger's port; Phone points NETWORKLOGGER_ADDRESS at 127.0.0.1. Another test run on this machine may hold it a while.</summary>
+        internal static UdpClient ListenToNetworkLogger()
+        {
+            for (var until = DateTime.UtcNow.AddMinutes(2); ; Thread.Sleep(250))
+            {
+                try
+                {
+                    return new UdpClient(new IPEndPoint(IPAddress.Loopback, 8080));
+                }
+                catch (SocketException e) when (e.SocketErrorCode == SocketError.AddressAlreadyInUse && DateTime.UtcNow < until)
+                {
+                }
+            }
+        }
 
-        static string ReceiveUntil(UdpClient udp, string text)
+        internal static string ReceiveUntil(UdpClient udp, string text)
         {
             var received = new StringBuilder();
             var until = DateTime.UtcNow.AddSeconds(30);

@@ -1,6 +1,5 @@
+using System;
 using System.Net;
-using System.Net.Sockets;
-using System.Text;
 using AppToolsV3;
 using AppToolsV3.Logging;
 using Xunit;
@@ -13,18 +12,20 @@ namespace BrameLor.Tests.Debug
         [Fact]
         public void ForcedOfflineTheNetworkLoggerDropsTheEntry()
         {
-            using var udp = new UdpClient(new IPEndPoint(IPAddress.Loopback, 8080));
+            // Phones in debug mode (other tests, other runs) log to the same port: the entries carry a mark of their own.
+            using var udp = DebugModeTests.ListenToNetworkLogger();
             var logger = new NetworkLogger { NetworkIpAddress = IPAddress.Loopback };
+            var mark = Guid.NewGuid().ToString("N");
             try
             {
                 StaticValues.IsForceOffline = true;
-                logger.Info("offline");
+                logger.Info("offline " + mark);
                 StaticValues.IsForceOffline = false;
-                logger.Info("online");
+                logger.Info("online " + mark);
 
-                var next = udp.ReceiveAsync();
-                Assert.True(next.Wait(5000));
-                Assert.Contains("online", Encoding.ASCII.GetString(next.Result.Buffer));
+                var received = DebugModeTests.ReceiveUntil(udp, "online " + mark);
+                Assert.Contains("online " + mark, received);
+                Assert.DoesNotContain("offline " + mark, received);
             }
             finally
             {

@@ -27,7 +27,7 @@ namespace BrameLor.Tests.ToolkitApi
         {
             // NETWORKLOGGER_ADDRESS points the network logger at this machine.
             Environment.SetEnvironmentVariable("NETWORKLOGGER_ADDRESS", "127.0.0.1");
-            using var udp = new UdpClient(new IPEndPoint(IPAddress.Loopback, 8080));
+            using var udp = BrameLor.Tests.Debug.DebugModeTests.ListenToNetworkLogger();
             udp.Client.ReceiveTimeout = 5000;
             var previous = StaticValues.Logger;
             StaticValues.Logger = new CombinedLogger(new AppCenterLogger(), new NetworkLogger());
