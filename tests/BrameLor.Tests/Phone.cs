@@ -55,15 +55,18 @@ namespace BrameLor.Tests
             process.BeginErrorReadLine();
         }
 
-        /// <summary>Runs one screen command and returns what the screen printed for it.</summary>
+        /// <summary>
+        /// Runs one screen command (or several, one a line, sent at once: quick taps) and returns what the screen printed for it.
+        /// </summary>
         public string Do(string command)
         {
             process.StandardInput.WriteLine(command);
             process.StandardInput.Flush();
             var output = new StringBuilder();
             string line;
-            while ((line = process.StandardOutput.ReadLine()) != null && line != Mark)
-                output.AppendLine(line);
+            for (var left = command.Split('\n').Length; (line = process.StandardOutput.ReadLine()) != null && (line != Mark || --left > 0);)
+                if (line != Mark)
+                    output.AppendLine(line);
             if (line == null)
                 throw new InvalidOperationException("The app ended: " + output);
             if (command != "show")

@@ -55,8 +55,7 @@ namespace BrameLor.Tests.Debug
             using var phone = new Phone();
             phone.ShowUntil("logo_brameLor");
             var logo = phone.Find("logo_brameLor");
-            for (var i = 0; i < 7; i++)
-                phone.Do("tap " + logo);
+            phone.Do(string.Join("\n", Enumerable.Repeat("tap " + logo, 7)));
             Assert.Contains("DebugPage", phone.ShowUntil("DebugPage"));
             Assert.Contains("Seite ge?ffnet", ReceiveUntil(udp, "DebugPage"));
 
@@ -90,8 +89,7 @@ namespace BrameLor.Tests.Debug
             {
                 phone.ShowUntil("logo_brameLor");
                 var logo = phone.Find("logo_brameLor");
-                for (var i = 0; i < 7; i++)
-                    phone.Do("tap " + logo);
+                phone.Do(string.Join("\n", Enumerable.Repeat("tap " + logo, 7)));
                 phone.ShowUntil("EntryDateTimeOffset");
                 var offset = DateTime.UtcNow - new DateTime(2024, 5, 1, 3, 0, 0, DateTimeKind.Utc);
                 phone.Do($"type {phone.Find("EntryDateTimeOffset")} -{offset.Days}d -{offset.Hours}h -{offset.Minutes}m");
@@ -116,8 +114,7 @@ namespace BrameLor.Tests.Debug
                 phone.Do("tap " + (phone.Find("burger_menu") + 1));
                 phone.ShowUntil("logo_brameLor");
                 logo = phone.Find("logo_brameLor");
-                phone.Do("tap " + logo);
-                phone.Do("tap " + logo);
+                phone.Do("tap " + logo + "\ntap " + logo);
                 Assert.Contains("[alert] Debug Modus aktiv", phone.ShowUntil("[alert] Debug Modus aktiv"));
                 phone.Do("answer Ok");
                 dataFolder = phone.DataFolder;
@@ -129,8 +126,7 @@ namespace BrameLor.Tests.Debug
                 phone.Do("tap " + (phone.Find("burger_menu") + 1));
                 phone.ShowUntil("logo_brameLor");
                 var logo = phone.Find("logo_brameLor");
-                phone.Do("tap " + logo);
-                phone.Do("tap " + logo);
+                phone.Do("tap " + logo + "\ntap " + logo);
                 Assert.Contains("München\\nDaten: 01.05.2024 00-Uhr-Paket", phone.ShowUntil("München\\nDaten: 01.05.2024 00-Uhr-Paket"));
             }
         }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Xunit;
 using static BrameLor.Tests.Weather.StoredPlace;
 
@@ -21,8 +22,7 @@ namespace BrameLor.Tests.Weather
             phone.Do("tap " + ButtonBelow(phone, "[BtnMenu]"));
             ShowUntil(phone, s => s.Contains("logo_brameLor"));
             var logo = phone.Find("logo_brameLor");
-            for (int i = 0; i < 7; i++)
-                phone.Do("tap " + logo);
+            phone.Do(string.Join("\n", Enumerable.Repeat("tap " + logo, 7)));
             ShowUntil(phone, s => s.Contains("[EntryDateTimeOffset]"));
             phone.Do($"type {phone.Find("[EntryDateTimeOffset]")} {offset}");
             return phone.DataFolder;
