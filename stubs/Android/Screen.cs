@@ -518,6 +518,8 @@ namespace Android.App
                 text.Append(ImageText(image.Source));
             if (DrawTo(element) != null)
                 text.Append(" canvas " + Math.Round(element.Width) + "x" + Math.Round(element.Height));
+            if (element.TranslationX != 0 || element.TranslationY != 0)
+                text.Append(" moved " + Math.Round(element.TranslationX, 1).ToString(CultureInfo.InvariantCulture) + "," + Math.Round(element.TranslationY, 1).ToString(CultureInfo.InvariantCulture));
             if (!string.IsNullOrEmpty(element.StyleId) && element.StyleId != element.GetType().FullName)
                 text.Append(" [" + element.StyleId + "]");
             if (!element.IsEnabled)
