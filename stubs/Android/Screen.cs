@@ -518,8 +518,9 @@ namespace Android.App
                 text.Append(ImageText(image.Source));
             if (DrawTo(element) != null)
                 text.Append(" canvas " + Math.Round(element.Width) + "x" + Math.Round(element.Height));
-            if (element.TranslationX != 0 || element.TranslationY != 0)
-                text.Append(" moved " + Math.Round(element.TranslationX, 1).ToString(CultureInfo.InvariantCulture) + "," + Math.Round(element.TranslationY, 1).ToString(CultureInfo.InvariantCulture));
+            var (movedX, movedY) = (Math.Round(element.TranslationX, 1) + 0.0, Math.Round(element.TranslationY, 1) + 0.0);
+            if (movedX != 0 || movedY != 0)
+                text.Append(" moved " + movedX.ToString(CultureInfo.InvariantCulture) + "," + movedY.ToString(CultureInfo.InvariantCulture));
             if (!string.IsNullOrEmpty(element.StyleId) && element.StyleId != element.GetType().FullName)
                 text.Append(" [" + element.StyleId + "]");
             if (!element.IsEnabled)
