@@ -7,6 +7,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
 using BrameLor.Tests.Weather;
+using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.DependencyInjection;
 using Standin.Server;
 using Xunit;
@@ -23,7 +24,7 @@ namespace BrameLor.Tests.SyncJobs
         public SyncJobTests(StoredPlace place) => this.place = place;
 
         [Fact]
-        public void A_stale_place_is_fetched_again_once_the_phone_is_back_online()
+        public void A_stale_place_waits_offline_and_after_a_failed_fetch_is_fetched_again_by_the_retry()
         {
             // The debug page shifts the app's clock 12 hours on: the stored forecast's next run lies 6 to 12 hours back.
             string folder;
@@ -34,17 +35,25 @@ namespace BrameLor.Tests.SyncJobs
                 folder = phone.DataFolder;
             }
 
-            using (var phone = new Phone(folder, new Dictionary<string, string> { ["STANDIN_OFFLINE"] = "1" }))
-            {
-                ShowUntil(phone, s => s.Contains("WeatherView"));
-                phone.Do("wait 2");
-                phone.Do("offline off");
-                phone.Do("wait 3");
+            // A server of its own that first knows no place 101 (München).
+            using var server = new OwnServer();
+            var places = Path.Combine(server.Data, "places.json");
+            var known = File.ReadAllText(places);
+            File.WriteAllText(places, known.Replace("\"id\": 101,", "\"id\": 9101,"));
+            using var phone2 = new Phone(folder, new Dictionary<string, string> { ["STANDIN_OFFLINE"] = "1", ["STANDIN_SERVER"] = server.Url });
+            ShowUntil(phone2, s => s.Contains("WeatherView"));
+            phone2.Do("wait 2");
+            Assert.DoesNotContain(server.Requests(), r => r.Contains("?i=101"));
 
-                OpenDebugPage(phone, 2);
-                var updated = DateTime.ParseExact(Regex.Match(string.Join("\n", phone.Screen), @"Aktualisiert: ([\d.]+ [\d:]+) Uhr").Groups[1].Value, "dd.MM.yyyy HH:mm", CultureInfo.InvariantCulture);
-                Assert.InRange(updated, DateTime.Now.AddHours(12).AddMinutes(-2), DateTime.Now.AddHours(12).AddMinutes(1));
-            }
+            phone2.Do("offline off");
+            Until(() => server.Requests().Any(r => r.Contains("?i=101")));
+            File.WriteAllText(places, known);
+            Until(() => server.Requests().Count(r => r.Contains("?i=101")) == 2, 20);
+            phone2.Do("wait 1");
+
+            OpenDebugPage(phone2, 2);
+            var updated = DateTime.ParseExact(Regex.Match(string.Join("\n", phone2.Screen), @"Aktualisiert: ([\d.]+ [\d:]+) Uhr").Groups[1].Value, "dd.MM.yyyy HH:mm", CultureInfo.InvariantCulture);
+            Assert.InRange(updated, DateTime.Now.AddHours(12).AddMinutes(-2), DateTime.Now.AddHours(12).AddMinutes(1));
         }
 
         [Fact]
@@ -72,35 +81,21 @@ namespace BrameLor.Tests.SyncJobs
         public void Resume_syncs_so_an_ad_gone_inactive_leaves_and_checks_the_version_again()
         {
             // A server of its own whose ads are all inactive.
-            _ = Phone.ServerUrl;
-            var data = Directory.CreateTempSubdirectory("serverdata").FullName;
-            foreach (var file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "StandinServerData")))
-                File.Copy(file, Path.Combine(data, Path.GetFileName(file)));
-            var ads = Path.Combine(data, "werbeanzeigen.json");
+            using var server = new OwnServer();
+            var ads = Path.Combine(server.Data, "werbeanzeigen.json");
             File.WriteAllText(ads, File.ReadAllText(ads).Replace("\"aktiv\": true", "\"aktiv\": false"));
-            Environment.SetEnvironmentVariable("STANDIN_SERVER_DATA", data);
-            var server = StandinServer.Start("http://127.0.0.1:0");
-            Environment.SetEnvironmentVariable("STANDIN_SERVER_DATA", null);
-            var state = server.Services.GetRequiredService<StandinState>();
-            try
-            {
-                using var phone = place.Start(("STANDIN_SERVER", server.Urls.First()));
-                Assert.Contains("WerbungOverlay", string.Join("\n", phone.Screen));
-                Until(() => Requests(state).Any(r => r.EndsWith("GET /wetter_zeitplanung/")));
+            using var phone = place.Start(("STANDIN_SERVER", server.Url));
+            Assert.Contains("WerbungOverlay", string.Join("\n", phone.Screen));
+            Until(() => server.Requests().Any(r => r.EndsWith("GET /wetter_zeitplanung/")));
 
-                phone.Do("sleep");
-                phone.Do("resume");
-                Assert.DoesNotContain("WerbungOverlay", ShowUntil(phone, s => !s.Contains("WerbungOverlay")));
+            phone.Do("sleep");
+            phone.Do("resume");
+            Assert.DoesNotContain("WerbungOverlay", ShowUntil(phone, s => !s.Contains("WerbungOverlay")));
 
-                state.MinVersion = "99";
-                phone.Do("sleep");
-                phone.Do("resume");
-                Assert.StartsWith("#1 UpdatePage", ShowUntil(phone, s => s.StartsWith("#1 UpdatePage")));
-            }
-            finally
-            {
-                server.StopAsync().Wait();
-            }
+            server.State.MinVersion = "99";
+            phone.Do("sleep");
+            phone.Do("resume");
+            Assert.StartsWith("#1 UpdatePage", ShowUntil(phone, s => s.StartsWith("#1 UpdatePage")));
         }
 
         /// <summary>Menu, then taps on its logo until the debug page shows.</summary>
@@ -114,10 +109,32 @@ namespace BrameLor.Tests.SyncJobs
             ShowUntil(phone, s => s.Contains("[EntryDateTimeOffset]"));
         }
 
-        static IEnumerable<string> Requests(StandinState state)
+        /// <summary>A server stand-in of the test's own, on a copy of the data files (edits count at once).</summary>
+        sealed class OwnServer : IDisposable
         {
-            var snapshot = state.Snapshot();
-            return (IEnumerable<string>)snapshot.GetType().GetProperty("Anfragen").GetValue(snapshot);
+            readonly WebApplication app;
+
+            public string Data { get; } = Directory.CreateTempSubdirectory("serverdata").FullName;
+            public string Url => app.Urls.First();
+            public StandinState State => app.Services.GetRequiredService<StandinState>();
+
+            public OwnServer()
+            {
+                _ = Phone.ServerUrl;
+                foreach (var file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "StandinServerData")))
+                    File.Copy(file, Path.Combine(Data, Path.GetFileName(file)));
+                Environment.SetEnvironmentVariable("STANDIN_SERVER_DATA", Data);
+                app = StandinServer.Start("http://127.0.0.1:0");
+                Environment.SetEnvironmentVariable("STANDIN_SERVER_DATA", null);
+            }
+
+            public List<string> Requests()
+            {
+                var snapshot = State.Snapshot();
+                return ((IEnumerable<string>)snapshot.GetType().GetProperty("Anfragen").GetValue(snapshot)).ToList();
+            }
+
+            public void Dispose() => app.StopAsync().Wait();
         }
 
         static void Until(Func<bool> condition, double seconds = 15)
