@@ -78,6 +78,26 @@ namespace BrameLor.Tests.SyncJobs
         }
 
         [Fact]
+        public void An_inactive_ad_gives_way_to_the_next_active_one_whose_link_opens_in_the_app()
+        {
+            // The first ad (external link) turns inactive on a server of its own; the second opens its link in the app.
+            using var server = new OwnServer();
+            var ads = Path.Combine(server.Data, "werbeanzeigen.json");
+            File.WriteAllText(ads, new Regex("\"aktiv\": true").Replace(File.ReadAllText(ads), "\"aktiv\": false", 1));
+            using var phone = place.Start(("STANDIN_SERVER", server.Url));
+            Until(() => server.Requests().Any(r => r.EndsWith("GET /wetter_zeitplanung/")));
+            phone.Do("sleep");
+            phone.Do("resume");
+            ShowUntil(phone, s => s.Contains("WerbungOverlay"));
+
+            phone.Do("tap " + ButtonBelow(phone, "WerbungOverlay"));
+            ShowUntil(phone, s => s.Contains("WerbungView"));
+            var tapped = phone.Do("tap " + ButtonBelow(phone, "WerbungView")) + phone.Do("wait 1");
+            Assert.Contains("[device] browser https://www.example.org/saatgut", tapped);
+            Assert.DoesNotContain("(external)", tapped);
+        }
+
+        [Fact]
         public void Resume_syncs_so_an_ad_gone_inactive_leaves_and_checks_the_version_again()
         {
             // A server of its own whose ads are all inactive.
