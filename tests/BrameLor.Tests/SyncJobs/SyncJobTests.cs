@@ -98,18 +98,16 @@ namespace BrameLor.Tests.SyncJobs
         }
 
         [Fact]
-        public void Resume_syncs_so_an_ad_gone_inactive_leaves_and_checks_the_version_again()
+        public void An_ad_gone_inactive_leaves_after_the_sync_and_resume_checks_the_version_again()
         {
-            // A server of its own whose ads are all inactive.
+            // A server of its own whose ads are all inactive; the phone starts offline with the ad it stored.
             using var server = new OwnServer();
             var ads = Path.Combine(server.Data, "werbeanzeigen.json");
             File.WriteAllText(ads, File.ReadAllText(ads).Replace("\"aktiv\": true", "\"aktiv\": false"));
-            using var phone = place.Start(("STANDIN_SERVER", server.Url));
-            Assert.Contains("WerbungOverlay", string.Join("\n", phone.Screen));
-            Until(() => server.Requests().Any(r => r.EndsWith("GET /wetter_zeitplanung/")));
+            using var phone = place.Start(("STANDIN_SERVER", server.Url), ("STANDIN_OFFLINE", "1"));
+            Assert.Contains("WerbungOverlay", phone.Show(2));
 
-            phone.Do("sleep");
-            phone.Do("resume");
+            phone.Do("offline off");
             Assert.DoesNotContain("WerbungOverlay", ShowUntil(phone, s => !s.Contains("WerbungOverlay")));
 
             server.State.MinVersion = "99";

@@ -51,7 +51,7 @@ namespace BrameLor.Views.Controls.Weather
                 // property, so it runs on the main thread.
                 Device.BeginInvokeOnMainThread(InitWerbung);
             });
-            MessagingEvents.ReloadFinishedEvent.Subscribe(this, () =>
+            BrameLor.Sync.Models.SyncMessageEvents.SyncDoneEvent.Subscribe(this, () =>
             {
                 Device.BeginInvokeOnMainThread(InitWerbung);
             });
@@ -66,7 +66,7 @@ namespace BrameLor.Views.Controls.Weather
             // Unsubscribes both events so the messaging events keep no references to this instance
             // after disposal.
             MessagingEvents.ResumeEvent.Unsubscribe(this);
-            MessagingEvents.ReloadFinishedEvent.Unsubscribe(this);
+            BrameLor.Sync.Models.SyncMessageEvents.SyncDoneEvent.Unsubscribe(this);
         }
 
         #endregion
