@@ -40,6 +40,28 @@ namespace BrameLor.Tests.SyncJobs
         }
 
         [Fact]
+        public async Task A_sync_asked_for_while_one_runs_is_that_same_run()
+        {
+            // Bozen's run was due six hours ago: one run fetches it once.
+            WeatherDataDBController.AddWeatherData(Forecast.Data(205, DateTime.UtcNow.AddHours(-6)));
+            try
+            {
+                var first = SyncController.Instance.SyncAsync();
+                var second = SyncController.Instance.SyncAsync();
+
+                Assert.Equal(SyncController.SyncResult.Successful, await first);
+                Assert.Equal(SyncController.SyncResult.Successful, await second);
+                var snapshot = Phone.ServerState.Snapshot();
+                var requests = (IEnumerable<string>)snapshot.GetType().GetProperty("Anfragen").GetValue(snapshot);
+                Assert.Single(requests, r => r.EndsWith("GET /api/app-api.php?i=205"));
+            }
+            finally
+            {
+                WeatherDataDBController.DeleteWeatherData(WeatherDataDBController.GetWeatherDataById(205));
+            }
+        }
+
+        [Fact]
         public async Task Pushed_clicks_are_added_on_the_server_and_leave_the_device_an_unknown_ad_keeps_its_clicks()
         {
             var known = new wetter_Werbeanzeigen { ID = Landtechnik }.GetOrCreateInfo();
@@ -50,13 +72,19 @@ namespace BrameLor.Tests.SyncJobs
             WerbungInfoDBController.Update(unknown);
             var before = Phone.ServerState.Klicks.GetValueOrDefault(Landtechnik);
 
-            Assert.False(await new WerbeanzeigenController().PushClicks());
+            try
+            {
+                Assert.False(await new WerbeanzeigenController().PushClicks());
 
-            Assert.Equal(before + 2, Phone.ServerState.Klicks[Landtechnik]);
-            Assert.Equal(0, WerbungInfoDBController.GetById(known.Id).CountClicks);
-            Assert.Equal(1, WerbungInfoDBController.GetById(unknown.Id).CountClicks);
-            unknown.CountClicks = 0;
-            WerbungInfoDBController.Update(unknown);
+                Assert.Equal(before + 2, Phone.ServerState.Klicks[Landtechnik]);
+                Assert.Equal(0, WerbungInfoDBController.GetById(known.Id).CountClicks);
+                Assert.Equal(1, WerbungInfoDBController.GetById(unknown.Id).CountClicks);
+            }
+            finally
+            {
+                unknown.CountClicks = 0;
+                WerbungInfoDBController.Update(unknown);
+            }
         }
 
         [Fact]
