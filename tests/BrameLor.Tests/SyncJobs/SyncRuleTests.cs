@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using BrameLor.Sync.Api;
 using BrameLor.Sync.Api.Controller;
 using BrameLor.Sync.Controller;
 using BrameLor.Tests.Sync;
 using BrameLor.Tests.ToolkitApi;
+using SkiaSharp;
 using Xamarin.Forms;
 using Xunit;
 
@@ -85,6 +87,18 @@ namespace BrameLor.Tests.SyncJobs
                 unknown.CountClicks = 0;
                 WerbungInfoDBController.Update(unknown);
             }
+        }
+
+        [Fact]
+        public async Task The_ads_pictures_are_downloaded_into_the_picture_store()
+        {
+            Assert.True(await new WerbeanzeigenController().LoadWerbeanzeigenAsync());
+            await new WerbeanzeigenBilderController().LoadPictures();
+
+            var ad = WerbeanzeigenDBController.GetAll().Single(a => a.ID == Landtechnik);
+            Assert.True(ad.AllImagesDownloaded());
+            using var picture = SKBitmap.Decode(ad.ReadBild());
+            Assert.Equal((1080, 360), (picture.Width, picture.Height));
         }
 
         [Fact]
