@@ -60,8 +60,8 @@ namespace BrameLor.Tests.SyncJobs
         public void The_bouncing_ad_opens_full_screen_its_picture_opens_the_link_and_resume_pushes_the_click()
         {
             using var phone = place.Start();
-            ShowUntil(phone, s => Regex.IsMatch(s, @"moved [\d.,-]+ \[Image\]"));
-            Assert.Contains("WerbungOverlay", string.Join("\n", phone.Screen));
+            const string bouncing = @"WerbungOverlay\s+#\d+ Grid\s+#\d+ SharedSourceImage image moved [\d.,-]+ \[Image\]";
+            Assert.Matches(bouncing, ShowUntil(phone, s => Regex.IsMatch(s, bouncing)));
             var before = Phone.ServerState.Klicks.GetValueOrDefault(Landtechnik);
 
             phone.Do("tap " + ButtonBelow(phone, "WerbungOverlay"));
