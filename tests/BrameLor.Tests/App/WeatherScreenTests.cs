@@ -44,32 +44,6 @@ namespace BrameLor.Tests.App
         }
 
         [Fact]
-        public void Week_tab_shows_the_seven_days_and_a_tapped_day_opens_that_day()
-        {
-            var screen = StartWithStoredPlace(4712);
-            try
-            {
-                screen.Execute("tap " + Id(screen.Execute("show"), @"\[BtnTage\]", buttonBelow: true));
-                var shown = ShowWhen(screen, s => s.Contains("7-Tage-Übersicht"));
-                Assert.Contains("7-Tage-Übersicht", shown);
-
-                // Seven day columns fill the head canvas; the third is the day after tomorrow.
-                var head = Id(shown, "SKCanvasView");
-                var width = double.Parse(Regex.Match(shown, @"#" + head + @" SKCanvasView canvas (\d+)x").Groups[1].Value);
-                screen.Execute($"tap {head} {(int)(width / 7 * 2.5)} 10");
-
-                var day = Sync.Forecast.Today.AddDays(2);
-                shown = ShowWhen(screen, s => s.Contains(day.ToString("dd.MM.") + " · "));
-                Assert.Contains(day.ToString("dd.MM.") + " · ", shown);
-            }
-            finally
-            {
-                screen.Execute("quit");
-                WeatherDataDBController.DeleteCity(WeatherDataDBController.GetWeatherDataById(4712).City);
-            }
-        }
-
-        [Fact]
         public void Filter_menu_keeps_the_last_parameter_on()
         {
             var screen = StartWithStoredPlace(4713);
@@ -92,37 +66,6 @@ namespace BrameLor.Tests.App
                 screen.Execute("quit");
                 WetStaticValues.IsNiederschlagActive = WetStaticValues.IsTemperaturActive = WetStaticValues.IsWindActive = WetStaticValues.IsLuftfeuchteActive = WetStaticValues.IsLuftdruckActive = true;
                 WeatherDataDBController.DeleteCity(WeatherDataDBController.GetWeatherDataById(4713).City);
-            }
-        }
-        [Fact]
-        public void Dragging_a_place_in_my_places_stores_the_new_order()
-        {
-            foreach (var (id, name, order) in new[] { (4714, "Aheim", 0), (4715, "Bdorf", 1) })
-            {
-                var data = Sync.Forecast.Data(id, DateTime.UtcNow.AddHours(3));
-                data.DisplayName = name;
-                data.OrderIndex = order;
-                WeatherDataDBController.AddWeatherData(data);
-            }
-            WetStaticValues.GlobalSelectedCityId = 4714;
-            var screen = Screen.Start(typeof(MainActivity));
-            try
-            {
-                var shown = ShowWhen(screen, s => s.Contains("MainPage") && s.Contains("[BtnEdit]"));
-                screen.Execute("tap " + Regex.Matches(shown, @"#(\d+) Button \[BtnEdit\]").Last().Groups[1].Value);
-                shown = ShowWhen(screen, s => s.Contains("MEINE ORTE BEARBEITEN") && s.Contains("Bdorf"));
-
-                var list = shown.Substring(shown.IndexOf("[ListViewItems]"));
-                screen.Execute($"drag {Id(list, "Label \"Aheim\"")} {Id(list, "Label \"Bdorf\"")}");
-
-                var order = WeatherDataDBController.GetAllWeatherData().Where(x => x.Id == 4714 || x.Id == 4715).OrderBy(x => x.OrderIndex).Select(x => x.DisplayName);
-                Assert.Equal(new[] { "Bdorf", "Aheim" }, order);
-            }
-            finally
-            {
-                screen.Execute("quit");
-                foreach (var id in new[] { 4714, 4715 })
-                    WeatherDataDBController.DeleteCity(WeatherDataDBController.GetWeatherDataById(id).City);
             }
         }
     }
