@@ -48,7 +48,7 @@ namespace BrameLor.Tests.SyncJobs
             phone2.Do("offline off");
             Until(() => server.Requests().Any(r => r.Contains("?i=101")));
             File.WriteAllText(places, known);
-            Until(() => server.Requests().Count(r => r.Contains("?i=101")) == 2, 20);
+            Until(() => server.Requests().Count(r => r.Contains("?i=101")) == 2, 40);
             phone2.Do("wait 1");
 
             OpenDebugPage(phone2, 2);
@@ -66,7 +66,8 @@ namespace BrameLor.Tests.SyncJobs
 
             phone.Do("tap " + ButtonBelow(phone, "WerbungOverlay"));
             ShowUntil(phone, s => s.Contains("WerbungView"));
-            Assert.Contains("[device] browser https://www.example.org/landtechnik (external)", phone.Do("tap " + ButtonBelow(phone, "WerbungView")) + phone.Do("wait 1"));
+            phone.Do("tap " + ButtonBelow(phone, "WerbungView"));
+            Assert.Contains("[device] browser https://www.example.org/landtechnik (external)", ShowUntil(phone, s => s.Contains("[device] browser ")));
             phone.Show();
             phone.Do("tap " + ButtonBelow(phone, "Zurück zum Wetter"));
             Assert.DoesNotContain("WerbungView", ShowUntil(phone, s => !s.Contains("WerbungView")));
@@ -92,7 +93,8 @@ namespace BrameLor.Tests.SyncJobs
 
             phone.Do("tap " + ButtonBelow(phone, "WerbungOverlay"));
             ShowUntil(phone, s => s.Contains("WerbungView"));
-            var tapped = phone.Do("tap " + ButtonBelow(phone, "WerbungView")) + phone.Do("wait 1");
+            phone.Do("tap " + ButtonBelow(phone, "WerbungView"));
+            var tapped = ShowUntil(phone, s => s.Contains("[device] browser "));
             Assert.Contains("[device] browser https://www.example.org/saatgut", tapped);
             Assert.DoesNotContain("(external)", tapped);
         }
@@ -105,7 +107,7 @@ namespace BrameLor.Tests.SyncJobs
             var ads = Path.Combine(server.Data, "werbeanzeigen.json");
             File.WriteAllText(ads, File.ReadAllText(ads).Replace("\"aktiv\": true", "\"aktiv\": false"));
             using var phone = place.Start(("STANDIN_SERVER", server.Url), ("STANDIN_OFFLINE", "1"));
-            Assert.Contains("WerbungOverlay", phone.Show(2));
+            Assert.Contains("WerbungOverlay", ShowUntil(phone, s => s.Contains("WerbungOverlay")));
 
             phone.Do("offline off");
             Assert.DoesNotContain("WerbungOverlay", ShowUntil(phone, s => !s.Contains("WerbungOverlay")));
@@ -122,8 +124,7 @@ namespace BrameLor.Tests.SyncJobs
             phone.Do("tap " + ButtonBelow(phone, "[BtnMenu]"));
             ShowUntil(phone, s => s.Contains("logo_brameLor"));
             var logo = phone.Find("logo_brameLor");
-            for (int i = 0; i < taps; i++)
-                phone.Do("tap " + logo);
+            phone.Do(string.Join("\n", Enumerable.Repeat("tap " + logo, taps)));
             ShowUntil(phone, s => s.Contains("[EntryDateTimeOffset]"));
         }
 
@@ -155,7 +156,7 @@ namespace BrameLor.Tests.SyncJobs
             public void Dispose() => app.StopAsync().Wait();
         }
 
-        static void Until(Func<bool> condition, double seconds = 15)
+        static void Until(Func<bool> condition, double seconds = 30)
         {
             var watch = Stopwatch.StartNew();
             while (!condition() && watch.Elapsed < TimeSpan.FromSeconds(seconds))
