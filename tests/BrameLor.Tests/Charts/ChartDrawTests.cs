@@ -27,23 +27,27 @@ namespace BrameLor.Tests.Charts
         public void Each_chart_draws_the_forecast(Type chartType, ChartDataMode mode)
         {
             using var chart = (ChartBase)Activator.CreateInstance(chartType);
+            using var bitmap = Draw(chart, Forecast.Data(1, DateTime.UtcNow.AddHours(2)), mode, new SKImageInfo(411, 160));
+            var background = bitmap.Pixels.GroupBy(p => p).OrderByDescending(g => g.Count()).First().Key;
+            Assert.Contains(bitmap.Pixels, p => p != background);
+        }
+
+        /// <summary>Draws the chart as its canvas does: the first frame starts the grow-in animation, the last shows the full values.</summary>
+        internal static SKBitmap Draw(ChartBase chart, BrameLor.Sync.Models.Dto.WeatherDataDto data, ChartDataMode mode, SKImageInfo info)
+        {
             chart.Invalidate = () => { };
-            chart.Data = Forecast.Data(1, DateTime.UtcNow.AddHours(2));
+            chart.Data = data;
             chart.ChangeDataMode(mode);
             chart.HasSizeChange = true;
-            var info = new SKImageInfo(411, 160);
             using var surface = SKSurface.Create(info);
 
-            // The first frame starts the grow-in animation; the last frame shows the full values.
             chart.DoUpdate(surface.Canvas, surface, info);
             while (chart.IsStart)
                 chart.Animate();
             chart.DoUpdate(surface.Canvas, surface, info);
 
             using var image = surface.Snapshot();
-            using var bitmap = SKBitmap.FromImage(image);
-            var background = bitmap.Pixels.GroupBy(p => p).OrderByDescending(g => g.Count()).First().Key;
-            Assert.Contains(bitmap.Pixels, p => p != background);
+            return SKBitmap.FromImage(image);
         }
     }
 }
