@@ -68,15 +68,8 @@ namespace BrameLor.Tests.Debug
 
             phone.Tap("SwitchPrintRequestJson");
             phone.Do("tap " + phone.Find("IconButton"));
-            phone.ShowUntil("L O S  G E H T ' S");
-            phone.Do("tap " + (phone.Find("L O S  G E H T ' S") + 1));
-            for (var page = 2; page < 4; page++)
-            {
-                phone.ShowUntil($"position {page}/4");
-                phone.Do("tap " + phone.Find("[BtnRight]"));
-            }
-            phone.ShowUntil("position 4/4");
-            phone.Do("type " + phone.Find("Entry") + " 80331");
+            FirstRun.IntroTests.GoToSearch(phone);
+            phone.Do("type " + phone.Find("[Entry]") + " 80331");
 
             Assert.Contains("GET ", ReceiveUntil(udp, "\"postcode\":\"80331\""));
         }
@@ -94,17 +87,7 @@ namespace BrameLor.Tests.Debug
                 var offset = DateTime.UtcNow - new DateTime(2024, 5, 1, 3, 0, 0, DateTimeKind.Utc);
                 phone.Do($"type {phone.Find("EntryDateTimeOffset")} -{offset.Days}d -{offset.Hours}h -{offset.Minutes}m");
                 phone.Do("tap " + phone.Find("IconButton"));
-                phone.ShowUntil("L O S  G E H T ' S");
-                phone.Do("tap " + (phone.Find("L O S  G E H T ' S") + 1));
-                for (var page = 2; page < 4; page++)
-                {
-                    phone.ShowUntil($"position {page}/4");
-                    phone.Do("tap " + phone.Find("[BtnRight]"));
-                }
-                phone.ShowUntil("position 4/4");
-                phone.Do("type " + phone.Find("Entry") + " 80331");
-                phone.ShowUntil("80331 München");
-                phone.Do("tap " + (phone.Find("80331 München") + 1));
+                FirstRun.IntroTests.PickPlace(phone, "80331", "80331 München");
 
                 var shown = phone.ShowUntil("\"Fakestadt\"");
                 Assert.Contains("\"Fakestadt\"", shown);

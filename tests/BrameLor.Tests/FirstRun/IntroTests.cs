@@ -23,6 +23,15 @@ namespace BrameLor.Tests.FirstRun
             Assert.Contains("position 4/4", phone.ShowUntil("position 4/4"));
         }
 
+        /// <summary>Walks the intro of a fresh device to the search, types the postcode and taps the result (the button over its label).</summary>
+        internal static void PickPlace(Phone phone, string postcode, string result)
+        {
+            GoToSearch(phone);
+            phone.Do("type " + phone.Find("[Entry]") + " " + postcode);
+            phone.ShowUntil(result);
+            phone.Do("tap " + (phone.Find(result) + 1));
+        }
+
         [Fact]
         public void Welcome_links_and_arrows_lead_to_the_search_and_a_picked_place_opens_at_once_and_on_the_next_start()
         {

@@ -48,15 +48,7 @@ namespace BrameLor.Tests.Menu
         /// <summary>Walks the intro of a fresh device and picks 80331 München; ends on the weather page.</summary>
         internal static void StorePlace(Phone phone)
         {
-            phone.ShowUntil("L O S  G E H T ' S");
-            phone.Do("tap " + (phone.Find("L O S  G E H T ' S") + 1));
-            phone.ShowUntil("position 2/4");
-            phone.Tap("[BtnRight]");
-            phone.ShowUntil("position 3/4");
-            phone.Tap("[BtnRight]");
-            phone.ShowUntil("position 4/4");
-            phone.Do("type " + phone.Find("[Entry]") + " 80331");
-            TapButtonOver(phone, "80331 München");
+            FirstRun.IntroTests.PickPlace(phone, "80331", "80331 München");
             Assert.Contains("WeatherView", phone.ShowUntil(s => s.Contains("WeatherView") && s.Contains("(heute)")));
         }
 

@@ -11,17 +11,7 @@ namespace BrameLor.Tests.Places
         public static Phone StartWithMuenchen()
         {
             var phone = new Phone();
-            phone.ShowUntil("L O S  G E H T ' S");
-            phone.Do("tap " + (phone.Find("L O S  G E H T ' S") + 1));
-            for (var page = 2; page < 4; page++)
-            {
-                phone.ShowUntil($"position {page}/4");
-                phone.Tap("[BtnRight]");
-            }
-            phone.ShowUntil("position 4/4");
-            phone.Do("type " + phone.Find("[Entry]") + " 80331");
-            phone.ShowUntil("\"80331 München\"");
-            phone.Do("tap " + (phone.Find("\"80331 München\"") + 1));
+            FirstRun.IntroTests.PickPlace(phone, "80331", "\"80331 München\"");
             WaitFor(phone, "München");
             return phone;
         }

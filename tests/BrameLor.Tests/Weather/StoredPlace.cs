@@ -22,17 +22,7 @@ namespace BrameLor.Tests.Weather
         {
             using var phone = new Phone();
             folder = phone.DataFolder;
-            ShowUntil(phone, s => s.Contains("L O S  G E H T ' S"));
-            phone.Do("tap " + (phone.Find("L O S  G E H T ' S") + 1));
-            for (int page = 2; page <= 3; page++)
-            {
-                ShowUntil(phone, s => s.Contains($"position {page}/4"));
-                phone.Do("tap " + phone.Find("[BtnRight]"));
-            }
-            ShowUntil(phone, s => s.Contains("[Entry]"));
-            phone.Do("type " + phone.Find("[Entry]") + " 80331");
-            ShowUntil(phone, s => s.Contains("80331 München"));
-            phone.Do("tap " + (phone.Find("80331 München") + 1));
+            FirstRun.IntroTests.PickPlace(phone, "80331", "80331 München");
             ShowUntil(phone, s => s.Contains("MainPage") && s.Contains("(heute)"));
         }
 
