@@ -1,5 +1,6 @@
 // Stand-in for Mono.Android: Android.App (Activity, ActivityAttribute) and the launcher that starts the activity marked MainLauncher.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using Android.Content;
@@ -66,6 +67,16 @@ namespace Android.App
         public static Type FindMainLauncher(Assembly assembly)
             => assembly.GetTypes().FirstOrDefault(t => typeof(Activity).IsAssignableFrom(t) && t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true)
                ?? throw new InvalidOperationException("No activity marked MainLauncher in " + assembly.GetName().Name);
+
+        /// <summary>Loads the app's assemblies, as Android does when it starts an app, so that their resources are found from the start.</summary>
+        internal static void LoadAssemblies(Assembly appAssembly)
+        {
+            var seen = new HashSet<string> { appAssembly.GetName().Name };
+            var pending = new Queue<Assembly>(new[] { appAssembly });
+            while (pending.Count > 0)
+                foreach (var reference in pending.Dequeue().GetReferencedAssemblies().Where(r => seen.Add(r.Name)))
+                    pending.Enqueue(Assembly.Load(reference));
+        }
 
         /// <summary>Starts the app's launcher activity and runs the text screen on standard input/output until quit or end of input.</summary>
         public static int Run(Assembly appAssembly)

@@ -60,6 +60,7 @@ namespace Android.App
         internal static Screen Start(Type activityType, TextWriter direct)
         {
             var screen = new Screen(direct);
+            Launcher.LoadAssemblies(activityType.Assembly);
             var loop = MainLoop.Instance;
             if (direct == null && !(Console.Out is ScreenWriter))
                 Console.SetOut(new ScreenWriter(Console.Out));
@@ -243,6 +244,7 @@ namespace Android.App
                 case "sleep": _activity?.Pause(); return "";
                 case "resume": _activity?.Resume(); return "";
                 case "png": return Png(Find(Arg(args, 0)), args.Length > 1 ? rest.Substring(args[0].Length).Trim() : throw new InputException("file missing"));
+                case "scroll": return Scroll(Find(Arg(args, 0)), Number(Arg(args, 1)));
                 case "drag": return Drag(Find(Arg(args, 0)), Find(Arg(args, 1)));
                 case "answer": return Answer(rest);
                 case "offline": StandinDevice.Offline = rest == "on"; return "";
@@ -696,6 +698,18 @@ namespace Android.App
             }
             SetFocus(element, false);
             return "";
+        }
+
+        /// <summary>A user's swipe: the vertical ScrollView N (or the nearest one around element N) stands at Y, as the platform reports a scroll (ScrollY set, Scrolled raised).</summary>
+        static string Scroll(Node node, double y)
+        {
+            for (Element e = node.Element; e != null; e = e.Parent)
+                if (e is ScrollView scrollView && scrollView.Orientation != ScrollOrientation.Horizontal)
+                {
+                    ((IScrollViewController)scrollView).SetScrolledPosition(scrollView.ScrollX, Math.Max(0, Math.Min(y, scrollView.ContentSize.Height - scrollView.Height)));
+                    return "";
+                }
+            return "not in a vertical scroll view" + Environment.NewLine;
         }
 
         /// <summary>Drags list item N onto the place of item M: the list (a view with DragAndDrop(int from, int to), e.g. Sharpnado's HorizontalListView) moves it as its drag and drop does.</summary>

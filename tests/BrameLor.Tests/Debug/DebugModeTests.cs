@@ -105,6 +105,8 @@ namespace BrameLor.Tests.Debug
 
             using (var phone = new Phone(dataFolder))
             {
+                // WetterApp's images (the parameter icons, the "?") are found from the start: debug mode would tell of each missing one.
+                Assert.DoesNotContain("Cannot find EmbeddedResource", phone.ShowUntil("fragezeichen_white_black"));
                 phone.ShowUntil("burger_menu");
                 phone.Do("tap " + (phone.Find("burger_menu") + 1));
                 phone.ShowUntil("logo_brameLor");

@@ -1,7 +1,9 @@
 using System;
 using System.Linq;
+using System.Text.RegularExpressions;
 using BrameLor.Sync.Api;
 using BrameLor.Sync.Controller;
+using SkiaSharp;
 using Xunit;
 using static BrameLor.Tests.Weather.StoredPlace;
 
@@ -91,6 +93,14 @@ namespace BrameLor.Tests.Weather
             phone.Do("tap " + ButtonBelow(phone, "[BtnTage]"));
             ShowUntil(phone, s => s.Contains("7-Tage-Übersicht"));
 
+            // The pressure chart, far below, animates once swiped into view: its dots then stand as the daily values do.
+            var parallax = phone.Screen.First(l => Regex.IsMatch(l, @"#\d+ ScrollView$")).Trim().Split(' ')[0];
+            phone.Do($"scroll {parallax.TrimStart('#')} 5000");
+            var pressures = Forecast().Days.Take(7).Select(d => d.AverageAirPressure).ToArray();
+            ShowUntil(phone, s => FollowsTheValues(DotTops(Png(phone, Canvases(phone)[^2].Number)), pressures));
+            phone.Do($"scroll {parallax.TrimStart('#')} 0");
+            ShowUntil(phone, s => s.Contains("7-Tage-Übersicht"));
+
             // Seven day columns fill the head strip: the last one is the sixth day from today.
             var head = Canvases(phone).Last();
             phone.Do($"tap {head.Number} {head.Width / 7 * 6 + 10} 10");
@@ -106,6 +116,18 @@ namespace BrameLor.Tests.Weather
             shown = ShowUntil(phone, s => s.Contains("WeatherView") && !s.Contains("MenuView"));
             Assert.Contains(Day(6), shown);
         }
+
+        /// <summary>The top of the pressure curve (its colour, #F58F29) at the centre of each of the seven day columns.</summary>
+        static int[] DotTops(byte[] png)
+        {
+            using var bitmap = SKBitmap.Decode(png);
+            return Enumerable.Range(0, 7).Select(c => Enumerable.Range(0, bitmap.Height)
+                .FirstOrDefault(y => bitmap.GetPixel(bitmap.Width * (2 * c + 1) / 14, y) is var p && p.Red > 200 && p.Green > 110 && p.Green < 180 && p.Blue < 90)).ToArray();
+        }
+
+        /// <summary>True when a day of clearly higher pressure stands higher (a smaller row) than one of lower pressure.</summary>
+        static bool FollowsTheValues(int[] tops, int[] values) =>
+            Enumerable.Range(0, 7).All(i => Enumerable.Range(0, 7).All(j => values[i] <= values[j] + 1 || tops[i] < tops[j]));
 
         [Fact]
         public void Question_mark_opens_the_help_flyout()
