@@ -68,6 +68,11 @@ namespace BrameLor.Tests.Debug
 
             phone.Tap("SwitchPrintRequestJson");
             phone.Do("tap " + phone.Find("IconButton"));
+            // Opened again, the page shows the switch as it was left.
+            phone.ShowUntil("logo_brameLor");
+            phone.Do(string.Join("\n", Enumerable.Repeat("tap " + phone.Find("logo_brameLor"), 7)));
+            Assert.Contains("Switch on [SwitchPrintRequestJson]", phone.ShowUntil("[SwitchPrintRequestJson]"));
+            phone.Do("tap " + phone.Find("IconButton"));
             FirstRun.IntroTests.GoToSearch(phone);
             phone.Do("type " + phone.Find("[Entry]") + " 80331");
 
@@ -84,14 +89,15 @@ namespace BrameLor.Tests.Debug
                 var logo = phone.Find("logo_brameLor");
                 phone.Do(string.Join("\n", Enumerable.Repeat("tap " + logo, 7)));
                 phone.ShowUntil("EntryDateTimeOffset");
-                var offset = DateTime.UtcNow - new DateTime(2024, 5, 1, 3, 0, 0, DateTimeKind.Utc);
+                // Into the first of the two times with fake data that the page names.
+                var offset = DateTime.UtcNow - new DateTime(2020, 12, 15, 12, 0, 0, DateTimeKind.Utc);
                 phone.Do($"type {phone.Find("EntryDateTimeOffset")} -{offset.Days}d -{offset.Hours}h -{offset.Minutes}m");
                 phone.Do("tap " + phone.Find("IconButton"));
                 FirstRun.IntroTests.PickPlace(phone, "80331", "80331 München");
 
                 var shown = phone.ShowUntil("\"Fakestadt\"");
                 Assert.Contains("\"Fakestadt\"", shown);
-                Assert.Contains("\"01.05. (heute)\"", shown);
+                Assert.Contains("\"15.12. (heute)\"", shown);
 
                 // After the intro the main page stands without a navigation stack: the logo only tells.
                 phone.Do("tap " + (phone.Find("burger_menu") + 1));
@@ -112,7 +118,7 @@ namespace BrameLor.Tests.Debug
                 phone.ShowUntil("logo_brameLor");
                 var logo = phone.Find("logo_brameLor");
                 phone.Do("tap " + logo + "\ntap " + logo);
-                Assert.Contains("München\\nDaten: 01.05.2024 00-Uhr-Paket", phone.ShowUntil("München\\nDaten: 01.05.2024 00-Uhr-Paket"));
+                Assert.Contains("München\\nDaten: 14.12.2020 17-Uhr-Paket", phone.ShowUntil("München\\nDaten: 14.12.2020 17-Uhr-Paket"));
             }
         }
     }

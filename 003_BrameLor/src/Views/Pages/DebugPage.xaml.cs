@@ -27,6 +27,7 @@ namespace BrameLor.Views.Pages
             {
                 ActivateDebug(false);
             }
+            SwitchPrintRequestJson.IsToggled = AppToolsV3.StaticValues.IsPrintRequestJson;
             SwitchOfflineMode.IsToggled = AppToolsV3.StaticValues.IsForceOffline;
             // Setting Text raises TextChanged, which parses the text and writes TimeOffset back.
             // ToInputString must therefore produce text that TryParse reads back to the same
