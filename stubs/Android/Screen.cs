@@ -155,11 +155,16 @@ namespace Android.App
         static void ScrollTo(ScrollView scrollView, ScrollToRequestedEventArgs e)
         {
             var controller = (IScrollViewController)scrollView;
-            var point = e.Mode == ScrollToMode.Element ? controller.GetScrollPositionForElement((VisualElement)e.Element, e.Position) : new Point(e.ScrollX, e.ScrollY);
+            SetScrolled(scrollView, e.Mode == ScrollToMode.Element ? controller.GetScrollPositionForElement((VisualElement)e.Element, e.Position) : new Point(e.ScrollX, e.ScrollY));
+            controller.SendScrollFinished();
+        }
+
+        /// <summary>The scroll view stands at the point, kept within its content: the platform reports the scroll (ScrollX/ScrollY set, Scrolled raised).</summary>
+        static void SetScrolled(ScrollView scrollView, Point point)
+        {
             var x = Math.Max(0, Math.Min(point.X, scrollView.ContentSize.Width - scrollView.Width));
             var y = Math.Max(0, Math.Min(point.Y, scrollView.ContentSize.Height - scrollView.Height));
-            controller.SetScrolledPosition(scrollView.Orientation == ScrollOrientation.Vertical ? 0 : x, scrollView.Orientation == ScrollOrientation.Horizontal ? 0 : y);
-            controller.SendScrollFinished();
+            ((IScrollViewController)scrollView).SetScrolledPosition(scrollView.Orientation == ScrollOrientation.Vertical ? 0 : x, scrollView.Orientation == ScrollOrientation.Horizontal ? 0 : y);
         }
 
         /// <summary>A line of the phone's output: `[device] ...`, `[alert] ...`.</summary>
@@ -706,7 +711,7 @@ namespace Android.App
             for (Element e = node.Element; e != null; e = e.Parent)
                 if (e is ScrollView scrollView && scrollView.Orientation != ScrollOrientation.Horizontal)
                 {
-                    ((IScrollViewController)scrollView).SetScrolledPosition(scrollView.ScrollX, Math.Max(0, Math.Min(y, scrollView.ContentSize.Height - scrollView.Height)));
+                    SetScrolled(scrollView, new Point(scrollView.ScrollX, y));
                     return "";
                 }
             return "not in a vertical scroll view" + Environment.NewLine;

@@ -121,6 +121,13 @@ namespace BrameLor.Tests
             return int.Parse(Regex.Match(line, @"#(\d+)").Groups[1].Value);
         }
 
+        /// <summary>Waits for the text, then taps its element that many times at once (quick taps, e.g. the logo's seven).</summary>
+        public void TapQuickly(string text, int taps)
+        {
+            ShowUntil(text);
+            Do(string.Join("\n", Enumerable.Repeat("tap " + Find(text), taps)));
+        }
+
         /// <summary>Shows the screen (waiting for the text) and taps the first element whose line contains the text.</summary>
         public string Tap(string text)
         {

@@ -53,9 +53,7 @@ namespace BrameLor.Tests.Debug
         {
             using var udp = ListenToNetworkLogger();
             using var phone = new Phone();
-            phone.ShowUntil("logo_brameLor");
-            var logo = phone.Find("logo_brameLor");
-            phone.Do(string.Join("\n", Enumerable.Repeat("tap " + logo, 7)));
+            phone.TapQuickly("logo_brameLor", 7);
             Assert.Contains("DebugPage", phone.ShowUntil("DebugPage"));
             Assert.Contains("Seite ge?ffnet", ReceiveUntil(udp, "DebugPage"));
 
@@ -69,8 +67,7 @@ namespace BrameLor.Tests.Debug
             phone.Tap("SwitchPrintRequestJson");
             phone.Do("tap " + phone.Find("IconButton"));
             // Opened again, the page shows the switch as it was left.
-            phone.ShowUntil("logo_brameLor");
-            phone.Do(string.Join("\n", Enumerable.Repeat("tap " + phone.Find("logo_brameLor"), 7)));
+            phone.TapQuickly("logo_brameLor", 7);
             Assert.Contains("Switch on [SwitchPrintRequestJson]", phone.ShowUntil("[SwitchPrintRequestJson]"));
             phone.Do("tap " + phone.Find("IconButton"));
             FirstRun.IntroTests.GoToSearch(phone);
@@ -85,9 +82,7 @@ namespace BrameLor.Tests.Debug
             string dataFolder;
             using (var phone = new Phone())
             {
-                phone.ShowUntil("logo_brameLor");
-                var logo = phone.Find("logo_brameLor");
-                phone.Do(string.Join("\n", Enumerable.Repeat("tap " + logo, 7)));
+                phone.TapQuickly("logo_brameLor", 7);
                 phone.ShowUntil("EntryDateTimeOffset");
                 // Into the first of the two times with fake data that the page names.
                 var offset = DateTime.UtcNow - new DateTime(2020, 12, 15, 12, 0, 0, DateTimeKind.Utc);
@@ -101,9 +96,7 @@ namespace BrameLor.Tests.Debug
 
                 // After the intro the main page stands without a navigation stack: the logo only tells.
                 phone.Do("tap " + (phone.Find("burger_menu") + 1));
-                phone.ShowUntil("logo_brameLor");
-                logo = phone.Find("logo_brameLor");
-                phone.Do("tap " + logo + "\ntap " + logo);
+                phone.TapQuickly("logo_brameLor", 2);
                 Assert.Contains("[alert] Debug Modus aktiv", phone.ShowUntil("[alert] Debug Modus aktiv"));
                 phone.Do("answer Ok");
                 dataFolder = phone.DataFolder;
@@ -115,9 +108,7 @@ namespace BrameLor.Tests.Debug
                 Assert.DoesNotContain("Cannot find EmbeddedResource", phone.ShowUntil("fragezeichen_white_black"));
                 phone.ShowUntil("burger_menu");
                 phone.Do("tap " + (phone.Find("burger_menu") + 1));
-                phone.ShowUntil("logo_brameLor");
-                var logo = phone.Find("logo_brameLor");
-                phone.Do("tap " + logo + "\ntap " + logo);
+                phone.TapQuickly("logo_brameLor", 2);
                 Assert.Contains("München\\nDaten: 14.12.2020 17-Uhr-Paket", phone.ShowUntil("München\\nDaten: 14.12.2020 17-Uhr-Paket"));
             }
         }

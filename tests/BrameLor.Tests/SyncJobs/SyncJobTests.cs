@@ -122,9 +122,7 @@ namespace BrameLor.Tests.SyncJobs
         static void OpenDebugPage(Phone phone, int taps)
         {
             phone.Do("tap " + ButtonBelow(phone, "[BtnMenu]"));
-            ShowUntil(phone, s => s.Contains("logo_brameLor"));
-            var logo = phone.Find("logo_brameLor");
-            phone.Do(string.Join("\n", Enumerable.Repeat("tap " + logo, taps)));
+            phone.TapQuickly("logo_brameLor", taps);
             ShowUntil(phone, s => s.Contains("[EntryDateTimeOffset]"));
         }
 

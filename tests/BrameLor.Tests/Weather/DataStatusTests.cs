@@ -20,9 +20,7 @@ namespace BrameLor.Tests.Weather
         {
             using var phone = place.Start();
             phone.Do("tap " + ButtonBelow(phone, "[BtnMenu]"));
-            ShowUntil(phone, s => s.Contains("logo_brameLor"));
-            var logo = phone.Find("logo_brameLor");
-            phone.Do(string.Join("\n", Enumerable.Repeat("tap " + logo, 7)));
+            phone.TapQuickly("logo_brameLor", 7);
             ShowUntil(phone, s => s.Contains("[EntryDateTimeOffset]"));
             phone.Do($"type {phone.Find("[EntryDateTimeOffset]")} {offset}");
             return phone.DataFolder;

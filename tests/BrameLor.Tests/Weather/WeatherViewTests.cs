@@ -94,11 +94,11 @@ namespace BrameLor.Tests.Weather
             ShowUntil(phone, s => s.Contains("7-Tage-Übersicht"));
 
             // The pressure chart, far below, animates once swiped into view: its dots then stand as the daily values do.
-            var parallax = phone.Screen.First(l => Regex.IsMatch(l, @"#\d+ ScrollView$")).Trim().Split(' ')[0];
-            phone.Do($"scroll {parallax.TrimStart('#')} 5000");
+            var parallax = Regex.Match(phone.Screen.First(l => Regex.IsMatch(l, @"#\d+ ScrollView$")), @"#(\d+)").Groups[1].Value;
+            phone.Do($"scroll {parallax} 5000");
             var pressures = Forecast().Days.Take(7).Select(d => d.AverageAirPressure).ToArray();
             ShowUntil(phone, s => FollowsTheValues(DotTops(Png(phone, Canvases(phone)[^2].Number)), pressures));
-            phone.Do($"scroll {parallax.TrimStart('#')} 0");
+            phone.Do($"scroll {parallax} 0");
             ShowUntil(phone, s => s.Contains("7-Tage-Übersicht"));
 
             // Seven day columns fill the head strip: the last one is the sixth day from today.
