@@ -25,8 +25,9 @@ namespace BrameLor.Tests.Sync
                         var result = await new LocationsController().SearchAsync(new IdLocationRequest { i = 9 });
 
                         Assert.Equal((9, "Fakestadt"), (result.City.Id, result.City.Name));
-                        // The past days are dropped: the forecast starts today.
+                        // The past days are dropped: the forecast starts today and holds the week.
                         Assert.Equal(now.Date, result.Days[0].Timestamp);
+                        Assert.True(result.Days.Count >= 7, $"{result.Days.Count} days on {now}");
                         Assert.Equal(result.Days.Count * 8, result.Hours.Count);
                         Assert.NotEqual(DatenStatus.KeineDatenVorhanden, result.ToWeatherDataDto().GetDatenStatus());
                     }
