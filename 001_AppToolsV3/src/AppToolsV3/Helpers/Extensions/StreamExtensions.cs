@@ -11,7 +11,7 @@ namespace AppToolsV3.Helpers.Extensions
             // BruteForce: Create the directory if it is not there
             string directoryPath = Path.GetDirectoryName(filePath);
             // Check if directory exists
-            if (!Directory.Exists(directoryPath))
+            if (!string.IsNullOrEmpty(directoryPath) && !Directory.Exists(directoryPath))
                 // Create the directory if it does not exist
                 Directory.CreateDirectory(directoryPath);
 
