@@ -80,7 +80,7 @@ namespace AppToolsV3.Helpers
 			// Safe to read here: the token was not cancelled, so locationTask is the one that
 			// finished, and it catches all exceptions itself.
 			var location = locationTask.Result;
-			// The location may be null even on success, and a null location passes this check.
+			// The location is null on an error result, and a null location passes this check.
 			if (isForbidMockData && location.Location != null && location.Location.IsFromMockProvider)
 			{
 				_logger.Warn("GetLocationAsync fehlgeschlagen", null, "Grund", "Verwendet Mockdaten (verboten)");
@@ -103,6 +103,14 @@ namespace AppToolsV3.Helpers
 					location = await Geolocation.GetLastKnownLocationAsync().ConfigureAwait(false);
 				if (location == null)
 					location = await Geolocation.GetLocationAsync(new GeolocationRequest(), cancelToken).ConfigureAwait(false);
+				if (location == null)
+				{
+					_logger.Warn("GetLocationAsync fehlgeschlagen", null, "Grund", "Kein Standort gefunden");
+					return new LocationResult
+					{
+						ErrorType = Type.Exception
+					};
+				}
 
 				return new LocationResult
 				{
