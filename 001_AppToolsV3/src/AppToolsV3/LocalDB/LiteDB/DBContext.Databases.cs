@@ -135,7 +135,9 @@ namespace AppToolsV3.LocalDB.LiteDB
             UserDBInfo userDbInfo = UserDBInfos.FindById(email) ??
                 CreateNewUserDBInfo(email);
 
-            // The UserData and UserFiles subfolders are not created by this method.
+            // The UserData and UserFiles subfolders are created here when missing.
+            EnsureDirectoryExists(Path.Combine(DatabaseFolderPath, _userDataDBFolder));
+            EnsureDirectoryExists(Path.Combine(DatabaseFolderPath, _userFilesDBFolder));
             string userDBPath = Path.Combine(DatabaseFolderPath, _userDataDBFolder, userDbInfo.UserDataDBName);
             _userDB = new LiteDatabase(GetConnectionString(userDBPath)) { UtcDate = true };
             string userFilesDBPath = Path.Combine(DatabaseFolderPath, _userFilesDBFolder, userDbInfo.UserFilesDBName);
