@@ -21,8 +21,9 @@ namespace AppToolsV3.Sync
         {
             // Writes to the database before the in-memory collection, so a failed insert never
             // leaves an entry that is shown but not stored.
+            var collection = SyncEntryCollection;
             DBContext.Instance.SyncEntries().Insert(entry);
-            SyncEntryCollection.Add(entry);
+            collection.Add(entry);
         }
 
         public static IEnumerable<SyncEntry> GetAllEntries()
