@@ -37,7 +37,7 @@ namespace AppToolsV3.Sync
         {
             if (_pendingPullUpdates.TryGetValue(key, out var avc))
             {
-                version = avc.Last().version;
+                version = avc.Max(x => x.version);
                 return true;
             }
 
