@@ -181,10 +181,14 @@ namespace AppToolsV3.Views.Controls
             {
                 case nameof(FirstText):
                     First.Text = FirstText;
+                    First.IsSelected = First.Text == ChosenText;
+                    Second.IsSelected = !First.IsSelected && Second.Text == ChosenText;
                     break;
 
                 case nameof(SecondText):
                     Second.Text = SecondText;
+                    First.IsSelected = First.Text == ChosenText;
+                    Second.IsSelected = !First.IsSelected && Second.Text == ChosenText;
                     break;
 
                 case nameof(ChosenText):
