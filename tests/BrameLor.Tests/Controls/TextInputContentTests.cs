@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using AppToolsV3.Views.Controls.FlyoutContent;
+using AppToolsV3.Views.Controls.Input;
+using Xamarin.Forms;
 using Xunit;
 
 namespace BrameLor.Tests.Controls
@@ -20,10 +22,13 @@ namespace BrameLor.Tests.Controls
 
             phone.Do("type " + phone.Find("Editor") + " Hecke schneiden");
             phone.Tap("Eingabe übernehmen");
+            // Typed but not confirmed with the keyboard: the submit button still takes the text.
+            phone.Read(() => content.FindByName<TextInputControl>("InputText").Text = "Zaun prüfen");
+            phone.Tap("Eingabe übernehmen");
             phone.Tap("delete_black.svg");
             phone.Tap("x_black_white.svg");
 
-            Assert.Equal(new[] { "Submit Hecke schneiden", "Delete", "Close" }, reported);
+            Assert.Equal(new[] { "Submit Hecke schneiden", "Submit Zaun prüfen", "Delete", "Close" }, reported);
         }
     }
 }

@@ -124,7 +124,8 @@ namespace AppToolsV3.Views.Controls.FlyoutContent
         {
             // Empty or whitespace-only text is reported as null, so "  " reaches Submit and
             // SubmitCommand as null, while "abc" passes unchanged. Text changes only when
-            // InputText raises Completed.
+            // InputText raises Completed or the submit button is pressed.
+            SetSafe(() => Text = InputText.Text);
             var value = string.IsNullOrWhiteSpace(Text) ? null : Text;
             Submit?.Invoke(this, value);
             // CanExecute receives the same value that Execute will get. A null command, or one
