@@ -51,9 +51,10 @@ namespace BrameLor.Tests.Toolkit
         {
             var screen = Screen.Start(typeof(HostActivity));
             Task<DialogFlyoutExtensions.ChooseResult> choice = null;
+            DialogFlyout dialog = null;
             Device.BeginInvokeOnMainThread(() =>
             {
-                var dialog = new DialogFlyout("Test", HostActivity.Page) { FirstButtonText = "Mir egal", SecondButtonText = "Ok, zu den Einstellungen" };
+                dialog = new DialogFlyout("Test", HostActivity.Page) { FirstButtonText = "Mir egal", SecondButtonText = "Ok, zu den Einstellungen" };
                 choice = dialog.OpenAndAwaitChooseAsync();
             });
             screen.Execute("wait 1");
@@ -66,6 +67,9 @@ namespace BrameLor.Tests.Toolkit
             Assert.True(choice.Wait(5000));
             Assert.Equal(DialogFlyoutExtensions.ChooseResult.Second, choice.Result);
             Assert.DoesNotContain("Mir egal", screen.Execute("show"));
+
+            // Closing the dialog once more finds nothing to close and does not wait.
+            Assert.True(Device.InvokeOnMainThreadAsync(() => dialog.CloseAsync()).Wait(5000));
         }
     }
 }

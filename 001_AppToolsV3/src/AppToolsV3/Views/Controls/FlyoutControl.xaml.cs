@@ -18,13 +18,13 @@ namespace AppToolsV3.Views.Controls
 
         #region VIEW PROPERTIES
 
-        public readonly BindableProperty IsExpandedProperty = BindableProperty.Create(nameof(FlyoutControl.IsExpanded), typeof(bool), typeof(FlyoutControl), false, BindingMode.TwoWay);
-        public readonly BindableProperty DurationProperty = BindableProperty.Create(nameof(FlyoutControl.Duration), typeof(double), typeof(FlyoutControl), 0.3d, BindingMode.TwoWay);
-        public readonly BindableProperty ExpandedChangedCommandProperty =  BindableProperty.Create(nameof(FlyoutControl.ExpandedChangedCommand), typeof(WindowsInput.ICommand), typeof(FlyoutControl), default(WindowsInput.ICommand), BindingMode.TwoWay);
-        public readonly BindableProperty DirectionProperty = BindableProperty.Create(nameof(FlyoutControl.Direction), typeof(Directions), typeof(FlyoutControl), default(Directions), BindingMode.TwoWay);
-        public readonly BindableProperty InnerContentProperty = BindableProperty.Create(nameof(FlyoutControl.InnerContent), typeof(View), typeof(FlyoutControl), default(View), BindingMode.TwoWay);
-        public readonly BindableProperty NameProperty = BindableProperty.Create(nameof(FlyoutControl.Name), typeof(string), typeof(FlyoutControl), "Unbenannt", BindingMode.TwoWay);
-        public readonly BindableProperty SafeAreaModeProperty = BindableProperty.Create(nameof(FlyoutControl.SafeAreaMode), typeof(SafeAreaModes), typeof(FlyoutControl), SafeAreaModes.None, BindingMode.TwoWay);
+        public static readonly BindableProperty IsExpandedProperty = BindableProperty.Create(nameof(FlyoutControl.IsExpanded), typeof(bool), typeof(FlyoutControl), false, BindingMode.TwoWay);
+        public static readonly BindableProperty DurationProperty = BindableProperty.Create(nameof(FlyoutControl.Duration), typeof(double), typeof(FlyoutControl), 0.3d, BindingMode.TwoWay);
+        public static readonly BindableProperty ExpandedChangedCommandProperty =  BindableProperty.Create(nameof(FlyoutControl.ExpandedChangedCommand), typeof(WindowsInput.ICommand), typeof(FlyoutControl), default(WindowsInput.ICommand), BindingMode.TwoWay);
+        public static readonly BindableProperty DirectionProperty = BindableProperty.Create(nameof(FlyoutControl.Direction), typeof(Directions), typeof(FlyoutControl), default(Directions), BindingMode.TwoWay);
+        public static readonly BindableProperty InnerContentProperty = BindableProperty.Create(nameof(FlyoutControl.InnerContent), typeof(View), typeof(FlyoutControl), default(View), BindingMode.TwoWay);
+        public static readonly BindableProperty NameProperty = BindableProperty.Create(nameof(FlyoutControl.Name), typeof(string), typeof(FlyoutControl), "Unbenannt", BindingMode.TwoWay);
+        public static readonly BindableProperty SafeAreaModeProperty = BindableProperty.Create(nameof(FlyoutControl.SafeAreaMode), typeof(SafeAreaModes), typeof(FlyoutControl), SafeAreaModes.None, BindingMode.TwoWay);
         public static readonly BindableProperty HasInputTransparentBackgroundProperty = BindableProperty.Create(nameof(FlyoutControl.HasInputTransparentBackground), typeof(bool), typeof(FlyoutControl), false, BindingMode.TwoWay);
 
         public bool IsExpanded { get { return (bool)GetValue(IsExpandedProperty); } set { SetValue(IsExpandedProperty, value); } }
@@ -92,8 +92,9 @@ namespace AppToolsV3.Views.Controls
 
             RequestClose = new Func<bool>(() =>
             {
+                var closing = this.IsExpanded;
                 this.SetIsExpandedAsync(false);
-                return true;
+                return closing;
             });
         }
 
@@ -117,8 +118,9 @@ namespace AppToolsV3.Views.Controls
 
             RequestClose = new Func<bool>(() =>
             {
+                var closing = this.IsExpanded;
                 this.SetIsExpandedAsync(false);
-                return true;
+                return closing;
             });
 
         }
