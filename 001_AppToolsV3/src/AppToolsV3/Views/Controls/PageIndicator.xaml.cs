@@ -95,9 +95,9 @@ namespace AppToolsV3.Views.Controls
                 Children.Add(bubble);
             }
 
-            // A rebuild always highlights the first dot; ActiveIndex is not read here.
+            // A rebuild highlights the dot at ActiveIndex.
             if (count > 0)
-                ActivateBubble(0);
+                ActivateBubble(ActiveIndex);
         }
 
         /// <summary>
