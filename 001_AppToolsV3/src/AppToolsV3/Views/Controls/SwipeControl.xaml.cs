@@ -99,7 +99,8 @@ namespace AppToolsV3.Views.Controls
                     Text = title,
                     Command = new Command(() => OnItemClicked(title)),
                     WidthRequest = ItemWidth,
-                    UseBlackTextColor = UseBlackColorForSelected
+                    UseBlackTextColor = UseBlackColorForSelected,
+                    IsSelected = string.Equals(title, SelectedItem, StringComparison.CurrentCultureIgnoreCase)
                 };
                 StackLayoutItems.Children.Add(view);
             }
