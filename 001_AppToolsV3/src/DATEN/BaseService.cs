@@ -261,27 +261,27 @@ namespace DATEN
 		}
 
 		/// <summary>
-		/// Here CallerMemberName yields the wrapper name, e.g. "GetWithResult", as the method.
+		/// The verb is passed explicitly here as well, so the method is e.g. "Get" rather than the wrapper name.
 		/// </summary>
 		public async Task<RequestResult<bool>> GetWithResult(IReturn req)
 		{
-			return ToRequestResult(await Execute(req, GetHttpClient().GetAsync(req)).ConfigureAwait(false));
+			return ToRequestResult(await Execute(req, GetHttpClient().GetAsync(req), "Get").ConfigureAwait(false));
 		}
 		public async Task<RequestResult<bool>> PostWithResult(IReturn req)
 		{
-			return ToRequestResult(await Execute(req, GetHttpClient().PostAsync(req)).ConfigureAwait(false));
+			return ToRequestResult(await Execute(req, GetHttpClient().PostAsync(req), "Post").ConfigureAwait(false));
 		}
 		public async Task<RequestResult<bool>> DeleteWithResult(IReturn req)
 		{
-			return ToRequestResult(await Execute(req, GetHttpClient().DeleteAsync(req)).ConfigureAwait(false));
+			return ToRequestResult(await Execute(req, GetHttpClient().DeleteAsync(req), "Delete").ConfigureAwait(false));
 		}
 		public async Task<RequestResult<bool>> PutWithResult(IReturn req)
 		{
-			return ToRequestResult(await Execute(req, GetHttpClient().PutAsync(req)).ConfigureAwait(false));
+			return ToRequestResult(await Execute(req, GetHttpClient().PutAsync(req), "Put").ConfigureAwait(false));
 		}
 		public async Task<RequestResult<bool>> PatchWithResult(IReturn req)
 		{
-			return ToRequestResult(await Execute(req, GetHttpClient().PatchAsync(req)).ConfigureAwait(false));
+			return ToRequestResult(await Execute(req, GetHttpClient().PatchAsync(req), "Patch").ConfigureAwait(false));
 		}
 
 
