@@ -477,7 +477,7 @@ namespace DATEN {
         public System.Int32 ID_Betrieb { get; set; }
     }
     
-    [ServiceStack.Route ("/stm_betrieb/{ID_Betrieb}/adresse/{ID}", "GET", Summary="stm_Betrieb_AdresseCanDelete", Notes="Check if stm_Betrieb_Adresse can be deleted")]
+    [ServiceStack.Route ("/stm_betrieb/{ID_Betrieb}/adresse/candelete/{ID}", "GET", Summary="stm_Betrieb_AdresseCanDelete", Notes="Check if stm_Betrieb_Adresse can be deleted")]
     public class stm_Betrieb_AdresseCanDelete : ServiceStack.IReturn<System.Boolean>
     {
         public System.Int32 ID { get; set; }
