@@ -192,8 +192,8 @@ namespace DATEN
         ) && 
         (
           Files == other.Files ||
-          Files != null &&
-          Files.Equals(other.Files)
+          Files != null && other.Files != null &&
+          Files.SequenceEqual(other.Files)
         ) && 
         (
           Firmierung == other.Firmierung ||
@@ -232,7 +232,7 @@ namespace DATEN
         if (this.ZustimmungErforderlich != null)
         hashCode = hashCode * 59 + this.ZustimmungErforderlich.GetHashCode();
         if (this.Files != null)
-        hashCode = hashCode * 59 + this.Files.GetHashCode();
+        hashCode = hashCode * 59 + this.Files.Count;
         if (this.Firmierung != null)
         hashCode = hashCode * 59 + this.Firmierung.GetHashCode();
         return hashCode;
