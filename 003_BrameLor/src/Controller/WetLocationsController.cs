@@ -111,12 +111,12 @@ namespace BrameLor.Controller
 				return null;
 			}
 
-			// Sends Coordinates[0] as lat and Coordinates[1] as lon. Invariant culture keeps a dot
+			// Sends Coordinates[1] as lat and Coordinates[0] as lon. Invariant culture keeps a dot
 			// as the decimal mark, e.g. 48.1 stays "48.1" instead of "48,1".
 			return await _locationsController.SearchAsync(new GeoLocationRequest
 			{
-				lat = wetterOrt.Geometry.Coordinates[0].ToString(CultureInfo.InvariantCulture),
-				lon = wetterOrt.Geometry.Coordinates[1].ToString(CultureInfo.InvariantCulture),
+				lat = wetterOrt.Geometry.Coordinates[1].ToString(CultureInfo.InvariantCulture),
+				lon = wetterOrt.Geometry.Coordinates[0].ToString(CultureInfo.InvariantCulture),
 				elev = "0"
 			}).ConfigureAwait(false);
 		}
