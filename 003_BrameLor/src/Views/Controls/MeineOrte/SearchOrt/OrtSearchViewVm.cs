@@ -188,13 +188,13 @@ namespace BrameLor.Views.Controls.MeineOrte.SearchOrt
                     });
                 }
 
-                // This notify runs right away, while the list update above is only queued. So
-                // HasResults can still see the old list here.
-                Notify(
+                // This notify is queued after the list update above, so HasResults sees the
+                // new list here.
+                Device.BeginInvokeOnMainThread(() => Notify(
                     nameof(IsShowBeforeSearch),
                     nameof(IsShowResults),
                     nameof(IsShowNoResults),
-                    nameof(IsShowNoInternet));
+                    nameof(IsShowNoInternet)));
             }
             catch (Exception e)
             {
