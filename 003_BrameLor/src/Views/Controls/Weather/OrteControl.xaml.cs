@@ -143,6 +143,7 @@ namespace BrameLor.Views.Controls.Weather
             SyncMessageEvents.WeatherDataAddedEvent.Unsubscribe(this);
             WetMessageEvents.SortierreihenfolgeChangedEvent.Unsubscribe(this);
             SyncMessageEvents.WeatherDataRemovedEvent.Unsubscribe(this);
+            WetMessageEvents.GlobalSelectedCityIdChangedEvent.Unsubscribe(this);
 
             MessagingEvents.ResumeEvent.Unsubscribe(this);
 
