@@ -293,6 +293,35 @@ namespace BrameLor.Views.Controls.Weather
 
         #endregion
 
+        private bool _animationTimerRunning;
+
+        private void StartAnimationTimer()
+        {
+            if (_animationTimerRunning)
+                return;
+            _animationTimerRunning = true;
+
+            Device.StartTimer(TimeSpan.FromMilliseconds(17), () =>
+            {
+                if (Parent == null)
+                {
+                    _animationTimerRunning = false;
+                    return false;
+                }
+
+                Charts.ForEach(c => c.Animate());
+
+                return true;
+            });
+        }
+
+        protected override void OnParentSet()
+        {
+            base.OnParentSet();
+            if (_init && Parent != null)
+                StartAnimationTimer();
+        }
+
         private async Task Init()
         {
             // Guards against running the layout setup twice; the flag is set before any await so a
@@ -301,17 +330,9 @@ namespace BrameLor.Views.Controls.Weather
                 return;
             _init = true;
 
-            // About 60 frames per second (17 ms). Returning true keeps the timer running; ticks
-            // are skipped while the view has no parent.
-            Device.StartTimer(TimeSpan.FromMilliseconds(17), () =>
-            {
-                if (Parent == null)
-                    return true;
-
-                Charts.ForEach(c => c.Animate());
-
-                return true;
-            });
+            // About 60 frames per second (17 ms). Returning true keeps the timer running; the
+            // timer stops while the view has no parent and starts again when it gets one.
+            StartAnimationTimer();
 
             // Sizes are taken from Width, Height and the page height, so they must already be laid
             // out when this runs.
