@@ -206,8 +206,17 @@ public class DownloadQueue
         // twice.
         for (int retry = 0; successful == false && retry <= MaxRetries; retry++)
         {
-            var res = await download.StartDownload().ConfigureAwait(false);
-            successful = res;
+            try
+            {
+                var res = await download.StartDownload().ConfigureAwait(false);
+                successful = res;
+            }
+            catch (Exception ex)
+            {
+                // A throwing download counts as a failed attempt.
+                _logger.Debug($"Download {download.Key} fehlgeschlagen: {ex}");
+                successful = false;
+            }
         }
 
         lock (_downloadsLock)
