@@ -36,10 +36,9 @@ namespace BrameLor.Sync.Api
             {
                 await Task.Run(() =>
                 {
-                    // The body is an async lambda, so Parallel.ForEach only waits until each first
-                    // await; the loop and the finally can finish before uploads complete, and
-                    // exceptions from a post are not caught here.
-                    Parallel.ForEach(FehlerberichtDBProxy.GetAllFehlerberichte(), new ParallelOptions { MaxDegreeOfParallelism = 3 }, async fehlerbericht =>
+                    // Each post is waited for inside the body, so the loop and the finally only finish
+                    // after all uploads complete, and exceptions from a post reach the catch below.
+                    Parallel.ForEach(FehlerberichtDBProxy.GetAllFehlerberichte(), new ParallelOptions { MaxDegreeOfParallelism = 3 }, fehlerbericht =>
                     {
                         var insert = new wetter_FehlerberichtInsert
                         {
@@ -49,7 +48,7 @@ namespace BrameLor.Sync.Api
                             ErstelltAm = fehlerbericht.ErstelltAm
                         };
 
-                        var result = await PostDataAsync<wetter_Fehlerbericht>(insert);
+                        var result = PostDataAsync<wetter_Fehlerbericht>(insert).GetAwaiter().GetResult();
 
                         // A null result keeps the report stored for the next attempt; it is
                         // deleted only after a successful post.
