@@ -60,13 +60,27 @@ namespace BrameLor.Sync.Controller
             Task<SyncResult> syncTask;
             lock (_syncLock)
                 syncTask = _syncTask ?? (_syncTask = SyncInternalSync());
-            var result = await syncTask.ConfigureAwait(false);
+            SyncResult result;
+            try
+            {
+                result = await syncTask.ConfigureAwait(false);
+            }
+            catch
+            {
+                lock (_syncLock)
+                    if (_syncTask == syncTask)
+                    {
+                        _syncTask = null;
+                        IsSyncActive = false;
+                    }
+                throw;
+            }
 
             // Only the first caller to resume clears the shared task and raises SyncDoneEvent.
-            // Later callers find null and just return the same result, so the event fires once per
-            // run.
+            // Later callers find it cleared or replaced and just return the same result, so the
+            // event fires once per run.
             lock (_syncLock)
-                if (_syncTask != null)
+                if (_syncTask == syncTask)
                 {
                     _syncTask = null;
                     IsSyncActive = false;
