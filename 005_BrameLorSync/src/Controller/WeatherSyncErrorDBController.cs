@@ -37,8 +37,8 @@ namespace BrameLor.Sync.Controller
         }
 
         /// <summary>
-        /// A new record is inserted with only IdCity set, yet the event reports the computed
-        /// status. A second call with the same status becomes a no-op.
+        /// A new record is inserted with the computed status, which the event also reports.
+        /// A second call with the same status becomes a no-op.
         /// </summary>
         internal static void AddError(WeatherDataDto weatherData)
         {
@@ -49,7 +49,8 @@ namespace BrameLor.Sync.Controller
             {
                 DBContext.Instance.WeatherSyncErrorDtos().Insert(new WeatherSyncErrorDto
                 {
-                    IdCity = idCity
+                    IdCity = idCity,
+                    DatenStatus = datenStatus
                 });
                 DatenStatusChangedEvent.Send(new object(), new ValueTuple<int, DatenStatus>(idCity, datenStatus));
             }
