@@ -16,6 +16,8 @@ namespace BrameLor.Sync.Models.Helpers
         private readonly object _lock = new object();
 
         private string _key = null;
+        private long _sequence;
+        private long _applied;
         private Action _action;
         private Waitor _waitor;
 
@@ -24,12 +26,18 @@ namespace BrameLor.Sync.Models.Helpers
         public void Start(string key, Action action)
         {
             // Runs off the calling thread, so Start never blocks and exceptions are only logged.
+            // The sequence number is taken here, so requests are applied in call order.
+            long seq = Interlocked.Increment(ref _sequence);
             Task.Run(() =>
             {
                 try
                 {
                     lock (_lock)
                     {
+                        // A request made later has already been applied.
+                        if (seq < _applied) return;
+                        _applied = seq;
+
                         // Only a pending action has a non-null key, because the key is cleared
                         // when the action runs.
                         if (_key == key) return;
