@@ -128,9 +128,9 @@ namespace WetterApp.Charts
             if (HasNext)
             {
                 // With both flags set and 8 base columns, cols is 10 and this rectangle starts at
-                // 10 * ColumnWidth, one column width past the last data column at 8, so it lies
-                // outside the width and skips the column at 9.
-                action(cols, null, new SKRect(ColumnWidth * (cols), 0, ColumnWidth * (cols) + ColumnWidth, Height));
+                // 9 * ColumnWidth, the last slot, which the loop leaves free; the index passed is
+                // still cols.
+                action(cols, null, new SKRect(ColumnWidth * (cols - 1), 0, ColumnWidth * (cols - 1) + ColumnWidth, Height));
             }
         }
 
