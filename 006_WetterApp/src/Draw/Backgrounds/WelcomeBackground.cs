@@ -130,6 +130,7 @@ namespace WetterApp.Draw.Backgrounds
         public void FinalizeDraw(SKSurface Surface, SKImageInfo Info)
         {
             Surface.Canvas.DrawPicture(pic);
+            pic?.Dispose();
             pic = null;
         }
 
