@@ -33,8 +33,7 @@ namespace AppToolsV3.Sync
         }
 
         /// <summary>
-        /// Returns the version of the last update added, which is the highest only if updates were
-        /// added in ascending order.
+        /// Returns the highest version of the updates added, in whatever order they were added.
         /// </summary>
         public static bool TryGetMaxVersion(SyncType table, out long version)
         {
@@ -42,7 +41,7 @@ namespace AppToolsV3.Sync
             {
                 if (_pendingPullUpdates.TryGetValue(table, out var avc))
                 {
-                    version = avc.Last().version;
+                    version = avc.Max(x => x.version);
                     return true;
                 }
 
