@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Runtime.Serialization;
 using LiteDB;
 using System.Text;
@@ -260,8 +261,8 @@ namespace DATEN
                 ) && 
                 (
                     NotwendigeDokumente == other.NotwendigeDokumente ||
-                    NotwendigeDokumente != null &&
-                    NotwendigeDokumente.Equals(other.NotwendigeDokumente)
+                    NotwendigeDokumente != null && other.NotwendigeDokumente != null &&
+                    NotwendigeDokumente.SequenceEqual(other.NotwendigeDokumente)
                 ) && 
                 (
                     Kontaktdaten == other.Kontaktdaten ||
@@ -279,8 +280,8 @@ namespace DATEN
             unchecked // Overflow is fine, just wrap
             {
                 // 41, then times 59 per non-null field. Only MRNR = 7 set gives 41 * 59 + 7 =
-                // 2426, since an int hashes to its own value. The list adds its reference-based
-                // hash, consistent with the instance comparison in Equals.
+                // 2426, since an int hashes to its own value. The list adds its count, consistent
+                // with the element-wise comparison in Equals.
                 int hash = 41;
                 
                 if (MRNR != null)
@@ -311,7 +312,7 @@ namespace DATEN
                     hash = hash * 59 + Produkttyp.GetHashCode();
                 
                 if (NotwendigeDokumente != null)
-                    hash = hash * 59 + NotwendigeDokumente.GetHashCode();
+                    hash = hash * 59 + NotwendigeDokumente.Count;
                 
                 if (Kontaktdaten != null)
                     hash = hash * 59 + Kontaktdaten.GetHashCode();
