@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using AppToolsV3.Views.Controls;
+using AppToolsV3.Views.Controls.Buttons;
+using Xamarin.Forms;
 using Xunit;
 
 namespace BrameLor.Tests.Controls
@@ -21,6 +23,24 @@ namespace BrameLor.Tests.Controls
 
             Assert.Equal("Grünland", phone.Read(() => choice.ChosenText));
             Assert.Equal(new[] { "Grünland" }, reported);
+        }
+
+        [Fact]
+        public void An_option_chosen_before_the_captions_is_marked_once_they_arrive()
+        {
+            ChoiceControl choice = null;
+            TripleChoiceControl triple = null;
+            var phone = ControlScreen.Start(() => new StackLayout
+            {
+                Children =
+                {
+                    (choice = new ChoiceControl { ChosenText = "Grünland", FirstText = "Acker", SecondText = "Grünland" }),
+                    (triple = new TripleChoiceControl { ChosenText = "Woche", FirstText = "Tag", SecondText = "Woche", ThirdText = "Monat" }),
+                }
+            });
+
+            Assert.True(phone.Read(() => choice.FindByName<SelectableButton>("Second").IsSelected));
+            Assert.True(phone.Read(() => triple.FindByName<SelectableButton>("Second").IsSelected));
         }
 
         [Fact]

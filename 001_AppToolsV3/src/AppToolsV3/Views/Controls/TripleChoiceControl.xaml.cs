@@ -44,18 +44,18 @@ namespace AppToolsV3.Views.Controls
             switch (propertyName)
             {
                 case nameof(FirstText):
-                    // Changing a caption does not re-run the selection; ChosenText is compared
-                    // only when ChosenText itself changes.
+                    // Changing a caption re-runs the selection, so a ChosenText set before the
+                    // captions still marks its button.
                     First.Text = FirstText;
-                    break;
+                    goto case nameof(ChosenText);
                 
                 case nameof(SecondText):
                     Second.Text = SecondText;
-                    break;
+                    goto case nameof(ChosenText);
 
                 case nameof(ThirdText):
                     Third.Text = ThirdText;
-                    break;
+                    goto case nameof(ChosenText);
 
                 case nameof(ChosenText):
                     // Clearing all three first keeps at most one button selected.
