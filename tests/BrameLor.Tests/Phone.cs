@@ -161,7 +161,7 @@ namespace BrameLor.Tests
             var configuration = dir.Parent.Name;
             while (!File.Exists(Path.Combine(dir.FullName, "BrameLor.sln")))
                 dir = dir.Parent;
-            return Path.Combine(dir.FullName, "004_BrameLorDroid", "bin", configuration, "net10.0", "BrameLor.Droid.dll");
+            return Path.Combine(dir.FullName, "BrameLor.Droid", "bin", configuration, "net10.0", "BrameLor.Droid.dll");
         }
     }
 }
