@@ -47,14 +47,14 @@ namespace BrameLor.Controller
 			}
 
 			// Only keeps features with a city or name, a postcode and a country. This is why
-			// CheckThis can call IndexOf on Postcode and Country without a null check.
-			IEnumerable<OSMFeature> tmp = from x in arrData.Features
+			// MatchesSearch can call IndexOf on Postcode and Country without a null check.
+			IEnumerable<OSMFeature> matchingFeatures = from x in arrData.Features
 				where (x.Properties.City != null || x.Properties.Name != null) && x.Properties.Postcode != null && x.Properties.Country != null
-				where CheckThis(x)
+				where MatchesSearch(x)
 				select x;
 			// True when the search text appears, ignoring case, in any field or in the display
 			// string. An empty search text matches every feature.
-			bool CheckThis(OSMFeature feature)
+			bool MatchesSearch(OSMFeature feature)
 			{
 				if (feature.Properties.City?.IndexOf(searchString, StringComparison.CurrentCultureIgnoreCase) >= 0)
 				{
@@ -89,7 +89,7 @@ namespace BrameLor.Controller
 			HashSet<string> hashStrings = new HashSet<string>();
 			List<OSMFeature> retList = new List<OSMFeature>();
 
-			foreach (OSMFeature osmFeature in tmp)
+			foreach (OSMFeature osmFeature in matchingFeatures)
 			{
 				string key = osmFeature.ToDisplayString();
 

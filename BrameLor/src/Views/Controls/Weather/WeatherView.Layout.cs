@@ -26,7 +26,7 @@ namespace BrameLor.Views.Controls.Weather
         private ContentView WerbungView2;
         private ScrollView ParallaxScroll;
         private StackLayout StackLayoutContent;
-        private Grid GridFoo;
+        private Grid GridHeader;
         private BoxView BoxViewHeaderSpace;
         private Grid GridScrollHeaderNavigation;
         private Label LblTag;
@@ -148,10 +148,10 @@ namespace BrameLor.Views.Controls.Weather
             headerStack.Children.Add(GridScrollHeaderNavigation);
             headerStack.Children.Add(Head_Scroll2);
 
-            GridFoo = new Grid();
-            GridFoo.Children.Add(bogenImage);
-            GridFoo.Children.Add(headerBackground);
-            GridFoo.Children.Add(headerStack);
+            GridHeader = new Grid();
+            GridHeader.Children.Add(bogenImage);
+            GridHeader.Children.Add(headerBackground);
+            GridHeader.Children.Add(headerStack);
 
             // Overview
             cOverview = new SKCanvasView { HeightRequest = 100 };
@@ -309,7 +309,7 @@ namespace BrameLor.Views.Controls.Weather
             contentStack.Children.Add(helpGrid);
 
             StackLayoutContent = new StackLayout { Spacing = 0 };
-            StackLayoutContent.Children.Add(GridFoo);
+            StackLayoutContent.Children.Add(GridHeader);
             StackLayoutContent.Children.Add(contentStack);
 
             ParallaxScroll = new ScrollView { Content = StackLayoutContent };

@@ -37,7 +37,7 @@ namespace BrameLor.Views.Controls.Weather
     {
         /// <summary>
         /// Scroll offset at which the navigation row reaches the top edge below the safe area. It
-        /// is the content padding plus the row's position relative to GridFoo, minus the top inset.
+        /// is the content padding plus the row's position relative to GridHeader, minus the top inset.
         /// </summary>
         private double MaxScrollForHeader
         {
@@ -48,7 +48,7 @@ namespace BrameLor.Views.Controls.Weather
                 if (safeInset != null)
                     top = safeInset.Value.Top;
 
-                return StackLayoutContent.Padding.Top + GridScrollHeaderNavigation.GetScreenCoordinatesRelativeTo(GridFoo).Y - top;
+                return StackLayoutContent.Padding.Top + GridScrollHeaderNavigation.GetScreenCoordinatesRelativeTo(GridHeader).Y - top;
             }
         }
         /// <summary>
