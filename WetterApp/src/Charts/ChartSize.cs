@@ -107,23 +107,23 @@ namespace WetterApp.Charts
         {
             int cols = ColCount;
 
-            int Addi1 = 0;
-            int Addi2 = 0;
+            int dataOffset = 0;
+            int nextOffset = 0;
 
             if (HasPrevious)
             {
                 action(0, null, new SKRect(0, 0, ColumnWidth, Height));
-                Addi1++;
+                dataOffset++;
             }
             if (HasNext)
             {
                 // Shortens the loop by one so the last column is left for the next-column call
                 // below.
-                Addi2--;
+                nextOffset--;
             }
-            for (int i = Addi1; i < cols + Addi2; i++)
+            for (int i = dataOffset; i < cols + nextOffset; i++)
             {
-                action(i, i - Addi1, new SKRect(ColumnWidth * (i), 0, ColumnWidth * (i) + ColumnWidth, Height));
+                action(i, i - dataOffset, new SKRect(ColumnWidth * (i), 0, ColumnWidth * (i) + ColumnWidth, Height));
             }
             if (HasNext)
             {
@@ -143,21 +143,21 @@ namespace WetterApp.Charts
             int cols = ColCount;
             float w = rec.Width / cols;
 
-            int Addi1 = 0;
-            int Addi2 = 0;
+            int dataOffset = 0;
+            int nextOffset = 0;
 
             if (HasPrevious)
             {
                 action(0, null, new SKRect(rec.Left, rec.Top, rec.Left + w, rec.Top + rec.Height));
-                Addi1++;
+                dataOffset++;
             }
             if (HasNext)
             {
-                Addi2--;
+                nextOffset--;
             }
-            for (int i = Addi1; i < cols + Addi2; i++)
+            for (int i = dataOffset; i < cols + nextOffset; i++)
             {
-                action(i, i - Addi1, new SKRect(rec.Left + w * (i), rec.Top, rec.Left + w * (i) + w, rec.Top + rec.Height));
+                action(i, i - dataOffset, new SKRect(rec.Left + w * (i), rec.Top, rec.Left + w * (i) + w, rec.Top + rec.Height));
             }
             if (HasNext)
             {
