@@ -208,8 +208,7 @@ public class DownloadQueue
         {
             try
             {
-                var res = await download.StartDownload().ConfigureAwait(false);
-                successful = res;
+                successful = await download.StartDownload().ConfigureAwait(false);
             }
             catch (Exception ex)
             {
