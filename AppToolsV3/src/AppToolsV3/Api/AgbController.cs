@@ -121,25 +121,25 @@ namespace AppToolsV3.Api
 		private static string CutUrl(string text)
 		{
 			int start = text.IndexOf("URL:") + "URL:".Length;
-			int end = text.IndexOf(',', start);
+			int commaIndex = text.IndexOf(',', start);
 
-			if (end == -1)
+			if (commaIndex == -1)
 			{
-				end = int.MaxValue;
+				commaIndex = int.MaxValue;
 			}
 
-			int end2 = text.IndexOf('}', start);
+			int braceIndex = text.IndexOf('}', start);
 
-			if (end2 == -1)
+			if (braceIndex == -1)
 			{
-				end2 = int.MaxValue;
+				braceIndex = int.MaxValue;
 			}
 
-			// If neither ',' nor '}' follows, end3 is int.MaxValue - 1 and Substring throws; the
+			// If neither ',' nor '}' follows, lastIndex is int.MaxValue - 1 and Substring throws; the
 			// caller's catch turns that into false.
-			int end3 = Math.Min(end, end2) - 1;
+			int lastIndex = Math.Min(commaIndex, braceIndex) - 1;
 
-			return text.Substring(start, end3 - start + 1);
+			return text.Substring(start, lastIndex - start + 1);
 		}
 
 		#endregion

@@ -149,19 +149,19 @@ namespace AppToolsV3.Helpers
 		/// </summary>
 		public async Task HandleLocationResult(Type errorType)
 		{
-			string text;
 			string message;
+			string title;
 
 			switch (errorType)
 			{
 				case Type.FeatureNotSupported:
-					message = "Keine Standortsuche möglich :-(";
-					text =
+					title = "Keine Standortsuche möglich :-(";
+					message =
 						"Auf Deinem Gerät scheint es keine Standortsuche zu geben. Daher kannst Du die Lokalisierung leider nicht nutzen.";
 					break;
 				case Type.FeatureNotEnabled:
-					message = "Standortsuche deaktiviert";
-					text =
+					title = "Standortsuche deaktiviert";
+					message =
 						"Auf Deinem Gerät ist die Standortsuche deaktiviert. Bitte aktiviere die Funktion in den Einstellungen.";
 					break;
 
@@ -172,19 +172,19 @@ namespace AppToolsV3.Helpers
 				case Type.Exception:
 				case Type.Cancelled:
 				case Type.Timeout:
-					message = "Standortdaten nicht gefunden";
-					text = "Bitte wiederhole die Aktion. Falls Du in einem Gebäude bist, versuche es im Freien.";
+					title = "Standortdaten nicht gefunden";
+					message = "Bitte wiederhole die Aktion. Falls Du in einem Gebäude bist, versuche es im Freien.";
 					break;
 				case Type.MockData:
-					message = "Standortsuche verwendet sog. Mockdaten";
-					text = "Es scheint, als verwendet Deine App generierte Standortdaten. Bitte deaktiviere diese Funktion und verwende Deinen echten Standort.";
+					title = "Standortsuche verwendet sog. Mockdaten";
+					message = "Es scheint, als verwendet Deine App generierte Standortdaten. Bitte deaktiviere diese Funktion und verwende Deinen echten Standort.";
 					break;
 				default:
 					// A new value in LocationResult.Type must be added here, or this throws.
 					throw new NotImplementedException(errorType + " ist nicht implementiert");
 			}
-			if (message != null && text != null)
-				await PageHelper.GetCurrentlyActivePage().DisplayAlert(message, text, "Ok").ConfigureAwait(false);
+			if (title != null && message != null)
+				await PageHelper.GetCurrentlyActivePage().DisplayAlert(title, message, "Ok").ConfigureAwait(false);
 		}
 
 		public class LocationResult

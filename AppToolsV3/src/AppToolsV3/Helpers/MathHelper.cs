@@ -8,10 +8,10 @@ namespace AppToolsV3.Helpers
 		/// </summary>
 		public static double FloorRemainder(double a, double b)
 		{
-			var out_ = a%b;
-			if (out_ > b/2)
-				out_ = b - out_;
-			return out_;
+			var distance = a%b;
+			if (distance > b/2)
+				distance = b - distance;
+			return distance;
 		}
 	}
 }

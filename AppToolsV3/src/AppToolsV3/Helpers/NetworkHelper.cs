@@ -15,11 +15,11 @@ namespace AppToolsV3.Helpers
         {
 	        using (var s = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp))
 	        {
-		        var ip1 = new IPEndPoint(ip, port);
+		        var endPoint = new IPEndPoint(ip, port);
 		        // The broadcast option is required before sending to the broadcast address, and is
 		        // also set for single addresses.
 		        s.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.Broadcast, 1);
-		        s.SendTo(data, ip1);
+		        s.SendTo(data, endPoint);
 	        }
         }
     }

@@ -65,10 +65,10 @@ namespace AppToolsV3.Helpers
             var result = MinResult + (_deltaResult * Progress);
             _lastResult = result;
 
-            var tuple1 = (Progress, result);
-            ProgressChanged?.Invoke(this, tuple1);
+            var progressAndResult = (Progress, result);
+            ProgressChanged?.Invoke(this, progressAndResult);
 
-            return tuple1;
+            return progressAndResult;
         }
     }
 }

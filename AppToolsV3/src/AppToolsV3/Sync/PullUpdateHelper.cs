@@ -22,13 +22,13 @@ namespace AppToolsV3.Sync
         {
             lock (_lock)
             {
-                if (!_pendingPullUpdates.TryGetValue(table, out var avc))
+                if (!_pendingPullUpdates.TryGetValue(table, out var updates))
                 {
-                    avc = new List<(long, Action)>();
-                    _pendingPullUpdates.Add(table, avc);
+                    updates = new List<(long, Action)>();
+                    _pendingPullUpdates.Add(table, updates);
                 }
 
-                avc.Add((version, update));
+                updates.Add((version, update));
             }
         }
 
@@ -39,9 +39,9 @@ namespace AppToolsV3.Sync
         {
             lock (_lock)
             {
-                if (_pendingPullUpdates.TryGetValue(table, out var avc))
+                if (_pendingPullUpdates.TryGetValue(table, out var updates))
                 {
-                    version = avc.Max(x => x.version);
+                    version = updates.Max(x => x.version);
                     return true;
                 }
 

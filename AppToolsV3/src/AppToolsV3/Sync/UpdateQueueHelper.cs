@@ -24,20 +24,20 @@ namespace AppToolsV3.Sync
 
         public void AddUpdate(TKey key, long version, Action update)
         {
-            if (!_pendingPullUpdates.TryGetValue(key, out var avc))
+            if (!_pendingPullUpdates.TryGetValue(key, out var updates))
             {
-                avc = new List<(long, Action)>();
-                _pendingPullUpdates.Add(key, avc);
+                updates = new List<(long, Action)>();
+                _pendingPullUpdates.Add(key, updates);
             }
 
-            avc.Add((version, update));
+            updates.Add((version, update));
         }
 
         public bool TryGetMaxVersion(TKey key, out long version)
         {
-            if (_pendingPullUpdates.TryGetValue(key, out var avc))
+            if (_pendingPullUpdates.TryGetValue(key, out var updates))
             {
-                version = avc.Max(x => x.version);
+                version = updates.Max(x => x.version);
                 return true;
             }
 

@@ -60,11 +60,11 @@ namespace AppToolsV3.Helpers.Extensions
             if (s is null || contains is null)
                 return false;
 
-            var text = CultureInfo.CurrentCulture.CompareInfo;
+            var compareInfo = CultureInfo.CurrentCulture.CompareInfo;
 
             // Case is ignored using the rules of the current culture, so results can differ
             // between device languages.
-            return text.IndexOf(s, contains, CompareOptions.IgnoreCase) >= 0;
+            return compareInfo.IndexOf(s, contains, CompareOptions.IgnoreCase) >= 0;
         }
 
         public static Stream ToStream(this string s)

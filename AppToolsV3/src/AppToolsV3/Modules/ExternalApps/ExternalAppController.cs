@@ -61,9 +61,8 @@ namespace AppToolsV3.Modules.ExternalApps
                 // Read once before any download, so icons stored during this run are not counted
                 // here.
                 var allKeys = DBContext.Instance.AppIconStorage().GetAllKeys();
-                // Despite its name it holds the keys still in use; every stored key missing from
-                // it is deleted below.
-                var keysToDelete = new HashSet<string>();
+                // The keys still in use; every stored key missing from it is deleted below.
+                var keysInUse = new HashSet<string>();
 
                 async Task<bool> LoadIconAsync(MRAppref definition)
                 {
@@ -99,7 +98,7 @@ namespace AppToolsV3.Modules.ExternalApps
                 foreach (var definition in DBContext.Instance.ExternalApps().FindAll().ToList())
                 {
                     var key = GetKey(definition);
-                    keysToDelete.Add(key);
+                    keysInUse.Add(key);
 
                     // Only icons not stored yet are fetched; an existing icon is never refreshed
                     // here.
@@ -112,7 +111,7 @@ namespace AppToolsV3.Modules.ExternalApps
                 // Removes icons of apps that are no longer in the local list.
                 foreach (var key in allKeys)
                 {
-                    if (!keysToDelete.Contains(key))
+                    if (!keysInUse.Contains(key))
                     {
                         DBContext.Instance.AppIconStorage().Delete(key);
                     }

@@ -75,8 +75,8 @@ namespace AppToolsV3.Views.Controls
         {
             InitializeComponent();
             
-            // Width before any layout request, matching the default ItemWidth of 110.
-            WidthRequest = 110;
+            // Width before any layout request: one item at the default ItemWidth.
+            WidthRequest = ItemWidth;
         }
 
         /// <summary>
@@ -202,15 +202,15 @@ namespace AppToolsV3.Views.Controls
                 case nameof(SelectedItem):
                     // Exactly one button stays highlighted. The old one is cleared before the new
                     // one is marked, and no button is marked if nothing matches.
-                    SelectableButton label = (SelectableButton) StackLayoutItems.Children
+                    SelectableButton button = (SelectableButton) StackLayoutItems.Children
                         .FirstOrDefault(x => ((SelectableButton) x).IsSelected);
-                    if (label != null)
-                        label.IsSelected = false;
-                    label = (SelectableButton) StackLayoutItems.Children.FirstOrDefault(x =>
+                    if (button != null)
+                        button.IsSelected = false;
+                    button = (SelectableButton) StackLayoutItems.Children.FirstOrDefault(x =>
                         string.Equals(((SelectableButton) x).Text, SelectedItem,
                             StringComparison.CurrentCultureIgnoreCase));
-                    if (label != null)
-                        label.IsSelected = true;
+                    if (button != null)
+                        button.IsSelected = true;
                     UpdateScrollPosition();
                     break;
 

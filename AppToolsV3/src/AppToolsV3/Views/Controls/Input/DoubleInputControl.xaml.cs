@@ -173,16 +173,15 @@ namespace AppToolsV3.Views.Controls.Input
             // Dots become commas. If anything was replaced, the entry text is rewritten with the
             // comma version after parsing.
             var cleanText = newTextVal.Replace(".", ",");
-            var isOldTextClean = false;
+            var wasDotReplaced = false;
             if (!cleanText.Equals(newTextVal))
-                isOldTextClean = true;
+                wasDotReplaced = true;
             if (!ValidateText(cleanText))
             {
                 // Rejected input restores the previous text.
                 DoPreventLoop(() =>
                 {
-                    var txt = e.OldTextValue;
-                    _activeEntry.Text = txt;
+                    _activeEntry.Text = e.OldTextValue;
                 });
                 return;
             }
@@ -190,7 +189,7 @@ namespace AppToolsV3.Views.Controls.Input
             if (cleanText == "-")
                 return;
             DoPreventLoop(() => Number = double.Parse(cleanText, StaticValues.NumberFormatInfo));
-            if (isOldTextClean)
+            if (wasDotReplaced)
                 DoPreventLoop(() => _activeEntry.Text = cleanText);
         }
 

@@ -30,10 +30,10 @@ namespace AppToolsV3.Views.Controls.Input
                 var control = bindable as IntegerInputControl;
                 if (control == null)
                     return false;
-                var value0 = (int)value;
-                if (control.MinValue is int minValue && value0 < minValue)
+                var number = (int)value;
+                if (control.MinValue is int minValue && number < minValue)
                     return false;
-                if (control.MaxValue is int maxValue && value0 > maxValue)
+                if (control.MaxValue is int maxValue && number > maxValue)
                     return false;
                 return true;
             }

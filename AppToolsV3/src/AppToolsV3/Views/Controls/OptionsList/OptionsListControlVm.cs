@@ -119,15 +119,15 @@ namespace AppToolsV3.Views.Controls.OptionsList
                 
                 // Collections are ordered selected first, then unselected favourites, then the
                 // rest, each block sorted by Title.
-                var (selected1, notSelected1) = collections.Split(x => x.IsSelected);
+                var (selected, notSelected) = collections.Split(x => x.IsSelected);
 
                 // selected
-                _collections.AddRange(selected1.OrderBy(x => x.Title));
+                _collections.AddRange(selected.OrderBy(x => x.Title));
 
                 // not selected
-                var (favorites1, notFavorites1) = notSelected1.Split(x => x.IsFavorite);
-                _collections.AddRange(favorites1.OrderBy(x => x.Title));
-                _collections.AddRange(notFavorites1.OrderBy(x => x.Title));
+                var (favorites, notFavorites) = notSelected.Split(x => x.IsFavorite);
+                _collections.AddRange(favorites.OrderBy(x => x.Title));
+                _collections.AddRange(notFavorites.OrderBy(x => x.Title));
                 _collections.ForEach(x => x.OnSelected = OnCollectionSelected); 
                 ReloadGroups();
             }
@@ -154,9 +154,9 @@ namespace AppToolsV3.Views.Controls.OptionsList
 
             if (_config.SelectionMode == OptionsListConfig.SelectionModes.Multi)
             {
-                var (selected1, notSelected1) = items.Split(x => x.IsSelected);
-                orderedItems.AddRange(selected1.OrderBy(x => x.Title));
-                OrderFavorites(notSelected1);
+                var (selected, notSelected) = items.Split(x => x.IsSelected);
+                orderedItems.AddRange(selected.OrderBy(x => x.Title));
+                OrderFavorites(notSelected);
             }
             else
                 OrderFavorites(items);
