@@ -29,7 +29,7 @@ namespace WetterApp.Charts
 
 		public bool DataUpdate;
 
-		public float addd { get; set; } = 0.0001f;
+		public float DaysStep { get; set; } = 0.0001f;
 
 		public float TargetDays = 1;
 
@@ -37,7 +37,7 @@ namespace WetterApp.Charts
 
 		public float Animin { get; set; } = 0.01f;
 
-		public float add { get; set; } = 0.0001f;
+		public float AniminStep { get; set; } = 0.0001f;
 
 		public bool First { get; set; } = true;
 
@@ -174,7 +174,7 @@ namespace WetterApp.Charts
 		public virtual void ResetAnimation()
 		{
 			Animin = 0.01f;
-			add = 0.001f;
+			AniminStep = 0.001f;
 			First = true;
 			Invalidate?.Invoke();
 		}
@@ -258,10 +258,10 @@ namespace WetterApp.Charts
 			if (IsTextOnly)
 			{
 				IsStart = false;
-				add = 0.0001f;
+				AniminStep = 0.0001f;
 				Animin = 1;
 				IsDayAnim = false;
-				addd = 0.000001f;
+				DaysStep = 0.000001f;
 				Invalidate();
 				Invalidate?.Invoke();
 			}
@@ -270,15 +270,15 @@ namespace WetterApp.Charts
 				// The step doubles every frame, capped at 0.1. Animin overshoots to 1.1 before it
 				// snaps back to 1. From 0.001 the steps run 0.002, 0.004 … 0.064, then 0.1 per
 				// frame.
-				add += add;
-				if (add > 0.1)
-					add = 0.1f;
-				Animin += add;
+				AniminStep += AniminStep;
+				if (AniminStep > 0.1)
+					AniminStep = 0.1f;
+				Animin += AniminStep;
 
 				if (Animin >= 1.1)
 				{
 					IsStart = false;
-					add = 0.0001f;
+					AniminStep = 0.0001f;
 					Animin = 1;
 				}
 			}
@@ -287,14 +287,14 @@ namespace WetterApp.Charts
 			// Days to reach 1 and then ends its own day animation.
 			if (IsDayAnim && GetType() == typeof(HeadChart))
 			{
-				addd += addd;
-				if (addd > 0.1f)
-					addd = 0.1f;
-				Days += addd;
+				DaysStep += DaysStep;
+				if (DaysStep > 0.1f)
+					DaysStep = 0.1f;
+				Days += DaysStep;
 				if (Days >= 1)
 				{
 					IsDayAnim = false;
-					addd = 0.0001f;
+					DaysStep = 0.0001f;
 					Days = 1;
 					Invalidate();
 				}
@@ -302,7 +302,7 @@ namespace WetterApp.Charts
 			else if (IsDayAnim && Days >= 1)
 			{
 				IsDayAnim = false;
-				addd = 0.0001f;
+				DaysStep = 0.0001f;
 				Invalidate();
 			}
 			// Keeps requesting frames while something animates. Otherwise it clears the flag, so
@@ -584,10 +584,8 @@ namespace WetterApp.Charts
 		}
 		internal void DrawSimpleTextLeft(SKCanvas canvas, SKRect r, string v, SKPaint paint, ref float min)
 		{
-			var c = v;
-
 			paint.TextSize = min;
-			var tsize = MeasureText(c, paint, CS);
+			var tsize = MeasureText(v, paint, CS);
 
 			var ta = CS.OffsetToLeft(tsize, r);
 
@@ -683,7 +681,7 @@ namespace WetterApp.Charts
 		{
 			var tsize = new SKRect();
 
-			paint.MeasureText(text.ToString(), ref tsize);
+			paint.MeasureText(text, ref tsize);
 
 			return tsize;
 		}
@@ -747,7 +745,7 @@ namespace WetterApp.Charts
 		{
 			var tsize = new SKRect();
 
-			paint.MeasureText(text.ToString(), ref tsize);
+			paint.MeasureText(text, ref tsize);
 
 			// At density 1 the bounds are returned unchanged. Otherwise each nonzero edge shrinks
 			// by edge / Density / 2. Example: density 2, right 40 becomes 30.
@@ -868,11 +866,11 @@ namespace WetterApp.Charts
 			// Width and height are swapped, so the result fits a quarter-turn rotation.
 			SKBitmap rotatedBitmap = new SKBitmap(bitmap.Height, bitmap.Width);
 
-			using (var surface = new SKCanvas(rotatedBitmap))
+			using (var canvas = new SKCanvas(rotatedBitmap))
 			{
-				surface.Translate(rotatedBitmap.Width, 0);
-				surface.RotateDegrees(deg);
-				surface.DrawBitmap(bitmap, 0, 0);
+				canvas.Translate(rotatedBitmap.Width, 0);
+				canvas.RotateDegrees(deg);
+				canvas.DrawBitmap(bitmap, 0, 0);
 			}
 
 			return rotatedBitmap;
@@ -882,24 +880,24 @@ namespace WetterApp.Charts
 		{
 			// The angle is converted to radians for Sin and Cos. The new size is the bounding box
 			// of the rotated image. Example: 100x50 at 90° gives 50x100.
-			double rotationDegrees = (3.141592653589793 * angle) / 180.0;
-			var sine = (float)Math.Abs(Math.Sin(rotationDegrees));
-			var cosine = (float)Math.Abs(Math.Cos(rotationDegrees));
+			double rotationRadians = (Math.PI * angle) / 180.0;
+			var sine = (float)Math.Abs(Math.Sin(rotationRadians));
+			var cosine = (float)Math.Abs(Math.Cos(rotationRadians));
 			int originalWidth = bitmap.Width;
 			int originalHeight = bitmap.Height;
 			int rotatedWidth = (int)(cosine * originalWidth + sine * originalHeight);
 			int rotatedHeight = (int)(cosine * originalHeight + sine * originalWidth);
 
 			var rotatedBitmap = new SKBitmap(rotatedWidth, rotatedHeight);
-			using (var surface = new SKPaint())
+			using (var paint = new SKPaint())
 			using (var canvas = new SKCanvas(rotatedBitmap))
 			{
-				surface.FilterQuality = SKFilterQuality.High;
+				paint.FilterQuality = SKFilterQuality.High;
 				canvas.Translate(rotatedWidth / 2, rotatedHeight / 2);
 				canvas.Clear();
 				canvas.RotateDegrees((float)angle);
 				canvas.Translate(-originalWidth / 2, -originalHeight / 2);
-				canvas.DrawBitmap(bitmap, new SKPoint(), surface);
+				canvas.DrawBitmap(bitmap, new SKPoint(), paint);
 			}
 			return rotatedBitmap;
 		}

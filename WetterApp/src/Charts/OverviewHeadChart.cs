@@ -28,8 +28,8 @@ namespace WetterApp.Charts
 
         private SKPaint BorderPaint { get; set; }
         private SKPaint Border2Paint { get; set; }
-        private SKPaint BackgroundPain { get; set; }
-        private SKPaint BackgroundPainWoche { get; set; }
+        private SKPaint BackgroundPaint { get; set; }
+        private SKPaint BackgroundPaintWoche { get; set; }
 
         private float FontSizeUnit;
         private float FontSpaceY;
@@ -55,7 +55,7 @@ namespace WetterApp.Charts
             Border2Paint.StrokeCap = SKStrokeCap.Square;
             Border2Paint.Typeface = BaseTypeface;
 
-            BackgroundPain = new SKPaint()
+            BackgroundPaint = new SKPaint()
             {
                 IsAntialias = true,
                 Color = BackgroundColor,
@@ -63,7 +63,7 @@ namespace WetterApp.Charts
                 Typeface = BaseTypeface
             };
 
-            BackgroundPainWoche = new SKPaint()
+            BackgroundPaintWoche = new SKPaint()
             {
                 IsAntialias = true,
                 Color = BackgroundColorWoche,
@@ -129,9 +129,9 @@ namespace WetterApp.Charts
                 // mode.
                 if (r == 1)
                     if (DataMode == ChartDataMode.Hour)
-                        canvas.DrawRect(row, BackgroundPain);
+                        canvas.DrawRect(row, BackgroundPaint);
                     else
-                        canvas.DrawRect(row, BackgroundPainWoche);
+                        canvas.DrawRect(row, BackgroundPaintWoche);
 
             });
 
@@ -153,7 +153,7 @@ namespace WetterApp.Charts
                         {
                             if (r == 1 && !di.HasValue)
                             {
-                                DrawText(canvas, reff, "0:00", BackgroundPain, ref textsize);
+                                DrawText(canvas, reff, "0:00", BackgroundPaint, ref textsize);
                             }
                         }
                         if (r == 1)
@@ -227,7 +227,7 @@ namespace WetterApp.Charts
                                 }
 
                                 canvas.DrawLine(row.Right, row.Top, row.Right, row.Bottom, BorderPaint);
-                                DrawText(canvas, reff, txt, BackgroundPain, ref textsize);
+                                DrawText(canvas, reff, txt, BackgroundPaint, ref textsize);
                             }
 
                         }

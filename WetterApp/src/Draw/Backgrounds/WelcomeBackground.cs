@@ -89,23 +89,23 @@ namespace WetterApp.Draw.Backgrounds
                 // gives 11.
                 float scrollCenter = scroll * 4;
 
-                float amtText = 0;
+                float rise = 0;
                 if (scrollCenter < 1)
                 {
-                    amtText = scrollCenter;
+                    rise = scrollCenter;
                 }
                 else if (scrollCenter < 3)
                 {
-                    amtText = 1;
+                    rise = 1;
                 }
                 else
                 {
-                    amtText = 1 + (scrollCenter - 3) * 10;
+                    rise = 1 + (scrollCenter - 3) * 10;
                 }
 
-                // The oval top is 0.43H - 0.05H*amtText. It is at 0.43H when amtText is 0 and
+                // The oval top is 0.43H - 0.05H*rise. It is at 0.43H when rise is 0 and
                 // -0.12H when it is 11.
-                SKRect ovalDrop = getOvalRect(Info.Width / 2f, Info.Height * 1.78f - (Info.Height * 0.05f) * amtText, Info.Height * 1.5f, Info.Height * 1.35f);
+                SKRect ovalDrop = getOvalRect(Info.Width / 2f, Info.Height * 1.78f - (Info.Height * 0.05f) * rise, Info.Height * 1.5f, Info.Height * 1.35f);
 
                 var fWidth = Info.Width * 2f;
                 var parallax = Info.Width * 0.6f;
