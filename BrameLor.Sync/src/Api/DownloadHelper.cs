@@ -55,9 +55,7 @@ namespace BrameLor.Sync.Api
                 return false;
 
             // The path serves as queue key.
-            var downloadTask = await _downloadQueue.EnqueueAndAwaitAsync(priority, downloadPath, () => DownloadPictureInternal(downloadPath, pictureId, pictureStore)).ConfigureAwait(false);
-
-            return downloadTask;
+            return await _downloadQueue.EnqueueAndAwaitAsync(priority, downloadPath, () => DownloadPictureInternal(downloadPath, pictureId, pictureStore)).ConfigureAwait(false);
         }
 
         public static Task<bool> Download(string key, Func<Task<bool>> startDownload, DownloadQueue.DownloadPriority priority = DownloadQueue.DownloadPriority.Normal)

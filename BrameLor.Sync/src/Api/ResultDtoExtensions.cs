@@ -61,9 +61,7 @@ namespace BrameLor.Sync.Api
 
         public static string ToDisplayName(this ResultDto result)
         {
-            // Matches the German country name spelled out here, not
-            // OSMPropertiesExtensions.CountryDE.
-            if (result.City.Country != "Deutschland")
+            if (result.City.Country != OSMPropertiesExtensions.CountryDE)
                 return $"{result.City.Name} ({result.City.Country})";
             // A null name inside Germany yields empty text.
             return result.City.Name ?? "";
