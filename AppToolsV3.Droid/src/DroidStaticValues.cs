@@ -19,7 +19,7 @@ namespace AppToolsV3.Droid
         {
             var configuration = new Configuration();
             configuration.SetToDefaults();
-            if ((int)Build.VERSION.SdkInt >= 25)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.NMr1)
             {
                 var context = activity.CreateConfigurationContext(configuration);
                 return context.Resources;
