@@ -34,12 +34,12 @@ namespace BrameLor.Controller
 				return null;
 			}
 
-			OSMLocationsDto arrData = await _locationsController.SearchAsync(new OSMLocationRequest
+			OSMLocationsDto locations = await _locationsController.SearchAsync(new OSMLocationRequest
 			{
 				q = searchString
 			}).ConfigureAwait(false);
 
-			if (arrData == null)
+			if (locations == null)
 			{
 				// A null response yields an empty list, while being offline yields null, so
 				// callers can tell "no matches" from "not searched".
@@ -48,7 +48,7 @@ namespace BrameLor.Controller
 
 			// Only keeps features with a city or name, a postcode and a country. This is why
 			// MatchesSearch can call IndexOf on Postcode and Country without a null check.
-			IEnumerable<OSMFeature> matchingFeatures = from x in arrData.Features
+			IEnumerable<OSMFeature> matchingFeatures = from x in locations.Features
 				where (x.Properties.City != null || x.Properties.Name != null) && x.Properties.Postcode != null && x.Properties.Country != null
 				where MatchesSearch(x)
 				select x;
@@ -100,7 +100,7 @@ namespace BrameLor.Controller
 				}
 			}
 
-			_logger.Debug($"{arrData.Features.Count} Ergebnisse wurden auf {retList.Count} reduziert.");
+			_logger.Debug($"{locations.Features.Count} Ergebnisse wurden auf {retList.Count} reduziert.");
 			return retList;
 		}
 
@@ -146,9 +146,9 @@ namespace BrameLor.Controller
 			using CancellationTokenSource cts = new CancellationTokenSource(TimeSpan.FromSeconds(_timeoutInSeconds));
 
 			LocationHelper locationHelper = new LocationHelper();
-			Page x = PageHelper.GetCurrentlyActivePage();
+			Page activePage = PageHelper.GetCurrentlyActivePage();
 
-			IFlyoutPage? flyoutPage = x as IFlyoutPage;
+			IFlyoutPage? flyoutPage = activePage as IFlyoutPage;
 
 			if (flyoutPage != null)
 			{

@@ -275,7 +275,7 @@ namespace BrameLor.Views.Pages
             // Last throws on an empty string, which TryParse never passes because it skips empty
             // parts.
             var letter = part.Last();
-            var ex     = letter switch
+            var partType = letter switch
                          {
                              'd' => PartType.Day,
                              'h' => PartType.Hour,
@@ -284,7 +284,7 @@ namespace BrameLor.Views.Pages
                              _ => (PartType?)null
                          };
 
-            if (ex is null)
+            if (partType is null)
             {
                 return false;
             }
@@ -298,7 +298,7 @@ namespace BrameLor.Views.Pages
                 return false;
             }
 
-            switch (ex)
+            switch (partType)
             {
                 case PartType.Day:
                     partOffset = partOffset.Add(TimeSpan.FromDays(value));

@@ -33,7 +33,7 @@ namespace BrameLor.Views.Controls.Help
             // Rows follow the enum's value order, with one row per value.
             var wetterArten = Enum.GetValues(typeof(WetterType)).Cast<WetterType>().ToList();
             // Für jede Zeile eine Zeilendefinition
-            wetterArten.ForEach(_ => GridMain.RowDefinitions.Add(new RowDefinition() { Height = (Int32)60 }));
+            wetterArten.ForEach(_ => GridMain.RowDefinitions.Add(new RowDefinition() { Height = 60 }));
 
             // The lambdas capture this one loader. Each image opens its stream only when it loads.
             var resourceLoader = new ResourceLoader();

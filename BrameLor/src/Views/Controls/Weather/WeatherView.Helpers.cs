@@ -275,17 +275,17 @@ namespace BrameLor.Views.Controls.Weather
                     // All three banners animate together over 500 ms, and the returned task ends
                     // when the slowest one finishes.
                     await Task.WhenAll(
-                        NoInternetBanner.AnimateIsVisible(!isLoading && !hasInternet, 500),
-                        LoadingFailedBanner.AnimateIsVisible(!isLoading && hasInternet, 500),
-                        LoadingCircle.AnimateIsVisible(isLoading, 500)
+                        NoInternetBanner.AnimateIsVisible(!isLoading && !hasInternet, _visibleAnimationDuration),
+                        LoadingFailedBanner.AnimateIsVisible(!isLoading && hasInternet, _visibleAnimationDuration),
+                        LoadingCircle.AnimateIsVisible(isLoading, _visibleAnimationDuration)
                     ).ConfigureAwait(false);
                 }
                 else
                 {
                     await Task.WhenAll(
-                        NoInternetBanner.AnimateIsVisible(false, 500),
-                        LoadingFailedBanner.AnimateIsVisible(false, 500),
-                        LoadingCircle.AnimateIsVisible(false, 500)
+                        NoInternetBanner.AnimateIsVisible(false, _visibleAnimationDuration),
+                        LoadingFailedBanner.AnimateIsVisible(false, _visibleAnimationDuration),
+                        LoadingCircle.AnimateIsVisible(false, _visibleAnimationDuration)
                     ).ConfigureAwait(false);
                 }
             }
@@ -359,9 +359,7 @@ namespace BrameLor.Views.Controls.Weather
             OrteControlTop.DoWhenPropertyChanged(HeightProperty, () =>
             {
                 var topControlStartMargin = new Thickness(0, halfPageHeight - OrteControlTop.Height, 0, 0);
-                var bottomContrlStartMargin = topControlStartMargin;
-
-                OrteControlBottom.Margin = bottomContrlStartMargin;
+                OrteControlBottom.Margin = topControlStartMargin;
                 OrteControlTop.Margin = topControlStartMargin;
                 return true;
             });

@@ -170,18 +170,18 @@ namespace BrameLor.Views.Controls.Weather
                     // The placeholder data has _hoursPerDay (8) days from today and 57
                     // three-hourly hours. 57 × 3 h = 171 h, which covers 7 days and 3 hours from
                     // midnight today.
-                    var iter1 = StaticValues.DateTimeToday;
-                    var iter2 = iter1;
+                    var dayTimestamp = StaticValues.DateTimeToday;
+                    var hourTimestamp = dayTimestamp;
                     for (int i = 0; i < _hoursPerDay; i++)
                     {
-                        WeatherData.Days.Add(new DayDto { Timestamp = iter1, Moon = new MoonDto { Phase = MoonPhase.New } });
-                        iter1 = iter1.AddDays(1);
+                        WeatherData.Days.Add(new DayDto { Timestamp = dayTimestamp, Moon = new MoonDto { Phase = MoonPhase.New } });
+                        dayTimestamp = dayTimestamp.AddDays(1);
                     }
 
                     for (int i = 0; i < 57; i++)
                     {
-                        WeatherData.Hours.Add(new HourDto { Timestamp = iter2 });
-                        iter2 = iter2.AddHours(3);
+                        WeatherData.Hours.Add(new HourDto { Timestamp = hourTimestamp });
+                        hourTimestamp = hourTimestamp.AddHours(3);
                     }
                 }
             }

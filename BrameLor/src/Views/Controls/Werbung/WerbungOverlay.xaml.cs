@@ -43,10 +43,10 @@ namespace BrameLor.Views.Controls.Werbung
             {
                 // TranslateTo is not awaited; the fixed 500 ms delay paces each half of the bounce
                 // instead, so the delay must match the translate length.
-                if (Image.IsVisible) Image.TranslateTo(4.0, -4.0, 500, Easing.CubicIn);
+                if (Image.IsVisible) Image.TranslateTo(4.0, -4.0, _animationDurationMs, Easing.CubicIn);
                 await System.Threading.Tasks.Task.Delay(_animationDurationMs).ConfigureAwait(true);
 
-                if (Image.IsVisible) Image.TranslateTo(0.0, 0, 500, Easing.BounceOut);
+                if (Image.IsVisible) Image.TranslateTo(0.0, 0, _animationDurationMs, Easing.BounceOut);
                 await System.Threading.Tasks.Task.Delay(_animationDurationMs).ConfigureAwait(true);
             }
         }

@@ -92,10 +92,10 @@ namespace BrameLor.Views.Pages.Intro
 
         private void FocusEntry(ItemsViewScrolledEventArgs e)
         {
-            var pageCount = _pageCount - 1;
+            var lastPageIndex = _pageCount - 1;
             // Focuses the search entry only once the last page has settled, meaning the offset is
             // within one unit of a whole page width.
-            if (e.CenterItemIndex == pageCount && MathHelper.FloorRemainder(e.HorizontalOffset, _pageWidth).EqualsNearly(0, 1))
+            if (e.CenterItemIndex == lastPageIndex && MathHelper.FloorRemainder(e.HorizontalOffset, _pageWidth).EqualsNearly(0, 1))
             {
                 var searchPage = (SearchViewVm)((IntroPageVm)BindingContext).ViewModels.Last();
 
@@ -104,7 +104,7 @@ namespace BrameLor.Views.Pages.Intro
                     searchPage.Content.Entry.Focus();
                 }
             }
-            else if (e.CenterItemIndex == pageCount - 1 && _currentPageIndex == pageCount)
+            else if (e.CenterItemIndex == lastPageIndex - 1 && _currentPageIndex == lastPageIndex)
             {
                 var searchPage = (SearchViewVm)((IntroPageVm)BindingContext).ViewModels.Last();
                 searchPage.Content.Entry.Unfocus();

@@ -158,11 +158,11 @@ namespace BrameLor.Views.Pages.Intro
                     {
                         Results.Clear();
 
-                        var (result1, result2) = results.Split(feature => feature.Properties.IsInGermany());
+                        var (german, others) = results.Split(feature => feature.Properties.IsInGermany());
 
                         var result = new List<OSMFeature>();
-                        result.AddRange(result1.OrderBy(x=>x.Properties.Postcode));
-                        result.AddRange(result2.OrderBy(x =>x.Properties.Postcode));
+                        result.AddRange(german.OrderBy(x=>x.Properties.Postcode));
+                        result.AddRange(others.OrderBy(x =>x.Properties.Postcode));
 
                         Results.AddRange(result.Select(feature => new ResultItemViewVm(feature, OnSelected)));
                     }
@@ -265,11 +265,11 @@ namespace BrameLor.Views.Pages.Intro
 
                 // Weather data already stored for this city id is reused, so selecting a place
                 // twice does not add a duplicate entry.
-                var vmElement = WeatherDataDBController.GetWeatherDataById(city.Id);
+                var storedWeatherData = WeatherDataDBController.GetWeatherDataById(city.Id);
 
-                if (vmElement != null)
+                if (storedWeatherData != null)
                 {
-                    element = vmElement;
+                    element = storedWeatherData;
                 }
                 else
                 {

@@ -100,8 +100,8 @@ namespace BrameLor.Views.Controls.MeineOrte.SearchOrt
 
         private async Task SearchAsync(string searchText)
         {
-            var uris = await _wetLocationsController.SearchFor(searchText).ConfigureAwait(false);
-            HandleResult(searchText, uris);
+            var features = await _wetLocationsController.SearchFor(searchText).ConfigureAwait(false);
+            HandleResult(searchText, features);
         }
 
         private Task ShowNoInternetFlyout()
