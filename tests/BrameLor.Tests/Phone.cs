@@ -12,7 +12,7 @@ using Standin.Server;
 namespace BrameLor.Tests
 {
     /// <summary>
-    /// The app started the way a user starts it: 004's head run as its own program on the stand-in Android, one device
+    /// The app started the way a user starts it: BrameLor.Droid's head run as its own program on the stand-in Android, one device
     /// (data folder) per phone, driven through its text screen. The server stand-in runs in this test process.
     /// </summary>
     public sealed class Phone : IDisposable
@@ -154,7 +154,7 @@ namespace BrameLor.Tests
 
         static string Quote(string path) => "\"" + path + "\"";
 
-        /// <summary>004's build output beside this test build (same configuration).</summary>
+        /// <summary>BrameLor.Droid's build output beside this test build (same configuration).</summary>
         static string HeadPath()
         {
             var dir = new DirectoryInfo(AppContext.BaseDirectory);

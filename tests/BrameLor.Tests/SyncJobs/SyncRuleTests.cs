@@ -13,7 +13,7 @@ using Xunit;
 
 namespace BrameLor.Tests.SyncJobs
 {
-    /// <summary>The sync's parts (005) in this process, against the in-process server stand-in.</summary>
+    /// <summary>The sync's parts (BrameLor.Sync) in this process, against the in-process server stand-in.</summary>
     [Collection("LocalDB")]
     public class SyncRuleTests : IClassFixture<ToolkitBackend>
     {

@@ -8,7 +8,7 @@ namespace BrameLor.Tests.ToolkitApi
 {
     /// <summary>
     /// The toolkit's calls in this process go to the tests' in-process server stand-in, through the platform's
-    /// HTTP handler that 002 registers with DependencyService (as the app's start does).
+    /// HTTP handler that AppToolsV3.Droid registers with DependencyService (as the app's start does).
     /// </summary>
     public sealed class ToolkitBackend
     {
