@@ -8,7 +8,6 @@ using P42.Utils;
 
 namespace AppToolsV3.Resources.Xaml
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class Resources : ResourceDictionary
     {
 	}
